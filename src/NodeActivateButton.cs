@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no state or logic.
+/// </summary>
+public class NodeActivateButton : MonoBehaviour
+{
+
+}

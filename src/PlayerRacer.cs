@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members beyond Racer.
+/// </summary>
+public class PlayerRacer : Racer {
+}
