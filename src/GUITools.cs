@@ -49,10 +49,8 @@ public static class GUITools
         // The loop below only steps toward increasing x.
         if (x1 > x2)
         {
-            x1 = p2.x;
-            x2 = p1.x;
-            y1 = p2.y;
-            y2 = p1.y;
+            Utility.SwapValues(ref x1, ref x2);
+            Utility.SwapValues(ref y1, ref y2);
         }
         
         float dx = x2 - x1;
@@ -72,6 +70,8 @@ public static class GUITools
         DrawPixel(texture, (int)xPixel1, (int)yPixel1, color, steep, MathUtility.RFractPart(yEnd) * xGap);
         DrawPixel(texture, (int)xPixel1 + 1, (int)yPixel1, color, steep, MathUtility.FractPart(yEnd) * xGap);
         
+        float intery = yEnd + gradient;
+        
         xEnd = Mathf.Round(x2);
         yEnd = y2 + gradient * (xEnd - x2);
         xGap = MathUtility.RFractPart(x2 + 0.5f);
@@ -81,8 +81,6 @@ public static class GUITools
         
         DrawPixel(texture, (int)xPixel2, (int)yPixel2, color, steep, MathUtility.RFractPart(yEnd) * xGap);
         DrawPixel(texture, (int)xPixel2, (int)yPixel2 + 1, color, steep, MathUtility.FractPart(yEnd) * xGap);
-        
-        float intery = yEnd + gradient;
         
         // Interior columns share full coverage between two pixels according to the fractional part
         // of intery.

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// HUD panel shown for classic races only.
+/// </summary>
+public class ClassicRaceHUD : BaseHUD {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows the coins collected, in every event type.
+/// </summary>
+public class CoinCountHUD : BaseHUD {
+}

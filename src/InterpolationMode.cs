@@ -1,0 +1,6 @@
+/// <summary>
+/// Curve applied by MathUtility.Interpolate.
+/// </summary>
+public enum InterpolationMode {
+	Smooth,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// What a leaderboard value measures.
+/// </summary>
+public enum LeaderboardType {
+	Distance,
+	Time,
+}

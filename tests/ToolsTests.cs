@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+// Job 22: the tools in the code.
+public class ToolsTests
+{
+	public ToolsTests() { Host.Reset(); }
+
+	[Fact]
+	public void DrawLineSetsPixelsAlongShallowAndSteepLines()
+	{
+		var texture = new Texture2D(16, 16);
+		GUITools.DrawLine(texture, new Vector2(0, 0), new Vector2(10, 5), Color.red);
+		Assert.Equal(1f, texture.GetPixel(4, 2).a, 3);
+		Assert.Equal(0.5f, texture.GetPixel(1, 0).a, 3);
+		Assert.Equal(0.5f, texture.GetPixel(1, 1).a, 3);
+		Assert.NotEqual(Color.red, texture.GetPixel(4, 8));
+
+		var steep = new Texture2D(16, 16);
+		GUITools.DrawLine(steep, new Vector2(5, 10), new Vector2(0, 0), Color.red);
+		Assert.Equal(1f, steep.GetPixel(2, 4).a, 3);
+		Assert.Equal(Color.red.r, steep.GetPixel(2, 4).r);
+	}
+
+	[Fact]
+	public void CollectionSpawnerWrapsIndices()
+	{
+		var spawner = new GameObject("spawner").AddComponent<CollectionSpawner>();
+		spawner.items = Enumerable.Range(0, 4).Select(i => new GameObject("item" + i)).ToArray();
+		spawner.count = 4;
+		spawner.Hide();
+		spawner.Show(-1);
+		spawner.Show(5);
+		Assert.Equal(new[] { false, true, false, true }, spawner.items.Select(i => i.activeInHierarchy).ToArray());
+		spawner.Hide(-1);
+		spawner.Show(3, 2);
+		Assert.Equal(new[] { true, true, false, true }, spawner.items.Select(i => i.activeInHierarchy).ToArray());
+		spawner.Hide(7);
+		Assert.False(spawner.items[3].activeInHierarchy);
+	}
+
+	[Fact]
+	public void WindSendsForwardAndStrengthEachFrame()
+	{
+		var wind = new GameObject("wind").AddComponent<WindController>();
+		wind.strength = 12f;
+		wind.turbulence = 0.5f;
+		wind.transform.rotation = Quaternion.Euler(0, 90, 0);
+		Host.Step(1f / 60f);
+		Vector4 global = Shader.GetGlobalVector("_WindDirection");
+		Assert.Equal(1f, global.x, 4);
+		Assert.Equal(0f, global.z, 4);
+		Assert.Equal(12f, global.w);
+		Assert.Equal(2.5f, Shader.GetGlobalFloat("_WindTurbulence"));
+		Assert.Equal(wind.transform.forward, wind.direction);
+	}
+
+	[Flags]
+	enum Parts { None = 0, Wing = 1, Tail = 2, Body = 4, WingAndTail = 3 }
+
+	[Fact]
+	public void HasFlagNeedsEveryBitOfADeclaredMember()
+	{
+		Enum both = Parts.Wing | Parts.Tail;
+		Assert.True(AMExtensions.HasFlag(both, Parts.Wing));
+		Assert.True(AMExtensions.HasFlag(both, Parts.WingAndTail));
+		Assert.False(AMExtensions.HasFlag(both, Parts.Body));
+		Assert.True(AMExtensions.HasFlag(Parts.Body, Parts.None));
+		Assert.Throws<ArgumentException>(() => AMExtensions.HasFlag(both, Parts.Wing | Parts.Body));
+		Assert.False(AMExtensions.HasFlag(null, Parts.Wing));
+	}
+
+	[Fact]
+	public void ListHelpersWrapAndShuffleKeepsItems()
+	{
+		var list = new List<int> { 10, 20, 30, 40 };
+		Assert.Equal(10, list.NextWrapped(3));
+		Assert.Equal(30, list.NextWrapped(1));
+		Assert.Equal(40, list.PrevWrapped(0, out int prev));
+		Assert.Equal(3, prev);
+
+		var shuffled = Enumerable.Range(0, 20).ToList();
+		shuffled.Shuffle();
+		Assert.Equal(Enumerable.Range(0, 20), shuffled.OrderBy(i => i));
+		Assert.Equal(0.25f, 1.PercentageOf(4));
+	}
+
+	[Fact]
+	public void RangesExcludeIntMaxAndTimeOfIsUnclamped()
+	{
+		var ints = new IntRange(0, 3);
+		var seen = new HashSet<int>();
+		for (int i = 0; i < 300; i++) seen.Add(ints.Random());
+		Assert.Equal(new HashSet<int> { 0, 1, 2 }, seen);
+
+		var floats = new FloatRange(2, 6);
+		Assert.Equal(1.5f, floats.TimeOf(8));
+		Assert.Equal(6f, floats.Lerp(1.5f));
+		Assert.Equal(2f, floats.Clamp(-1));
+	}
+}
