@@ -7,6 +7,16 @@ using UnityEngine;
 public class AchievementController : MonoBehaviour {
 	public static AchievementController Instance { get; private set; }
 
+	/// <summary>
+	/// Reached when the player owns a plane from the shop. Left unset, it is not reported.
+	/// </summary>
+	public Achievement vehicleUnlocked;
+
+	/// <summary>
+	/// Reached when every upgrade of one plane is bought. Left unset, it is not reported.
+	/// </summary>
+	public Achievement vehicleFullyUpgraded;
+
 	void Awake() {
 		Instance = this;
 	}
@@ -17,10 +27,22 @@ public class AchievementController : MonoBehaviour {
 	}
 
 	public void ReportUnlockVehicleChange(Vehicle vehicle) {
-		throw new NotImplementedException();
+		if (ProfileManager.isVehicleUnlocked(vehicle))
+			Report(vehicleUnlocked);
 	}
 
 	public void ReportVehicleUpgradeChange(Vehicle vehicle) {
-		throw new NotImplementedException();
+		foreach (StatType stat in Enum.GetValues(typeof(StatType))) {
+			if (!ProfileManager.isUpgradeUnlocked(vehicle, stat))
+				return;
+		}
+		Report(vehicleFullyUpgraded);
+	}
+
+	void Report(Achievement achievement) {
+		if (achievement == null)
+			return;
+		Debug.Log("Achievement reached: " + achievement.achievementId);
+		GameSocialController.Instance.UnlockAchievement(achievement);
 	}
 }

@@ -16,8 +16,11 @@ public class AdController : MonoBehaviour {
 			Instance = null;
 	}
 
+	/// <summary>
+	/// True when the video service (Fyber) has a video ready.
+	/// </summary>
 	public bool CanShowRewardedVideo() {
-		throw new NotImplementedException();
+		return MyFyberManager.instance != null && MyFyberManager.instance.videoReady;
 	}
 
 	/// <summary>
@@ -31,6 +34,6 @@ public class AdController : MonoBehaviour {
 	/// The callback gets true when the video was watched.
 	/// </summary>
 	public void ShowRewardedVideo(Action<bool> callback) {
-		throw new NotImplementedException();
+		MyFyberManager.instance.PlayVideo(callback);
 	}
 }

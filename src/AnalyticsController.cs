@@ -23,38 +23,52 @@ public class AnalyticsController : MonoBehaviour {
 	}
 
 	public void InspectShopPurchase(PricingTier price, ProductTypes type, string productId) {
-		throw new NotImplementedException();
+		ShopEvent("Inspect", price, type, productId);
 	}
 
 	public void StartShopPurchase(PricingTier price, ProductTypes type, string productId) {
-		throw new NotImplementedException();
+		ShopEvent("Start", price, type, productId);
 	}
 
 	public void CompleteShopPurchase(PricingTier price, ProductTypes type, string productId) {
-		throw new NotImplementedException();
+		ShopEvent("Complete", price, type, productId);
 	}
 
 	public void FailShopPurchase(PricingTier price, ProductTypes type, string productId) {
-		throw new NotImplementedException();
+		ShopEvent("Fail", price, type, productId);
 	}
 
 	public void CancelShopPurchase(PricingTier price, ProductTypes type, string productId) {
-		throw new NotImplementedException();
+		ShopEvent("Cancel", price, type, productId);
 	}
 
 	public void AskIAP(StoreController.ProductEntry product) {
-		throw new NotImplementedException();
+		IAPEvent("Ask", product);
 	}
 
 	public void StartIAP(StoreController.ProductEntry product) {
-		throw new NotImplementedException();
+		IAPEvent("Start", product);
 	}
 
 	public void CompleteIAP(StoreController.ProductEntry product) {
-		throw new NotImplementedException();
+		IAPEvent("Complete", product);
 	}
 
 	public void FailIAP(StoreController.ProductEntry product) {
-		throw new NotImplementedException();
+		IAPEvent("Fail", product);
+	}
+
+	/// <summary>
+	/// e.g. "Shop:Inspect:Vehicle:plane1:500", the last part being the coin price.
+	/// </summary>
+	void ShopEvent(string step, PricingTier price, ProductTypes type, string productId) {
+		GA.API.Design.NewEvent("Shop:" + step + ":" + type + ":" + productId + ":" + price.value);
+	}
+
+	/// <summary>
+	/// e.g. "IAP:Start:coins_small".
+	/// </summary>
+	void IAPEvent(string step, StoreController.ProductEntry product) {
+		GA.API.Design.NewEvent("IAP:" + step + ":" + product.storeProduct.productId);
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -15,6 +16,11 @@ public class AudioManager : MonoBehaviour {
 
 	public static AudioManager Instance { get; private set; }
 
+	/// <summary>
+	/// The groups played, in order.
+	/// </summary>
+	public readonly List<SoundGroup> played = new List<SoundGroup>();
+
 	void Awake() {
 		Instance = this;
 	}
@@ -24,7 +30,13 @@ public class AudioManager : MonoBehaviour {
 			Instance = null;
 	}
 
+	/// <summary>
+	/// Nothing plays while sound effects are off in the options.
+	/// </summary>
 	public void PlaySoundGroup(SoundGroup group) {
-		throw new NotImplementedException();
+		if (!OptionsManager.GetSoundFX())
+			return;
+		played.Add(group);
+		Debug.Log("Playing sound group " + group);
 	}
 }

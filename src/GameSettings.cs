@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -30,14 +31,25 @@ public class GameSettings : ScriptableObject
 	public string appUrl;
 	public string languageContactUrl;
 
+	/// <summary>
+	/// Coins with thousands grouped, e.g. 12500 gives "12,500".
+	/// </summary>
 	public string formatSoftCurrency(int amount)
 	{
-		throw new NotImplementedException();
+		return amount.ToString("#,0", CultureInfo.InvariantCulture);
 	}
 
+	/// <summary>
+	/// The billing ids of every store item, as the billing service knows them.
+	/// </summary>
 	public string[] GetDeviceStoreItemIds()
 	{
-		throw new NotImplementedException();
+		string[] ids = new string[storeItems.Count];
+		for (int i = 0; i < storeItems.Count; i++)
+		{
+			ids[i] = storeItems[i].deviceProductId;
+		}
+		return ids;
 	}
 
 	public List<AbilityConfig> GetPositionAbilityList(int positionInRace, AbstractEvent e)

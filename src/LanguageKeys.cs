@@ -134,9 +134,10 @@ public static class LanguageKeys {
 	}
 
 	/// <summary>
-	/// The language id to use when the player has chosen none.
+	/// The language id to use when the player has chosen none: English, the language every key
+	/// has a text in.
 	/// </summary>
 	public static string GetDefaultLanguage() {
-		throw new NotImplementedException();
+		return LanguageId.Engligh;
 	}
 }

@@ -16,27 +16,39 @@ public class PlayState
 	public VehicleClass lockedVehicleClass;
 	public VehicleClass oldVehicleClass;
 
+	public EventResult eventResult;
+
 	public System.Random random = new System.Random();
 
 	public void SetActiveEvent(AbstractEvent e)
 	{
-		throw new NotImplementedException();
+		activeEvent = e;
 	}
 
 	/// <summary>
-	/// The plane becomes active and is saved for the league right away.
+	/// The plane becomes active and is saved for the league right away, when a league is active.
 	/// </summary>
 	public void SetActiveVehicle(Vehicle v)
 	{
-		throw new NotImplementedException();
+		activeVehicle = v;
+		if (activeLeague != null)
+		{
+			ProfileManager.SetCurrentVehicle(activeLeague, v);
+		}
 	}
 
 	/// <summary>
-	/// Stores the result of the event just played, before the EventOver menu opens.
+	/// Stores the result of the event just played, before the EventOver menu opens. A finished run
+	/// is also recorded in the profile with its stars (normal 1, 0.66, 0.33, 0 gives 3, 2, 1, 0);
+	/// a quit run is not.
 	/// </summary>
 	public void SetEventResult(EventResult r)
 	{
-		throw new NotImplementedException();
+		eventResult = r;
+		if (!r.wasQuit)
+		{
+			ProfileManager.SetEventResult(r.league, r.leagueEvent, (int)Math.Round(r.normal * 3));
+		}
 	}
 
 	/// <summary>
@@ -44,6 +56,6 @@ public class PlayState
 	/// </summary>
 	public float RandomRange(float min, float max)
 	{
-		throw new NotImplementedException();
+		return min + (float)random.NextDouble() * (max - min);
 	}
 }

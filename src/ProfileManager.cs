@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -12,13 +13,13 @@ public static class ProfileManager
 	/// </summary>
 	public static bool SpentCashDontShowAds
 	{
-		get { throw new NotImplementedException(); }
-		set { throw new NotImplementedException(); }
+		get { return GetFlag("spentCash"); }
+		set { SetFlag("spentCash", value); }
 	}
 
 	public static void AddHardCurrency(int amount)
 	{
-		throw new NotImplementedException();
+		SetHardCurrency(GetHardCurrency() + amount);
 	}
 
 	/// <summary>
@@ -26,22 +27,22 @@ public static class ProfileManager
 	/// </summary>
 	public static void AddSoftCurrency(int amount)
 	{
-		throw new NotImplementedException();
+		PlayerPrefs.SetInt("softCurrency", GetSoftCurrency() + amount);
 	}
 
 	public static int GetHardCurrency()
 	{
-		throw new NotImplementedException();
+		return PlayerPrefs.GetInt("hardCurrency", 0);
 	}
 
 	public static void SetHardCurrency(int amount)
 	{
-		throw new NotImplementedException();
+		PlayerPrefs.SetInt("hardCurrency", amount);
 	}
 
 	public static int GetSoftCurrency()
 	{
-		throw new NotImplementedException();
+		return PlayerPrefs.GetInt("softCurrency", 0);
 	}
 
 	/// <summary>
@@ -49,7 +50,7 @@ public static class ProfileManager
 	/// </summary>
 	public static void Commit()
 	{
-		throw new NotImplementedException();
+		PlayerPrefs.Save();
 	}
 
 	/// <summary>
@@ -57,27 +58,36 @@ public static class ProfileManager
 	/// </summary>
 	public static League GetCurrentLeague()
 	{
-		throw new NotImplementedException();
+		string id = PlayerPrefs.GetString("currentLeague");
+		foreach (League league in ServiceManager.Settings.leagues)
+		{
+			if (league.id == id)
+				return league;
+		}
+		return null;
 	}
 
 	public static void SetCurrentLeague(League league)
 	{
-		throw new NotImplementedException();
+		PlayerPrefs.SetString("currentLeague", league.id);
 	}
 
+	/// <summary>
+	/// The default league is unlocked from the start.
+	/// </summary>
 	public static bool isLeagueUnlocked(League league)
 	{
-		throw new NotImplementedException();
+		return league.isDefault || GetFlag(LeagueKey(league) + ".unlocked");
 	}
 
 	public static void UnlockLeague(League league)
 	{
-		throw new NotImplementedException();
+		SetFlag(LeagueKey(league) + ".unlocked", true);
 	}
 
 	public static void CompleteLeague(League league)
 	{
-		throw new NotImplementedException();
+		SetFlag(LeagueKey(league) + ".complete", true);
 	}
 
 	/// <summary>
@@ -85,12 +95,29 @@ public static class ProfileManager
 	/// </summary>
 	public static Vehicle GetCurrentVehicle(League league)
 	{
-		throw new NotImplementedException();
+		string id = PlayerPrefs.GetString(LeagueKey(league) + ".vehicle");
+		foreach (VehicleClass vehicleClass in ServiceManager.Settings.vehicleClasses)
+		{
+			foreach (Vehicle vehicle in vehicleClass.vehicles)
+			{
+				if (vehicle.id == id)
+					return vehicle;
+				if (vehicle.variants != null)
+				{
+					foreach (Vehicle variant in vehicle.variants)
+					{
+						if (variant.id == id)
+							return variant;
+					}
+				}
+			}
+		}
+		return null;
 	}
 
 	public static void SetCurrentVehicle(League league, Vehicle vehicle)
 	{
-		throw new NotImplementedException();
+		PlayerPrefs.SetString(LeagueKey(league) + ".vehicle", vehicle.id);
 	}
 
 	/// <summary>
@@ -98,110 +125,145 @@ public static class ProfileManager
 	/// </summary>
 	public static string GetDefaultMapSelection(League league)
 	{
-		throw new NotImplementedException();
+		return PlayerPrefs.GetString(LeagueKey(league) + ".mapSelection");
 	}
 
 	public static void SetDefaultMapSelection(League league, NodeController node)
 	{
-		throw new NotImplementedException();
+		PlayerPrefs.SetString(LeagueKey(league) + ".mapSelection", node.id);
 	}
 
+	/// <summary>
+	/// Three stars for every event of every league.
+	/// </summary>
 	public static int GetStarMax()
 	{
-		throw new NotImplementedException();
+		int max = 0;
+		foreach (League league in ServiceManager.Settings.leagues)
+			max += GetStarMax(league);
+		return max;
 	}
 
 	public static int GetStarMax(League league)
 	{
-		throw new NotImplementedException();
+		return league.events.Count * 3;
 	}
 
 	public static int GetStarTotal()
 	{
-		throw new NotImplementedException();
+		int total = 0;
+		foreach (League league in ServiceManager.Settings.leagues)
+			total += GetStarTotal(league);
+		return total;
 	}
 
 	public static int GetStarTotal(League league)
 	{
-		throw new NotImplementedException();
+		int total = 0;
+		foreach (AbstractEvent leagueEvent in league.events)
+			total += GetEventStars(league, leagueEvent);
+		return total;
 	}
 
+	/// <summary>
+	/// The league's first event is unlocked from the start.
+	/// </summary>
 	public static bool isEventUnlocked(League league, AbstractEvent leagueEvent)
 	{
-		throw new NotImplementedException();
+		return (league.events.Count > 0 && league.events[0] == leagueEvent) || GetFlag(EventKey(league, leagueEvent) + ".unlocked");
 	}
 
 	public static void UnlockEvent(League league, AbstractEvent leagueEvent)
 	{
-		throw new NotImplementedException();
+		SetFlag(EventKey(league, leagueEvent) + ".unlocked", true);
 	}
 
 	public static bool isEventPlayed(League league, AbstractEvent leagueEvent)
 	{
-		throw new NotImplementedException();
-	}
-
-	public static bool isEventComplete(League league, AbstractEvent leagueEvent)
-	{
-		throw new NotImplementedException();
+		return GetFlag(EventKey(league, leagueEvent) + ".played");
 	}
 
 	/// <summary>
-	/// Null when no result is stored.
+	/// Complete once a result with at least one star is stored.
+	/// </summary>
+	public static bool isEventComplete(League league, AbstractEvent leagueEvent)
+	{
+		return GetEventStars(league, leagueEvent) > 0;
+	}
+
+	/// <summary>
+	/// Records a finished run: the event is played, and its star count is kept when it beats the
+	/// stored one.
+	/// </summary>
+	public static void SetEventResult(League league, AbstractEvent leagueEvent, int stars)
+	{
+		SetFlag(EventKey(league, leagueEvent) + ".played", true);
+		if (GetEventResult(league, leagueEvent) == null || stars > GetEventStars(league, leagueEvent))
+			PlayerPrefs.SetInt(EventKey(league, leagueEvent) + ".stars", stars);
+	}
+
+	/// <summary>
+	/// Null when no result is stored. The value is the best star count; None is no stars.
 	/// </summary>
 	public static EventResultType? GetEventResult(League league, AbstractEvent leagueEvent)
 	{
-		throw new NotImplementedException();
+		string key = EventKey(league, leagueEvent) + ".stars";
+		if (!PlayerPrefs.HasKey(key))
+			return null;
+		return (EventResultType)PlayerPrefs.GetInt(key);
 	}
 
 	public static bool hasEventReplayConfirm(League league, AbstractEvent leagueEvent)
 	{
-		throw new NotImplementedException();
+		return GetFlag(EventKey(league, leagueEvent) + ".replayConfirm");
 	}
 
 	public static void SetReplayConfirm(League league, AbstractEvent leagueEvent)
 	{
-		throw new NotImplementedException();
+		SetFlag(EventKey(league, leagueEvent) + ".replayConfirm", true);
 	}
 
 	public static bool hasEventHighscore(League league, AbstractEvent leagueEvent)
 	{
-		throw new NotImplementedException();
+		return PlayerPrefs.HasKey(EventKey(league, leagueEvent) + ".highscore");
 	}
 
 	public static float GetEventHighscore(League league, AbstractEvent leagueEvent)
 	{
-		throw new NotImplementedException();
+		return PlayerPrefs.GetFloat(EventKey(league, leagueEvent) + ".highscore");
 	}
 
 	public static void SetEventHighscore(League league, AbstractEvent leagueEvent, float value)
 	{
-		throw new NotImplementedException();
+		PlayerPrefs.SetFloat(EventKey(league, leagueEvent) + ".highscore", value);
 	}
 
 	public static bool hasFriendEventHighscore(League league, AbstractEvent leagueEvent)
 	{
-		throw new NotImplementedException();
+		return PlayerPrefs.HasKey(EventKey(league, leagueEvent) + ".friendValue");
 	}
 
 	public static string GetFriendEventHighscoreId(League league, AbstractEvent leagueEvent)
 	{
-		throw new NotImplementedException();
+		return PlayerPrefs.GetString(EventKey(league, leagueEvent) + ".friendId");
 	}
 
 	public static string GetFriendEventHighscoreName(League league, AbstractEvent leagueEvent)
 	{
-		throw new NotImplementedException();
+		return PlayerPrefs.GetString(EventKey(league, leagueEvent) + ".friendName");
 	}
 
 	public static float GetFriendEventHighscoreValue(League league, AbstractEvent leagueEvent)
 	{
-		throw new NotImplementedException();
+		return PlayerPrefs.GetFloat(EventKey(league, leagueEvent) + ".friendValue");
 	}
 
 	public static void SetFriendEventHighscore(League league, AbstractEvent leagueEvent, string playerId, string alias, float value)
 	{
-		throw new NotImplementedException();
+		string key = EventKey(league, leagueEvent);
+		PlayerPrefs.SetString(key + ".friendId", playerId);
+		PlayerPrefs.SetString(key + ".friendName", alias);
+		PlayerPrefs.SetFloat(key + ".friendValue", value);
 	}
 
 	/// <summary>
@@ -209,12 +271,12 @@ public static class ProfileManager
 	/// </summary>
 	public static bool isGateUnlocked(League league, string gateId)
 	{
-		throw new NotImplementedException();
+		return GetFlag(LeagueKey(league) + ".gate." + gateId + ".unlocked");
 	}
 
 	public static void UnlockGate(League league, string gateId)
 	{
-		throw new NotImplementedException();
+		SetFlag(LeagueKey(league) + ".gate." + gateId + ".unlocked", true);
 	}
 
 	/// <summary>
@@ -222,12 +284,12 @@ public static class ProfileManager
 	/// </summary>
 	public static bool isGateOpen(League league, string gateId)
 	{
-		throw new NotImplementedException();
+		return GetFlag(LeagueKey(league) + ".gate." + gateId + ".open");
 	}
 
 	public static void OpenGate(League league, string gateId)
 	{
-		throw new NotImplementedException();
+		SetFlag(LeagueKey(league) + ".gate." + gateId + ".open", true);
 	}
 
 	/// <summary>
@@ -235,71 +297,105 @@ public static class ProfileManager
 	/// </summary>
 	public static bool isLeagueRewardUnlocked(League league, Reward reward)
 	{
-		throw new NotImplementedException();
+		return GetFlag(LeagueKey(league) + ".reward." + reward.rewardId + ".unlocked");
 	}
 
 	public static void UnlockLeagueReward(League league, Reward reward)
 	{
-		throw new NotImplementedException();
+		SetFlag(LeagueKey(league) + ".reward." + reward.rewardId + ".unlocked", true);
 	}
 
 	public static bool isLeagueRewardClaimed(League league, Reward reward)
 	{
-		throw new NotImplementedException();
+		return GetFlag(LeagueKey(league) + ".reward." + reward.rewardId + ".claimed");
 	}
 
 	public static void ClaimLeagueReward(League league, Reward reward)
 	{
-		throw new NotImplementedException();
+		SetFlag(LeagueKey(league) + ".reward." + reward.rewardId + ".claimed", true);
 	}
 
 	public static bool isVehicleUnlocked(Vehicle vehicle)
 	{
-		throw new NotImplementedException();
+		return GetFlag("vehicle." + vehicle.id + ".unlocked");
 	}
 
 	public static void UnlockVehicle(Vehicle vehicle)
 	{
-		throw new NotImplementedException();
+		SetFlag("vehicle." + vehicle.id + ".unlocked", true);
 	}
 
 	public static bool wasUnlockedWithCash(string vehicleName)
 	{
-		throw new NotImplementedException();
+		return GetFlag("vehicleName." + vehicleName + ".cash");
 	}
 
 	public static void SetUnlockedWithCash(string vehicleName)
 	{
-		throw new NotImplementedException();
+		SetFlag("vehicleName." + vehicleName + ".cash", true);
 	}
 
 	public static bool isUpgradeUnlocked(Vehicle vehicle, StatType stat)
 	{
-		throw new NotImplementedException();
+		return GetFlag("vehicle." + vehicle.id + ".upgrade." + stat);
 	}
 
 	public static void UnlockUpgrade(Vehicle vehicle, StatType stat, bool unlocked)
 	{
-		throw new NotImplementedException();
+		SetFlag("vehicle." + vehicle.id + ".upgrade." + stat, unlocked);
 	}
 
+	/// <summary>
+	/// A plane with no stored fuel has a full tank.
+	/// </summary>
 	public static int GetVehicleFuel(Vehicle vehicle)
 	{
-		throw new NotImplementedException();
+		return PlayerPrefs.GetInt("vehicle." + vehicle.id + ".fuel", vehicle.maxFuel);
 	}
 
 	public static void SetVehicleFuel(Vehicle vehicle, int fuel)
 	{
-		throw new NotImplementedException();
+		PlayerPrefs.SetInt("vehicle." + vehicle.id + ".fuel", fuel);
 	}
 
+	/// <summary>
+	/// Now, when no time is stored.
+	/// </summary>
 	public static DateTime GetLastFuelRechargeTimeUTC(Vehicle vehicle)
 	{
-		throw new NotImplementedException();
+		string text = PlayerPrefs.GetString("vehicle." + vehicle.id + ".refuelTime");
+		if (text == "")
+			return DateTime.UtcNow;
+		return new DateTime(long.Parse(text, CultureInfo.InvariantCulture), DateTimeKind.Utc);
 	}
 
 	public static void SetLastRefuelTime(Vehicle vehicle, DateTime utc)
 	{
-		throw new NotImplementedException();
+		PlayerPrefs.SetString("vehicle." + vehicle.id + ".refuelTime", utc.Ticks.ToString(CultureInfo.InvariantCulture));
+	}
+
+	static int GetEventStars(League league, AbstractEvent leagueEvent)
+	{
+		return PlayerPrefs.GetInt(EventKey(league, leagueEvent) + ".stars", 0);
+	}
+
+	static string LeagueKey(League league)
+	{
+		return "league." + league.id;
+	}
+
+	static string EventKey(League league, AbstractEvent leagueEvent)
+	{
+		return LeagueKey(league) + ".event." + leagueEvent.id;
+	}
+
+	static bool GetFlag(string key)
+	{
+		return PlayerPrefs.GetInt(key, 0) == 1;
+	}
+
+	static void SetFlag(string key, bool value)
+	{
+		PlayerPrefs.SetInt(key, value ? 1 : 0);
 	}
 }

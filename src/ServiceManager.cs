@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -50,19 +51,31 @@ public class ServiceManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Every caller passes null as args, which gives the plain lookup.
+	/// Null args give the plain lookup; otherwise the text is a format string filled with args.
 	/// </summary>
 	public static string Localise(string key, object[] args)
 	{
 		if (args != null)
 		{
-			throw new NotImplementedException();
+			return string.Format(Localization.Get(key), args);
 		}
 		return Localization.Get(key);
 	}
 
+	/// <summary>
+	/// Makes the player's chosen language the one Localise and Localization.Get answer in. Each
+	/// language is one table of the StringTableManager, whose XML holds the game's texts; a language
+	/// with no table answers with the keys.
+	/// </summary>
 	public static void RefreshLanguage()
 	{
-		throw new NotImplementedException();
+		string language = OptionsManager.GetLanguage();
+		if (!StringTableManager.loaded)
+		{
+			FindObjectOfType<StringTableManager>().Init();
+		}
+		Dictionary<string, string> table;
+		StringTableManager.tables.TryGetValue(language, out table);
+		Localization.Set(language, table);
 	}
 }

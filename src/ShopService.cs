@@ -93,6 +93,7 @@ public static class ShopService
                     if (coinPack == null)
                     {
                         Dialogs.PurchaseFailed();
+                        callback(false);
                         return;
                     }
 
@@ -177,6 +178,10 @@ public static class ShopService
                             {
                                 doPurchase();
                             }
+                        }
+                        else
+                        {
+                            callback(false);
                         }
                     });
                 }

@@ -17,11 +17,15 @@ public static class Utility
 	/// </summary>
 	public static string FormatTimeString(float seconds, string format)
 	{
-		throw new NotImplementedException();
+		int hundredths = (int)Math.Round(seconds * 100);
+		return string.Format(format, hundredths / 6000, hundredths / 100 % 60, hundredths % 100);
 	}
 
+	/// <summary>
+	/// Whole metres, e.g. 1234.7 gives "1234m".
+	/// </summary>
 	public static string FormatDistanceString(float distance)
 	{
-		throw new NotImplementedException();
+		return string.Format("{0}m", (int)distance);
 	}
 }

@@ -3,7 +3,12 @@ using UnityEngine;
 // Job 13: options and settings kept in PlayerPrefs.
 public class OptionsTests
 {
-	public OptionsTests() { Host.Reset(); }
+	public OptionsTests()
+	{
+		Host.Reset();
+		Prime31.FacebookCombo.TestReset();
+		Prime31.TwitterCombo.TestReset();
+	}
 
 	[Fact]
 	public void SettersStoreAndRaiseOnlyOnChange()
@@ -55,5 +60,50 @@ public class OptionsTests
 		Assert.True(SettingsController.enableSound);
 		PlayerPrefs.SetInt("SETTINGS_ENABLE_MUSIC", 2);
 		Assert.False(SettingsController.enableMusic);
+	}
+
+	[Fact]
+	public void ControlModeSoundAndSocialSettersReachTheirControllers()
+	{
+		int modeEvents = 0;
+		OptionsManager.OnControlModeChangedHandler onMode = mode => modeEvents++;
+		OptionsManager.OnControlModeChange += onMode;
+		try
+		{
+			Assert.Equal(ControlMode.Tap, OptionsManager.GetControlMode());
+			OptionsManager.SetControlMode(ControlMode.Tap);
+			Assert.Equal(0, modeEvents);
+			// A mode stored by another build is read back as its number and replaced once.
+			PlayerPrefs.SetInt("OPTIONS_CONTROL_MODE", 2);
+			Assert.Equal((ControlMode)2, OptionsManager.GetControlMode());
+			OptionsManager.SetControlMode(ControlMode.Tap);
+			Assert.Equal(1, modeEvents);
+			Assert.Equal(ControlMode.Tap, OptionsManager.GetControlMode());
+		}
+		finally { OptionsManager.OnControlModeChange -= onMode; }
+
+		// Sound groups play only while sound effects are on.
+		var audio = new GameObject("audio").AddComponent<AudioManager>();
+		OptionsManager.SetSoundFX(false);
+		audio.PlaySoundGroup(AudioManager.SoundGroup.ui_buy);
+		OptionsManager.SetSoundFX(true);
+		audio.PlaySoundGroup(AudioManager.SoundGroup.ui_press);
+		Assert.Equal(new[] { AudioManager.SoundGroup.ui_press }, audio.played);
+
+		new GameObject("facebook").AddComponent<FacebookController>();
+		new GameObject("twitter").AddComponent<TwitterController>();
+		Prime31.FacebookCombo.TestSignIn();
+		bool? facebook = null, twitter = null;
+		OptionsManager.SetFacebookConnected(true, ok => facebook = ok);
+		OptionsManager.SetTwitterConnected(true, ok => twitter = ok);
+		Assert.True(facebook);
+		Assert.True(OptionsManager.GetFacebookConnected());
+		// No Twitter account here: the login fails and its wait dialog closes.
+		Assert.False(twitter);
+		Assert.False(OptionsManager.GetTwitterConnected());
+		Assert.False(DialogManager.isOpen);
+		OptionsManager.SetFacebookConnected(false, ok => facebook = ok);
+		Assert.False(OptionsManager.GetFacebookConnected());
+		Assert.Empty(Host.Exceptions);
 	}
 }
