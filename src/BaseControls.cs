@@ -17,7 +17,7 @@ public class BaseControls : MonoBehaviour {
     /// <summary>
     /// Advanced controls switch auto-thrust off, and this class never switches it back on.
     /// </summary>
-    void OnEnable() {
+    protected void OnEnable() {
         if(ControlManager.isAdvancedControls) {
             autoThrust = false;
         }

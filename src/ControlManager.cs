@@ -9,11 +9,53 @@ public static class ControlManager {
 	public static event Action<ControlMode> OnActiveDeviceChanged;
 	public static event Action OnControllerDetatched;
 
-	public static float Turn { get; set; }
-	public static float Thrust { get; set; }
+	/// <summary>
+	/// Tilt (0 while tilt is off) plus taps: a finger on the left half of the screen steers left
+	/// (-1), one on the right half steers right (+1). PlayerControls clamps the sum.
+	/// </summary>
+	public static float Turn {
+		get {
+			float turn = TiltController.value;
+			for (int i = 0; i < Input.touchCount; i++) {
+				turn += Input.GetTouch(i).position.x < Screen.width * 0.5f ? -1f : 1f;
+			}
+			return turn;
+		}
+	}
+
+	/// <summary>
+	/// Read in advanced mode only: full thrust while a finger is on the screen, none otherwise.
+	/// </summary>
+	public static float Thrust {
+		get { return Input.touchCount > 0 ? 1f : 0f; }
+	}
+
+	/// <summary>
+	/// The controller's action button, true in the frame it is pressed.
+	/// </summary>
 	public static bool ActionPressed { get; set; }
 	public static bool isAdvancedControls { get; set; }
-	public static bool controllerConnected { get; set; }
+
+	private static bool connected;
+
+	/// <summary>
+	/// Set by the controller layer: attaching makes the controller the active device, detaching
+	/// raises OnControllerDetatched.
+	/// </summary>
+	public static bool controllerConnected {
+		get { return connected; }
+		set {
+			if (value == connected)
+				return;
+			connected = value;
+			if (connected) {
+				if (OnActiveDeviceChanged != null)
+					OnActiveDeviceChanged(OptionsManager.GetControlMode());
+			} else if (OnControllerDetatched != null) {
+				OnControllerDetatched();
+			}
+		}
+	}
 
 	private static int blockCount;
 

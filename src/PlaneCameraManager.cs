@@ -53,7 +53,7 @@ public class PlaneCameraManager : MonoBehaviour
         {
             if (smooth)
             {
-                Quaternion rotationTo = Quaternion.LookRotation(_myTransform.position - target.position);
+                Quaternion rotationTo = Quaternion.LookRotation(target.position - _myTransform.position);
 
                 // Each frame covers a fraction of the remaining angle. At damping 6 and 60 fps
                 // that is about a tenth.

@@ -38,7 +38,8 @@ public abstract class PlayerControls : BaseControls {
     /// <summary>
     /// Also picks up a player spawned before this component was enabled.
     /// </summary>
-    void OnEnable() {
+    new void OnEnable() {
+        base.OnEnable();
         RaceController.OnPlayerSpawned += OnPlayerSpawned;
         RaceController.OnPlayerDestroyed += OnPlayerDestroyed;
 

@@ -29,7 +29,7 @@ public class RaceController : MonoBehaviour
 	/// <summary>
 	/// Sets how fast each AI racer aims to go.
 	/// </summary>
-	public RaceAIScript aiRaceScript;
+	public RaceAIScript aiRaceScript = new RaceAIScript();
 
 	/// <summary>
 	/// Pool that race objects (ability effects, projectiles, time gates) are spawned from and
@@ -40,6 +40,7 @@ public class RaceController : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
+		instanceGroup = gameObject.AddComponent<RaceInstanceGroup>();
 	}
 
 	void OnDestroy()
@@ -50,9 +51,15 @@ public class RaceController : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Pauses a race under way; the player's controls then skip their input.
+	/// </summary>
 	public void PauseRace()
 	{
-		throw new NotImplementedException();
+		if (state == RaceControllerState.Racing)
+		{
+			IsPaused = true;
+		}
 	}
 
 	/// <summary>

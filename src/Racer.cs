@@ -19,7 +19,7 @@ public class Racer : MonoBehaviour
 	public Transform cachedTransform;
 
 	public Engine engine;
-	public RacerConfig config;
+	public RacerConfig config = new RacerConfig();
 	public VehicleModelController modelController;
 	public RacerFXController fxController;
 	public RacerAudioController audioController;
@@ -65,38 +65,120 @@ public class Racer : MonoBehaviour
 	/// </summary>
 	public bool FinishedRace
 	{
-		get { throw new NotImplementedException(); }
-		set { throw new NotImplementedException(); }
+		get { return finishedRace; }
+		set
+		{
+			if (value && !finishedRace)
+			{
+				finishedRace = true;
+				FinishDistance = distanceTravelled;
+				if (OnFinishedRace != null) OnFinishedRace(this);
+			}
+			finishedRace = value;
+		}
 	}
 
 	/// <summary>
 	/// While set, the racer's path is recorded into historyCurrent.
 	/// </summary>
 	public bool RecordHistory { get; set; }
-	public RacerHistory historyCurrent;
+	public RacerHistory historyCurrent = new RacerHistory();
 	public RacerHistory historyBest;
+
+	private bool finishedRace;
+	// Checkpoint 0, the lap line, is due first: lap 0 is the run-up to its first crossing.
+	private int nextCheckPoint;
+	private int lapsStarted;
+	// Distance flown along the track since the start, read as FinishDistance at the finish.
+	private float distanceTravelled;
 
 	void Awake()
 	{
 		cachedTransform = transform;
+		engine = new Engine(this);
+		// Found at once, since controls may read it before the first physics step.
+		trackPointInfo = Track.Instance.FindNearestTrackPoint(cachedTransform.position);
+		// The fixed camera target needs its racer before any camera path makes it follow.
+		if (fixedCameraTarget != null)
+		{
+			fixedCameraTarget.SetRacer(this);
+		}
 	}
 
 	/// <summary>
-	/// Called by a CheckPoint trigger the racer passes; raises OnCheckPoint.
+	/// By now the spawner has placed the racer and set its vehicle and config.
+	/// </summary>
+	void Start()
+	{
+		engine.ReloadConfig();
+		trackPointInfo = Track.Instance.FindNearestTrackPoint(cachedTransform.position);
+	}
+
+	/// <summary>
+	/// One physics step: the nearest track point, the mixed control inputs, then the engine.
+	/// </summary>
+	void FixedUpdate()
+	{
+		Track track = Track.Instance;
+		TrackPointInfo point = track.FindNearestTrackPoint(cachedTransform.position);
+		// Wrapped into half a lap either way, so crossing the line adds a small step.
+		float delta = point.distance - trackPointInfo.distance;
+		delta = delta > track.trackLength * 0.5f ? delta - track.trackLength : delta < -track.trackLength * 0.5f ? delta + track.trackLength : delta;
+		distanceTravelled += delta;
+		trackPointInfo = point;
+
+		float steer = 0f;
+		float thrust = 0f;
+		foreach (BaseControls c in controlInputs)
+		{
+			Vector2 input = c.InputData;
+			steer += input.x;
+			thrust += input.y;
+		}
+		engine.SetInput(Mathf.Clamp(thrust, -1, 1), Mathf.Clamp(steer, -1, 1));
+		engine.Update(trackPointInfo, Time.deltaTime);
+
+		if (RecordHistory)
+		{
+			historyCurrent.Record(Time.time, cachedTransform.position, cachedTransform.rotation);
+		}
+	}
+
+	/// <summary>
+	/// Called by a CheckPoint trigger the racer passes; raises OnCheckPoint. Only the checkpoint
+	/// due next counts; crossing checkpoint 0 in turn also raises OnLapComplete.
 	/// </summary>
 	public void PassCheckPoint(CheckPoint cp)
 	{
-		throw new NotImplementedException();
+		if (cp.id != nextCheckPoint)
+		{
+			return;
+		}
+
+		nextCheckPoint = (cp.id + 1) % Track.Instance.checkPoints.Count;
+
+		if (OnCheckPoint != null) OnCheckPoint(this, cp);
+
+		if (cp.id == 0)
+		{
+			lapsStarted++;
+			if (OnLapComplete != null) OnLapComplete(this, lapsStarted);
+			// Each lap is recorded afresh, so a copy taken at the line holds the lap just flown.
+			historyCurrent = new RacerHistory();
+		}
 	}
 
 	public void RegisterInput(PlayerControls c)
 	{
-		throw new NotImplementedException();
+		if (!controlInputs.Contains(c))
+		{
+			controlInputs.Add(c);
+		}
 	}
 
 	public void DeregisterInput(PlayerControls c)
 	{
-		throw new NotImplementedException();
+		controlInputs.Remove(c);
 	}
 
 	/// <summary>
@@ -104,7 +186,10 @@ public class Racer : MonoBehaviour
 	/// </summary>
 	public void ActivateAbility()
 	{
-		throw new NotImplementedException();
+		if (config.HasPowerup)
+		{
+			config.GetPowerupAbility().Activate(this, null);
+		}
 	}
 
 	public void NotifiyAbilityUsed(Ability a)
@@ -112,9 +197,14 @@ public class Racer : MonoBehaviour
 		throw new NotImplementedException();
 	}
 
+	/// <summary>
+	/// The racer loses the fraction stunPower of its speed and engine power.
+	/// </summary>
 	public void ApplyStun(float stunPower)
 	{
-		throw new NotImplementedException();
+		engine.stunPower = stunPower;
+		engine.enginePower *= 1f - stunPower;
+		rigidbody.velocity *= 1f - stunPower;
 	}
 
 	public void Collect(Collectable c)

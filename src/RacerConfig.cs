@@ -10,23 +10,26 @@ public class RacerConfig
 	public bool hasSpeedUpgrade;
 	public bool hasBoostlUpgrade;
 
+	// The power-up slot: one ability at a time, null when empty.
+	private Ability powerup;
+
 	public bool HasPowerup
 	{
-		get { throw new NotImplementedException(); }
+		get { return powerup != null; }
 	}
 
 	public Ability GetPowerupAbility()
 	{
-		throw new NotImplementedException();
+		return powerup;
 	}
 
 	public void SetPowerupAbility(AbilityConfig cfg)
 	{
-		throw new NotImplementedException();
+		powerup = new Ability(cfg);
 	}
 
 	public void ClearPowerupAbility()
 	{
-		throw new NotImplementedException();
+		powerup = null;
 	}
 }

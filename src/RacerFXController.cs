@@ -6,26 +6,44 @@ using UnityEngine;
 /// </summary>
 public class RacerFXController : MonoBehaviour
 {
+	/// <summary>
+	/// The boost trails; they emit only while a boost runs.
+	/// </summary>
+	public ParticleSystem[] boostParticles = new ParticleSystem[0];
+
+	private Color boostColor = Color.white;
+
 	public void ShowBoost()
 	{
-		throw new NotImplementedException();
+		foreach (ParticleSystem p in boostParticles)
+		{
+			p.enableEmission = true;
+			p.Play();
+		}
 	}
 
 	public void HideBoost()
 	{
-		throw new NotImplementedException();
+		foreach (ParticleSystem p in boostParticles)
+		{
+			p.enableEmission = false;
+		}
 	}
 
 	public void SetBoostColor(Color c)
 	{
-		throw new NotImplementedException();
+		boostColor = c;
+		SetBoostTime(0f);
 	}
 
 	/// <summary>
-	/// Progress through the whole boost, 0 to 1.
+	/// Progress through the whole boost, 0 to 1. The trails fade out as the boost runs down.
 	/// </summary>
 	public void SetBoostTime(float normal)
 	{
-		throw new NotImplementedException();
+		foreach (ParticleSystem p in boostParticles)
+		{
+			p.startColor = new Color(boostColor.r, boostColor.g, boostColor.b, boostColor.a * (1f - normal));
+		}
 	}
 }

@@ -2,33 +2,29 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A solid arc the racers hover over.
+/// A solid tube the racers hover over, outside it: the normal points away from the centre line.
 /// </summary>
 [Serializable]
 public class SoidArc : TrackSurface
 {
 	public override bool IsSolid
 	{
-		get { throw new NotImplementedException(); }
-	}
-
-	public override float GetSize(float time)
-	{
-		throw new NotImplementedException();
-	}
-
-	public override Vector3 GetUpVector(float t)
-	{
-		throw new NotImplementedException();
+		get { return true; }
 	}
 
 	public override SurfaceInfo GetSurfaceInto(TrackPointInfo point, Vector3 position, float hoverHeight)
 	{
-		throw new NotImplementedException();
+		SurfaceInfo info = new SurfaceInfo();
+		float length;
+		info.normal = GetRadial(point, position, out length);
+		info.distance = length - GetSize(point.time);
+		return info;
 	}
 
 	public override VectorTransform GetTransformInfo(float rotation, float time, Transform controlPoint, bool surfacePoint)
 	{
-		throw new NotImplementedException();
+		Vector3 centre, forward, up, normal;
+		GetFrame(rotation, time, controlPoint, out centre, out forward, out up, out normal);
+		return MakeTransform(surfacePoint ? centre + normal * GetSize(time) : centre, forward, normal);
 	}
 }

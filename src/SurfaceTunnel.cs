@@ -2,33 +2,32 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A tunnel the racers drive round inside.
+/// A tunnel the racers drive round inside: the normal points in to the centre line, so rotation 0
+/// is the floor.
 /// </summary>
 [Serializable]
 public class SurfaceTunnel : TrackSurface
 {
 	public override bool IsSolid
 	{
-		get { throw new NotImplementedException(); }
-	}
-
-	public override float GetSize(float time)
-	{
-		throw new NotImplementedException();
-	}
-
-	public override Vector3 GetUpVector(float t)
-	{
-		throw new NotImplementedException();
+		get { return true; }
 	}
 
 	public override SurfaceInfo GetSurfaceInto(TrackPointInfo point, Vector3 position, float hoverHeight)
 	{
-		throw new NotImplementedException();
+		SurfaceInfo info = new SurfaceInfo();
+		float length;
+		Vector3 radial = GetRadial(point, position, out length);
+		// On the centre line the floor is below, so the normal is the point's up.
+		info.normal = length > 1e-5f ? -radial : radial;
+		info.distance = GetSize(point.time) - length;
+		return info;
 	}
 
 	public override VectorTransform GetTransformInfo(float rotation, float time, Transform controlPoint, bool surfacePoint)
 	{
-		throw new NotImplementedException();
+		Vector3 centre, forward, up, normal;
+		GetFrame(rotation, time, controlPoint, out centre, out forward, out up, out normal);
+		return MakeTransform(surfacePoint ? centre - normal * GetSize(time) : centre, forward, normal);
 	}
 }

@@ -33,10 +33,13 @@ public class TrackPointInfo
 	}
 
 	/// <summary>
-	/// The rotation of normal around the track as a fraction of a turn, 0..1.
+	/// The rotation of normal around the track as a fraction of a turn, 0..1: up gives 0 and right
+	/// 0.25, the inverse of TrackControlPoint.GetNormalAtRotation.
 	/// </summary>
 	public float GetRotation(Vector3 normal)
 	{
-		throw new NotImplementedException();
+		Quaternion frame = Quaternion.LookRotation(forward, up);
+		float angle = Mathf.Atan2(Vector3.Dot(normal, frame * Vector3.right), Vector3.Dot(normal, frame * Vector3.up));
+		return MathUtility.FractPart(angle / (2 * Mathf.PI));
 	}
 }

@@ -19,11 +19,15 @@ public class VehicleStats
 		public Color fxColor;
 
 		/// <summary>
-		/// This level with delta added.
+		/// This level with delta's numbers added; the effect colour stays this level's.
 		/// </summary>
 		public BoostLevel Upgrade(BoostLevel delta)
 		{
-			throw new NotImplementedException();
+			BoostLevel result = this;
+			result.duration += delta.duration;
+			result.speed += delta.speed;
+			result.hoverForceFactor += delta.hoverForceFactor;
+			return result;
 		}
 	}
 

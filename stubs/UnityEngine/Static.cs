@@ -217,11 +217,39 @@ namespace UnityEngine
 		public float deltaTime { get { return delta; } }
 	}
 
+	public struct Touch
+	{
+		readonly Vector2 point;
+
+		// Host-only: made by Input.SetTouches.
+		internal Touch(Vector2 position)
+		{
+			point = position;
+		}
+
+		// Screen pixels from the bottom left.
+		public Vector2 position { get { return point; } }
+	}
+
 	// The device has no sensors until a test sets them with the host-only setters below.
 	public static class Input
 	{
 		static readonly Gyroscope gyroscope = new Gyroscope();
 		static AccelerationEvent[] events = new AccelerationEvent[0];
+		static Vector2[] touches = new Vector2[0];
+
+		public static int touchCount { get { return touches.Length; } }
+
+		public static Touch GetTouch(int index)
+		{
+			return new Touch(touches[index]);
+		}
+
+		// Host-only: the fingers on the screen, in pixels, every frame until the next call.
+		public static void SetTouches(params Vector2[] positions)
+		{
+			touches = positions == null ? new Vector2[0] : (Vector2[])positions.Clone();
+		}
 
 		public static Gyroscope gyro { get { return gyroscope; } }
 
@@ -247,6 +275,7 @@ namespace UnityEngine
 			SetGyroscope(false, Vector3.zero);
 			gyroscope.enabled = false;
 			events = new AccelerationEvent[0];
+			touches = new Vector2[0];
 		}
 	}
 

@@ -1,0 +1,304 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Builds in code what the race scene and its assets would hold: a ring-shaped track (control
+/// points, surfaces, samples, checkpoints, waypoints, spawn points) and the racer prefabs.
+/// </summary>
+public static class SceneBuilder
+{
+	public const float RingRadius = 160f;
+	public const float TubeRadius = 12f;
+	public const int ControlPointCount = 8;
+	public const int SegmentsPerPoint = 24;
+	public const int CheckPointCount = 4;
+	public const int WaypointCount = 16;
+	public const int SpawnPointCount = 6;
+
+	/// <summary>
+	/// A clockwise ring (seen from above) round the origin: a solid tube the racers hover over,
+	/// checkpoint 0 at distance 0 as the lap line, and the spawn grid just behind it.
+	/// </summary>
+	public static Track BuildTrack()
+	{
+		// Built inactive, so Awake sees the serialized data as it would on scene load.
+		GameObject root = new GameObject("Track");
+		root.SetActive(false);
+		Track track = root.AddComponent<Track>();
+		// The grid stands just behind the lap line, so checkpoint 0 is the first one due.
+		track.spawnDistance = -15f;
+		track.spawnDistanceSpacing = 8f;
+		track.spawnHeight = 2f;
+
+		int n = ControlPointCount;
+		// Bezier handles of this length make each section a close fit to a circular arc.
+		float handle = 4f / 3f * (float)Math.Tan(Math.PI / (2 * n)) * RingRadius;
+		TrackControlPoint[] controlPoints = new TrackControlPoint[n];
+		for (int i = 0; i < n; i++)
+		{
+			float angle = 2 * Mathf.PI * i / n;
+			GameObject go = new GameObject(Track.CONTROL_POINT_NAME + i);
+			go.transform.parent = root.transform;
+			go.transform.position = new Vector3(Mathf.Sin(angle), 0, Mathf.Cos(angle)) * RingRadius;
+			go.transform.rotation = Quaternion.LookRotation(new Vector3(Mathf.Cos(angle), 0, -Mathf.Sin(angle)), Vector3.up);
+			TrackControlPoint controlPoint = go.AddComponent<TrackControlPoint>();
+			controlPoint.track = track;
+			controlPoint.index = i;
+			controlPoint.inTangent = handle;
+			controlPoint.outTangent = handle;
+			controlPoints[i] = controlPoint;
+		}
+		track.controlPoints = controlPoints;
+
+		List<TrackPointInfo> points = new List<TrackPointInfo>();
+		for (int i = 0; i < n; i++)
+		{
+			TrackControlPoint controlPoint = controlPoints[i];
+			controlPoint.next = track.GetNextControlPoint(controlPoint);
+			controlPoint.previous = track.GetPreviousControlPoint(controlPoint);
+			controlPoint.surfaceType = SurfaceType.Solid;
+			controlPoint.solidSurface = MakeSurface(controlPoint.transform, controlPoint.next.transform, controlPoint.outTangent, controlPoint.next.inTangent);
+			controlPoint.surface = controlPoint.solidSurface;
+			Sample(controlPoint, points);
+		}
+		track.points = points.ToArray();
+
+		// The cache closes the loop: its last entry is the first sample again, one lap along.
+		Vector3[] line = new Vector3[points.Count + 1];
+		for (int i = 0; i < points.Count; i++)
+		{
+			line[i] = points[i].position;
+		}
+		line[points.Count] = points[0].position;
+		track.pointDistanceCache = new PolyLine(line);
+		track.trackLength = track.pointDistanceCache.GetDistanceAtIndex(points.Count);
+
+		root.SetActive(true);
+
+		AddCheckPoints(track);
+		AddWaypoints(track);
+		AddSpawnPoints(track);
+		AddCameraPaths(track);
+		return track;
+	}
+
+	// The section from one control point to the next, in the first one's local space.
+	static SoidArc MakeSurface(Transform from, Transform to, float outTangent, float inTangent)
+	{
+		Quaternion toLocal = Quaternion.Inverse(from.rotation);
+		SurfaceCurve curve = new SurfaceCurve();
+		curve.start = Vector3.zero;
+		curve.startTangent = Vector3.forward * outTangent;
+		curve.end = toLocal * (to.position - from.position);
+		curve.endTangent = curve.end - toLocal * to.forward * inTangent;
+		curve.startUp = Vector3.up;
+		curve.endUp = toLocal * to.up;
+
+		SoidArc surface = new SoidArc();
+		surface.curve = curve;
+		surface.size = Constant(TubeRadius);
+		surface.hoverFactor = Constant(1f);
+		surface.rotationFactor = Constant(1f);
+		surface.steerFactor = Constant(1f);
+		return surface;
+	}
+
+	// The control point's samples, evenly spaced in time, with distances running on from the last.
+	static void Sample(TrackControlPoint controlPoint, List<TrackPointInfo> points)
+	{
+		Transform t = controlPoint.transform;
+		TrackSurface surface = controlPoint.Surface;
+		controlPoint.segmentPoints = new TrackPointInfo[SegmentsPerPoint];
+		for (int s = 0; s < SegmentsPerPoint; s++)
+		{
+			float time = (float)s / SegmentsPerPoint;
+			Vector3 position = t.TransformPoint(surface.curve.Position(time));
+			float distance = points.Count == 0 ? 0 : points[points.Count - 1].distance + Vector3.Distance(points[points.Count - 1].position, position);
+			TrackPointInfo point = new TrackPointInfo(controlPoint.index, s, time, distance, position,
+				t.TransformDirection(surface.curve.Direction(time)), t.TransformDirection(surface.GetUpVector(time)));
+			controlPoint.segmentPoints[s] = point;
+			points.Add(point);
+		}
+	}
+
+	// Box triggers across the track at even distances, in order; checkpoint 0 is the lap line.
+	static void AddCheckPoints(Track track)
+	{
+		track.checkPoints = new List<CheckPoint>();
+		for (int i = 0; i < CheckPointCount; i++)
+		{
+			VectorTransform pose = track.GetTransformAtDistance(track.trackLength * i / CheckPointCount, 0f);
+			GameObject go = new GameObject("Check Point " + i);
+			go.transform.parent = track.transform;
+			go.transform.position = pose.position;
+			go.transform.rotation = Quaternion.LookRotation(pose.forward, pose.up);
+			CheckPoint checkPoint = go.AddComponent<CheckPoint>();
+			checkPoint.id = i;
+			BoxCollider box = go.GetComponent<BoxCollider>();
+			box.size = track.checkPointSize;
+			box.isTrigger = true;
+			track.checkPoints.Add(checkPoint);
+		}
+	}
+
+	// The AI line weaves a little either side of the top of the tube.
+	static void AddWaypoints(Track track)
+	{
+		GameObject go = new GameObject("Waypoints");
+		go.transform.parent = track.transform;
+		WaypointController controller = go.AddComponent<WaypointController>();
+		controller.waypoints = new Waypoint[WaypointCount];
+		for (int i = 0; i < WaypointCount; i++)
+		{
+			Waypoint waypoint = new Waypoint();
+			waypoint.point = track.GetTrackPointAtDistance(track.trackLength * i / WaypointCount);
+			waypoint.rotation = MathUtility.FractPart(0.08f * Mathf.Sin(4 * Mathf.PI * i / WaypointCount));
+			waypoint.rotationError = 0.02f;
+			controller.waypoints[i] = waypoint;
+		}
+	}
+
+	// A grid of two columns either side of spawnAngle, rows spawnDistanceSpacing apart back from
+	// spawnDistance, spawnHeight above the surface.
+	static void AddSpawnPoints(Track track)
+	{
+		track.spawnPoints = new List<VectorTransform>();
+		for (int i = 0; i < SpawnPointCount; i++)
+		{
+			float side = i % 2 == 0 ? -0.5f : 0.5f;
+			VectorTransform pose = track.GetTransformAtDistance(track.spawnDistance - (i / 2) * track.spawnDistanceSpacing, track.spawnAngle + side * track.spawnAngleSpacing, true);
+			pose.position += pose.up * track.spawnHeight;
+			track.spawnPoints.Add(pose);
+		}
+	}
+
+	// Paths for the fixed cameras after the race, each beside the track half a lap apart. They
+	// stay inactive until a racer's fixed camera target follows one.
+	static void AddCameraPaths(Track track)
+	{
+		track.postRacePaths = new List<FixedCameraPath>();
+		for (int i = 0; i < 2; i++)
+		{
+			VectorTransform pose = track.GetTransformAtDistance(track.trackLength * (i + 0.5f) / 2, 0f);
+			GameObject go = new GameObject("Camera Path " + i);
+			go.SetActive(false);
+			go.transform.parent = track.transform;
+			go.transform.position = pose.position;
+			FixedCameraPath path = go.AddComponent<FixedCameraPath>();
+			go.GetComponent<SphereCollider>().radius = 30f;
+			path.curve = new PolyCurve();
+			path.tension = 0.5f;
+			path.subdivisionAngle = 5f;
+			Vector3 side = Vector3.Cross(pose.up, pose.forward) * 35f;
+			path.controlPoints = new List<Vector3> { side + pose.up * 25f - pose.forward * 40f, side + pose.up * 30f, side + pose.up * 25f + pose.forward * 40f };
+			path.UpdatePath();
+			track.postRacePaths.Add(path);
+		}
+	}
+
+	/// <summary>
+	/// A racer prefab, kept inactive as a prefab asset is: the pool's Spawn (or Instantiate and
+	/// SetActive) makes a live racer of it. The player's racer takes its input from the scene's
+	/// DeviceControls (BuildDeviceControls); an AI racer carries AIControls, which needs a
+	/// RaceController when it wakes.
+	/// </summary>
+	public static GameObject BuildRacerPrefab(bool player)
+	{
+		GameObject go = new GameObject(player ? "Player Racer" : "AI Racer");
+		go.SetActive(false);
+		// The engine made in the racer's Awake reads the rigidbody, so it comes first.
+		go.AddComponent<Rigidbody>();
+		go.AddComponent<SphereCollider>().radius = 1.5f;
+		Racer racer = player ? go.AddComponent<PlayerRacer>() : go.AddComponent<Racer>();
+		racer.isPlayer = player;
+		racer.hoverHeight = 2f;
+		racer.alignmentSmoothing = 5f;
+		// A spring of 15 per metre toward the hover height, firmer close to the surface.
+		racer.hoverPowerCurve = new AnimationCurve(new Keyframe(0f, 30f, -15f, -15f), new Keyframe(2f, 0f, -15f, -15f), new Keyframe(6f, -60f, -15f, 0f));
+		racer.hoverDampingCurve = Constant(6f);
+		// Steering and thrust fade as the racer leaves the surface.
+		racer.steerAltitudeCurve = Linear(4f, 1f, 20f, 0.2f);
+		racer.thrustAltitudeCurve = Linear(4f, 1f, 20f, 0.5f);
+		racer.fxController = go.AddComponent<RacerFXController>();
+		racer.audioController = go.AddComponent<RacerAudioController>();
+		if (!player)
+		{
+			go.AddComponent<AIControls>();
+		}
+
+		GameObject model = new GameObject("Model");
+		model.transform.parent = go.transform;
+		racer.modelController = model.AddComponent<VehicleModelController>();
+		racer.modelController.vehicle = BuildVehicle();
+
+		GameObject coins = new GameObject("Coin Collider");
+		coins.transform.parent = go.transform;
+		racer.coinCollider = coins.AddComponent<SphereCollider>();
+		racer.coinCollider.radius = 2f;
+		racer.coinCollider.isTrigger = true;
+
+		GameObject cameraTarget = new GameObject("Camera Target");
+		cameraTarget.transform.parent = go.transform;
+		racer.fixedCameraTarget = cameraTarget.AddComponent<FixedCameraTarget>();
+		return go;
+	}
+
+	/// <summary>
+	/// A plane asset with its handling and boost stats; its upgrades add nothing.
+	/// </summary>
+	public static Vehicle BuildVehicle()
+	{
+		Vehicle vehicle = new Vehicle();
+		vehicle.name = "Plane";
+		vehicle.id = "plane";
+		vehicle.vehicleName = "Plane";
+		VehicleStats stats = new VehicleStats();
+		stats.linearDrag = 0.02f;
+		stats.lateralDrag = 0.5f;
+		stats.gravityStrength = 30f;
+		stats.enginePower = 45f;
+		stats.accelerationPower = 20f;
+		stats.decelerationPower = 10f;
+		stats.hoverStrength = 1f;
+		stats.turnSpeed = 150f;
+		stats.boostLevel1 = Boost(1.5f, 15f);
+		stats.boostLevel2 = Boost(2f, 25f);
+		stats.boostLevel3 = Boost(2.5f, 35f);
+		vehicle.defaultStats = stats;
+		vehicle.upgradeHandlingStats = new VehicleStats();
+		vehicle.upgradeAccelerationStats = new VehicleStats();
+		vehicle.upgradeSpeedStats = new VehicleStats();
+		vehicle.upgradeBoostStats = new VehicleStats();
+		return vehicle;
+	}
+
+	/// <summary>
+	/// The player's controls as the race HUD holds them; they wake inactive until the race starts.
+	/// </summary>
+	public static DeviceControls BuildDeviceControls()
+	{
+		return new GameObject("Device Controls").AddComponent<DeviceControls>();
+	}
+
+	static VehicleStats.BoostLevel Boost(float duration, float speed)
+	{
+		VehicleStats.BoostLevel boost = new VehicleStats.BoostLevel();
+		boost.duration = duration;
+		boost.speed = speed;
+		boost.hoverForceFactor = 1f;
+		boost.fxColor = Color.white;
+		return boost;
+	}
+
+	static AnimationCurve Linear(float fromTime, float fromValue, float toTime, float toValue)
+	{
+		float slope = (toValue - fromValue) / (toTime - fromTime);
+		return new AnimationCurve(new Keyframe(0f, fromValue), new Keyframe(fromTime, fromValue, 0f, slope), new Keyframe(toTime, toValue, slope, 0f));
+	}
+
+	static AnimationCurve Constant(float value)
+	{
+		return new AnimationCurve(new Keyframe(0f, value), new Keyframe(1f, value));
+	}
+}

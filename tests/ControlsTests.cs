@@ -1,0 +1,122 @@
+using UnityEngine;
+
+// Job 5: tap, tilt and advanced controls fly the player's plane; pause and menus block input.
+public class ControlsTests
+{
+	public ControlsTests()
+	{
+		Host.Reset();
+		ControlManager.isAdvancedControls = false;
+	}
+
+	// The player's plane on the grid and its device controls, enabled as race start does.
+	static DeviceControls StartPlayer(out Racer player, out RaceController rc)
+	{
+		player = RacerTests.StartScene(true, out rc);
+		DeviceControls controls = SceneBuilder.BuildDeviceControls();
+		// Auto-thrust: the constant thrust drives the plane unless advanced controls are on.
+		controls.constThrust = 1f;
+		controls.enabled = true;
+		controls.gameObject.SetActive(true);
+		return controls;
+	}
+
+	// Turns of the plane round the tube since from, the shorter way.
+	static float Turned(Racer player, float from)
+	{
+		float d = player.engine.rotationNormal - from;
+		return d > 0.5f ? d - 1 : d < -0.5f ? d + 1 : d;
+	}
+
+	[Fact]
+	public void TapAndTiltSteerThePlaneRoundTheTube()
+	{
+		Input.SetGyroscope(true, Vector3.zero);
+		new GameObject("Tilt").AddComponent<TiltController>();
+		Racer player;
+		RaceController rc;
+		DeviceControls controls = StartPlayer(out player, out rc);
+		Host.Run(3f);
+		Assert.InRange(player.CurrentSpeed, 15f, 60f);
+
+		// A finger on the right half steers right, round the tube one way.
+		float start = player.engine.rotationNormal;
+		Input.SetTouches(new Vector2(Screen.width * 0.8f, 300));
+		Host.Run(1f);
+		Assert.Equal(1f, controls.inputSteer);
+		float right = Turned(player, start);
+		Assert.InRange(right, 0.05f, 0.5f);
+
+		// Tilting the other way steers back.
+		Input.SetTouches();
+		TiltController.enabled = true;
+		Input.SetGyroscope(true, new Vector3(0.8f, 0, 0));
+		start = player.engine.rotationNormal;
+		Host.Run(1f);
+		Assert.InRange(controls.inputSteer, -0.81f, -0.7f);
+		Assert.InRange(Turned(player, start), -0.5f, -0.05f);
+
+		// Round the tube and along it, the plane keeps near its hover height.
+		Assert.InRange(player.engine.surfaceInfo.distance, 0.5f, player.hoverHeight * 2);
+		Assert.InRange(player.CurrentSpeed, 30f, 60f);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void AdvancedControlsTurnAutoThrustOff()
+	{
+		ControlManager.isAdvancedControls = true;
+		Racer player;
+		RaceController rc;
+		DeviceControls controls = StartPlayer(out player, out rc);
+		Host.Run(2f);
+		Assert.Equal(0f, controls.InputData.y);
+		Assert.InRange(player.CurrentSpeed, 0f, 1f);
+
+		// Thrust now comes from the screen: held on, the plane flies.
+		Input.SetTouches(new Vector2(Screen.width * 0.5f, 300));
+		Host.Run(2f);
+		Assert.Equal(1f, controls.InputData.y);
+		Assert.InRange(player.CurrentSpeed, 10f, 60f);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void InputIsIgnoredWhilePausedAndWhileBlocked()
+	{
+		Racer player;
+		RaceController rc;
+		DeviceControls controls = StartPlayer(out player, out rc);
+		Input.SetTouches(new Vector2(10, 300));
+		Host.Step(0.1f);
+		Assert.Equal(-1f, controls.inputSteer);
+
+		// Paused frames keep the last input.
+		rc.PauseRace();
+		Assert.True(rc.IsPaused);
+		Input.SetTouches(new Vector2(Screen.width - 10, 300));
+		Host.Step(0.1f);
+		Assert.Equal(-1f, controls.inputSteer);
+		rc.IsPaused = false;
+		Host.Step(0.1f);
+		Assert.Equal(1f, controls.inputSteer);
+
+		// Blocks pair with releases: input returns only after the last release.
+		ControlManager.BlockInput();
+		ControlManager.BlockInput();
+		Input.SetTouches(new Vector2(10, 300));
+		Host.Step(0.1f);
+		ControlManager.ReleaseInput();
+		Host.Step(0.1f);
+		Assert.Equal(1f, controls.inputSteer);
+		ControlManager.ReleaseInput();
+		Host.Step(0.1f);
+		Assert.Equal(-1f, controls.inputSteer);
+
+		// Outside racing there is nothing to pause.
+		rc.state = RaceControllerState.Countdown;
+		rc.PauseRace();
+		Assert.False(rc.IsPaused);
+		Assert.Empty(Host.Exceptions);
+	}
+}
