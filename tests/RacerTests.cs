@@ -37,8 +37,7 @@ public class RacerTests
 		Racer.OnLapComplete += onLap;
 		try
 		{
-			// The grid is past the line: checkpoints 1 to 3 come before the first crossing of 0 and
-			// do not count.
+			// The grid is just behind the line: checkpoint 0 is the first one due.
 			Host.Run(1f);
 			float minHeight = float.MaxValue, maxHeight = 0f;
 			for (int i = 0; i < 60 * 120 && laps.Count < 2; i++)

@@ -74,10 +74,11 @@ namespace UnityEngine
 		}
 
 		// A fresh start: destroys every object (OnDestroy runs) and clears time, player prefs (also the saved
-		// file), shader globals, input, the layer matrix and the host's logs.
+		// file), shader globals, input, the layer matrix and the host's logs; Random starts from one seed, so runs repeat.
 		public static void Reset()
 		{
 			Restart();
+			Random.InitState(0);
 			if (File.Exists(PlayerPrefs.FilePath)) File.Delete(PlayerPrefs.FilePath);
 		}
 
