@@ -2,54 +2,58 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Does the host's part: builds the race scene, spawns one AI racer on the grid and steps frames
-/// until it has flown two laps (or two minutes pass), printing each lap line it crosses.
+/// Does the host's part: builds the settings asset, then for each event of the league picks it as
+/// the game does and loads its race scene, with the player's plane on autopilot (AI controls drive
+/// it), and steps frames until the race ends. Laps, positions, the result, stars and coins are
+/// printed after each.
 /// </summary>
 public static class Program
 {
 	public static void Main()
 	{
 		Host.LogToConsole = false;
-		Track track = SceneBuilder.BuildTrack();
-		Console.WriteLine("Track: " + track.controlPoints.Length + " control points, " + track.checkPoints.Count + " checkpoints, " + track.trackLength.ToString("0") + " m a lap");
+		GameSettings settings = SceneBuilder.BuildSettings();
+		Console.WriteLine("League " + settings.leagues[0].id + ": " + settings.leagues[0].events.Count + " events, " + settings.vehicleClasses[0].vehicles.Length + " planes, " + settings.coinPacks.Count + " coin pack");
 
-		RaceController raceController = new GameObject("Race Controller").AddComponent<RaceController>();
-		raceController.currentEvent = new ClassicRaceEvent();
-		raceController.state = RaceControllerState.Racing;
-
-		GameObject racerObject = (GameObject)UnityEngine.Object.Instantiate(SceneBuilder.BuildRacerPrefab(false));
-		VectorTransform spawn = track.spawnPoints[0];
-		racerObject.transform.position = spawn.position;
-		racerObject.transform.rotation = Quaternion.LookRotation(spawn.forward, spawn.up);
-		racerObject.SetActive(true);
-		Racer racer = racerObject.GetComponent<Racer>();
-		raceController.racers.Add(racer);
-
-		// The line is crossed once leaving the grid, then once per lap flown.
-		int crossings = 0;
-		float lapStart = 0f;
-		Racer.OnLapComplete += (r, lap) =>
+		// The player's plane is driven by AI controls as soon as it is spawned.
+		RaceController.OnPlayerSpawned += racer => racer.gameObject.AddComponent<AIControls>();
+		foreach (AbstractEvent e in settings.leagues[0].events)
 		{
-			if (r != racer)
+			PlayState.current.SetActiveEvent(e);
+			TitleUI.LoadEvent();
+			Host.LoadScene();
+			RaceController rc = SceneBuilder.BuildRaceScene();
+			while (rc.state != RaceControllerState.Finished && Time.time < 600f)
 			{
-				return;
+				Host.Step(1f / 60f);
 			}
-			if (crossings > 0)
-			{
-				Console.WriteLine("Lap " + crossings + ": " + (Time.time - lapStart).ToString("0.00") + " s");
-			}
-			crossings++;
-			lapStart = Time.time;
-		};
+			Print(rc);
+		}
+		Console.WriteLine("Stars: " + ProfileManager.GetStarTotal() + " of " + ProfileManager.GetStarMax() + ", coins: " + ProfileManager.GetSoftCurrency());
+		foreach (Exception ex in Host.Exceptions)
+		{
+			Console.WriteLine(ex);
+		}
+	}
 
-		while (crossings < 3 && Time.time < 120f)
+	static void Print(RaceController rc)
+	{
+		AbstractEvent e = rc.currentEvent;
+		Console.WriteLine();
+		Console.WriteLine(e.EventType + " on " + e.track.name + ":");
+		foreach (Racer racer in rc.racers)
 		{
-			Host.Step(1f / 60f);
+			Console.WriteLine("  " + (racer.isPlayer ? "player" : racer.name) + ": lap " + racer.CurrentLap + (racer.PositionInRace > 0 ? ", position " + racer.PositionInRace : "") + (racer.FinishedRace ? ", finished after " + racer.FinishDistance.ToString("0") + " m" : ""));
 		}
-		Console.WriteLine(crossings < 3 ? "Time limit reached after " + Math.Max(crossings - 1, 0) + " laps" : "Two laps flown");
-		foreach (Exception e in Host.Exceptions)
+		if (e.EventType == RaceEventType.TimeTrial)
 		{
-			Console.WriteLine(e.Message);
+			Console.WriteLine("  best lap " + AbstractEvent.FormatTime(rc.raceState.bestLapTime));
 		}
+		if (e.EventType == RaceEventType.TimeExtension)
+		{
+			Console.WriteLine("  gates hit " + rc.raceState.timeGatesHit);
+		}
+		EventResult result = rc.currentResult;
+		Console.WriteLine("  result " + result.resultString + ", stars " + (int)Math.Round(result.normal * 3) + ", stored " + ProfileManager.GetEventResult(result.league, e) + ", played " + ProfileManager.isEventPlayed(result.league, e) + ", coins " + ProfileManager.GetSoftCurrency());
 	}
 }

@@ -3,10 +3,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Builds in code what the race scene and its assets would hold: a ring-shaped track (control
-/// points, surfaces, samples, checkpoints, waypoints, spawn points) and the racer prefabs.
+/// Builds in code what the race scene and its assets would hold: the settings asset, a ring-shaped
+/// track (control points, surfaces, samples, checkpoints, waypoints, spawn points), the racer
+/// prefabs and the race controller.
 /// </summary>
-public static class SceneBuilder
+public static partial class SceneBuilder
 {
 	public const float RingRadius = 160f;
 	public const float TubeRadius = 12f;
@@ -81,6 +82,138 @@ public static class SceneBuilder
 		AddSpawnPoints(track);
 		AddCameraPaths(track);
 		return track;
+	}
+
+	/// <summary>
+	/// The settings asset, held by a ServiceManager: one league with a classic race, a time trial
+	/// and a time extension run, two planes and one coin pack. The first plane is owned and active.
+	/// </summary>
+	public static GameSettings BuildSettings()
+	{
+		GameSettings settings = new GameSettings();
+		settings.fuelPerRace = 1;
+		settings.secondsPerFuel = 300f;
+		League league = new League();
+		league.id = "league1";
+		league.title = "LEAGUE_1";
+		league.isDefault = true;
+		ClassicRaceEvent classic = new ClassicRaceEvent();
+		classic.aiDifficulty = 0.9f;
+		TimeTrialEvent trial = new TimeTrialEvent();
+		trial.laps = 2;
+		trial.timeOneStar = 26f;
+		trial.timeTwoStar = 22f;
+		trial.timeThreeStar = 18f;
+		TimeExtensionEvent extension = new TimeExtensionEvent();
+		extension.startTime = 12f;
+		extension.timePerGate = 4f;
+		extension.distanceOneStar = 1000f;
+		extension.distanceTwoStar = 2000f;
+		extension.distanceThreeStar = 3000f;
+		extension.timeGatePrefab = BuildTimeGatePrefab();
+		league.events.Add(classic);
+		league.events.Add(trial);
+		league.events.Add(extension);
+		foreach (AbstractEvent e in league.events)
+		{
+			e.id = e.name = e.EventType.ToString();
+			e.leaderboardId = "leaderboard." + e.id;
+		}
+		settings.leagues.Add(league);
+
+		Vehicle first = BuildVehicle();
+		Vehicle second = BuildVehicle();
+		second.name = second.id = second.vehicleName = "Plane 2";
+		second.defaultStats.enginePower = 50f;
+		VehicleClass planes = new VehicleClass();
+		planes.vehicles = new Vehicle[] { first, second };
+		planes.defaultVehicle = first;
+		planes.unlocked = true;
+		settings.vehicleClasses.Add(planes);
+		foreach (Vehicle v in planes.vehicles)
+		{
+			v.maxFuel = 10;
+			v.price = new PricingTier();
+			v.price.value = v.price.defaultValue = v == first ? 0 : 2000;
+			v.refuelPrice = new PricingTier();
+			v.refuelPrice.value = 50;
+		}
+
+		StoreProduct pack = new StoreProduct();
+		pack.productId = "coins1";
+		pack.deviceProductId = pack.androidProductId = "store.coins1";
+		pack.isConsumable = true;
+		pack.softCurrency = 1000;
+		settings.storeItems.Add(pack);
+		settings.coinPacks.Add(pack);
+
+		// The services and the gate prefab (an asset) outlive scene loads.
+		GameObject services = new GameObject("Services");
+		services.AddComponent<ServiceManager>().settings = settings;
+		UnityEngine.Object.DontDestroyOnLoad(services);
+		UnityEngine.Object.DontDestroyOnLoad(extension.timeGatePrefab);
+		ProfileManager.UnlockVehicle(first);
+		PlayState.current.activeLeague = league;
+		PlayState.current.SetActiveVehicle(first);
+		return settings;
+	}
+
+	/// <summary>
+	/// The race scene of PlayState's active event: the track, the overlay the time gates flash, and
+	/// the race controller with the racer prefabs. Its first frame starts the race.
+	/// </summary>
+	public static RaceController BuildRaceScene()
+	{
+		Track track = BuildTrack();
+		PlayState.current.activeEvent.track = track;
+
+		GameObject overlay = new GameObject("Overlay");
+		overlay.SetActive(false);
+		overlay.AddComponent<MeshRenderer>();
+		OverlayController overlayController = overlay.AddComponent<OverlayController>();
+		overlayController.material = new Material((Shader)null);
+		overlayController.uiCamera = new GameObject("UI Camera").AddComponent<Camera>();
+		overlay.SetActive(true);
+
+		RaceController rc = new GameObject("Race Controller").AddComponent<RaceController>();
+		rc.playerPrefab = BuildRacerPrefab(true);
+		rc.aiPrefab = BuildRacerPrefab(false);
+		rc.preStartTime = 1f;
+		return rc;
+	}
+
+	/// <summary>
+	/// A gate round the track's centre line: the opening, hover height above the surface at the
+	/// gate's rotation, with a barrier either side. Each trigger passes the hit to the gate.
+	/// </summary>
+	public static GameObject BuildTimeGatePrefab()
+	{
+		GameObject go = new GameObject("Time Gate");
+		go.SetActive(false);
+		go.AddComponent<AudioSource>();
+		TimeGate gate = go.AddComponent<TimeGate>();
+		gate.overlayGradientHit = new Gradient();
+		gate.overlayGradientMiss = new Gradient();
+		GateTrigger(go, "Gate", "OnGateHit", 0f, 12f);
+		GateTrigger(go, "Barrier Left", "OnBarrierHit", -12f, 12f).AddComponent<Barrier>();
+		GateTrigger(go, "Barrier Right", "OnBarrierHit", 12f, 12f).AddComponent<Barrier>();
+		return go;
+	}
+
+	static GameObject GateTrigger(GameObject gate, string name, string handler, float side, float width)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = gate.transform;
+		go.transform.localPosition = new Vector3(side, TubeRadius + 2f, 0f);
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.size = new Vector3(width, 6f, 4f);
+		box.isTrigger = true;
+		TriggerEventPass pass = go.AddComponent<TriggerEventPass>();
+		pass.target = gate;
+		pass.triggerEnterHandler = handler;
+		pass.triggerExitHandler = "";
+		pass.triggerStayHandler = "";
+		return go;
 	}
 
 	// The section from one control point to the next, in the first one's local space.

@@ -28,8 +28,12 @@ public abstract class AbstractEvent : ScriptableObject {
 	public abstract int iconSpriteWidth { get; }
 	public abstract int iconSpriteHeight { get; }
 
+	/// <summary>
+	/// Laps to fly; 0 for an event not run over laps (a time extension run is endless), so no
+	/// lap is ever the final one.
+	/// </summary>
 	public virtual int LapCount {
-		get { throw new NotImplementedException(); }
+		get { return 0; }
 	}
 
 	public abstract void StartEvent();
