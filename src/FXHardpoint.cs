@@ -8,4 +8,6 @@ public class FXHardpoint : MonoBehaviour {
 	public enum ID {
 		AbilityTurbo,
 	}
+
+	public ID id;
 }

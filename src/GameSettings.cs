@@ -52,8 +52,28 @@ public class GameSettings : ScriptableObject
 		return ids;
 	}
 
+	/// <summary>
+	/// The power-ups a pad gives to a racer in one race position.
+	/// </summary>
+	[Serializable]
+	public class PositionAbilities
+	{
+		public List<AbilityConfig> abilities = new List<AbilityConfig>();
+	}
+
+	/// <summary>
+	/// Power-ups by race position: the first entry for the leader, the next for second place, and
+	/// the last entry for every place behind.
+	/// </summary>
+	public List<PositionAbilities> positionAbilities = new List<PositionAbilities>();
+
+	/// <summary>
+	/// The same lists serve every event. A position below 1 (a racer not yet placed) reads the
+	/// leader's list.
+	/// </summary>
 	public List<AbilityConfig> GetPositionAbilityList(int positionInRace, AbstractEvent e)
 	{
-		throw new NotImplementedException();
+		int index = Mathf.Clamp(positionInRace - 1, 0, positionAbilities.Count - 1);
+		return positionAbilities[index].abilities;
 	}
 }

@@ -23,11 +23,19 @@ public static class MathUtility
 	}
 
 	/// <summary>
-	/// Goes from from to to as t runs 0 to 1, shaped by mode.
+	/// Goes from from to to as t runs 0 to 1, shaped by mode; t is clamped to 0..1. Smooth eases in
+	/// and out: 0.25 gives 0.15625 of the way.
 	/// </summary>
 	public static float Interpolate(float from, float to, float t, InterpolationMode mode)
 	{
-		throw new NotImplementedException();
+		t = Mathf.Clamp01(t);
+		switch (mode)
+		{
+			case InterpolationMode.Smooth:
+				t = t * t * (3f - 2f * t);
+				break;
+		}
+		return from + (to - from) * t;
 	}
 
 	/// <summary>

@@ -12,6 +12,7 @@ public class Racer : MonoBehaviour
 	public static event Action<Racer, CheckPoint> OnCheckPoint;
 	public static event Action<Racer, int> OnLapComplete;
 	public static event Action<Racer> OnFinishedRace;
+	public static event Action<Racer, Collectable> OnCollect;
 
 	public bool isPlayer;
 
@@ -59,6 +60,10 @@ public class Racer : MonoBehaviour
 	public int CurrentLap { get; set; }
 	public int PositionInRace { get; set; }
 	public float FinishDistance { get; set; }
+	/// <summary>
+	/// Distance flown along the track since the start.
+	/// </summary>
+	public float DistanceTravelled { get { return distanceTravelled; } }
 
 	/// <summary>
 	/// Set true when the racer finishes, which raises OnFinishedRace.
@@ -91,6 +96,8 @@ public class Racer : MonoBehaviour
 	private int lapsStarted;
 	// Distance flown along the track since the start, read as FinishDistance at the finish.
 	private float distanceTravelled;
+	// The coin collider's own radius. A magnet widens it only for the frames it runs.
+	private float coinRadius;
 
 	void Awake()
 	{
@@ -98,6 +105,7 @@ public class Racer : MonoBehaviour
 		engine = new Engine(this);
 		// Found at once, since controls may read it before the first physics step.
 		trackPointInfo = Track.Instance.FindNearestTrackPoint(cachedTransform.position);
+		coinRadius = coinCollider.radius;
 		// The fixed camera target needs its racer before any camera path makes it follow.
 		if (fixedCameraTarget != null)
 		{
@@ -112,6 +120,15 @@ public class Racer : MonoBehaviour
 	{
 		engine.ReloadConfig();
 		trackPointInfo = Track.Instance.FindNearestTrackPoint(cachedTransform.position);
+	}
+
+	/// <summary>
+	/// The coin collider takes its own radius back each frame; a running magnet widens it again
+	/// after this.
+	/// </summary>
+	void Update()
+	{
+		coinCollider.radius = coinRadius;
 	}
 
 	/// <summary>
@@ -188,13 +205,23 @@ public class Racer : MonoBehaviour
 	{
 		if (config.HasPowerup)
 		{
-			config.GetPowerupAbility().Activate(this, null);
+			Ability ability = config.GetPowerupAbility();
+			if (ability.Activate(this, null))
+			{
+				NotifiyAbilityUsed(ability);
+			}
 		}
 	}
 
+	/// <summary>
+	/// An ability took effect on this racer, fired by it or given by a boost pad: its sound plays.
+	/// </summary>
 	public void NotifiyAbilityUsed(Ability a)
 	{
-		throw new NotImplementedException();
+		if (a.config.fxAudio != null)
+		{
+			audioController.boostSource.PlayOneShot(a.config.fxAudio);
+		}
 	}
 
 	/// <summary>
@@ -207,8 +234,11 @@ public class Racer : MonoBehaviour
 		rigidbody.velocity *= 1f - stunPower;
 	}
 
+	/// <summary>
+	/// Called by a pickup as the racer collects it; raises OnCollect.
+	/// </summary>
 	public void Collect(Collectable c)
 	{
-		throw new NotImplementedException();
+		if (OnCollect != null) OnCollect(this, c);
 	}
 }

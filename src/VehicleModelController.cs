@@ -8,16 +8,29 @@ public class VehicleModelController : MonoBehaviour
 {
 	public Vehicle vehicle;
 
+	/// <summary>
+	/// The component T on the first hardpoint below the model with the given ID, or null when the
+	/// model has none.
+	/// </summary>
 	public T GetHardpoint<T>(FXHardpoint.ID id) where T : Component
 	{
-		throw new NotImplementedException();
+		foreach (FXHardpoint hardpoint in GetComponentsInChildren<FXHardpoint>())
+		{
+			if (hardpoint.id == id)
+			{
+				return hardpoint.GetComponent<T>();
+			}
+		}
+		return null;
 	}
 
 	/// <summary>
-	/// Sets the model up for the hangar carousel, right after it is made.
+	/// Sets the model up for the hangar carousel, right after it is made: it gets the hangar
+	/// behaviour the carousel reads.
 	/// </summary>
 	public void SetHangerContext()
 	{
-		throw new NotImplementedException();
+		if (GetComponent<VehicleHangerController>() == null)
+			gameObject.AddComponent<VehicleHangerController>();
 	}
 }
