@@ -1,16 +1,15 @@
-using System;
 using UnityEngine;
 
 /// <summary>
 /// A panel of the race HUD. HUDController finds every BaseHUD below it and shows each by event
-/// type.
+/// type. Show and Hide tween the panel with the TweenToggle on the same object.
 /// </summary>
 public class BaseHUD : MonoBehaviour {
 	public virtual void Show() {
-		throw new NotImplementedException();
+		GetComponent<TweenToggle>().Show(false);
 	}
 
 	public virtual void Hide() {
-		throw new NotImplementedException();
+		GetComponent<TweenToggle>().Hide(false);
 	}
 }

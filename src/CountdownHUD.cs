@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -7,7 +6,20 @@ using UnityEngine;
 /// coroutine.
 /// </summary>
 public class CountdownHUD : BaseHUD {
+	public ControlLabel label;
+	public int seconds = 3;
+
+	/// <summary>
+	/// Counts down a second per number, then shows the take-off call and hides while the race
+	/// starts. The caller waits on it, so the race starts seconds after it began.
+	/// </summary>
 	public IEnumerator StartCountdown() {
-		throw new NotImplementedException();
+		Show();
+		for (int i = seconds; i > 0; i--) {
+			label.text = i.ToString();
+			yield return new WaitForSeconds(1f);
+		}
+		label.text = LanguageKeys.TakeOff;
+		Hide();
 	}
 }

@@ -5,4 +5,12 @@ using UnityEngine;
 /// </summary>
 public class SpeedHUD : BaseHUD
 {
+	public ControlLabel speed;
+
+	void Update()
+	{
+		Racer player = RaceController.Instance != null ? RaceController.Instance.Player : null;
+		if (player != null)
+			speed.text = Mathf.RoundToInt(player.CurrentSpeed).ToString();
+	}
 }
