@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -6,11 +5,30 @@ using UnityEngine;
 /// press.
 /// </summary>
 public class LeagueSelectUIController : MonoBehaviour {
+	public LeagueList list;
+	public StarCount starCount;
+
+	/// <summary>
+	/// The focused league becomes the active one, and the list and stars show it.
+	/// </summary>
 	public void OnChange(League league) {
-		throw new NotImplementedException();
+		PlayState.current.activeLeague = league;
+		list.Refresh();
+		starCount.Refresh();
 	}
 
+	/// <summary>
+	/// An unlocked league is saved as current and its map opens; a locked one is refused.
+	/// </summary>
 	public void Select() {
-		throw new NotImplementedException();
+		League league = list.selected.league;
+
+		if (!ProfileManager.isLeagueUnlocked(league)) {
+			AudioManager.Instance.PlaySoundGroup(AudioManager.SoundGroup.ui_deny);
+			return;
+		}
+
+		ProfileManager.SetCurrentLeague(league);
+		TitleUI.LeagueMap();
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -9,23 +8,67 @@ public class PlaneSelectController : MonoBehaviour
 {
 	public bool blockInput;
 
+	/// <summary>
+	/// The root panel shows first; skins and upgrade open from it and Back returns to it.
+	/// </summary>
+	public GameObject rootPanel;
+	public GameObject skinsPanel;
+	public GameObject upgradePanel;
+
+	/// <summary>
+	/// The select panel (the skins panel) follows the carousel as it turns.
+	/// </summary>
+	void Start()
+	{
+		PlanePanelSelect select = skinsPanel.GetComponent<PlanePanelSelect>();
+		select.carrossel.onChange += select.Refresh;
+	}
+
+	void OnMenuOpen()
+	{
+		ShowPanel(rootPanel);
+	}
+
 	public void Skins()
 	{
-		throw new NotImplementedException();
+		ShowPanel(skinsPanel);
 	}
 
 	public void Upgrade()
 	{
-		throw new NotImplementedException();
+		ShowPanel(upgradePanel);
 	}
 
+	/// <summary>
+	/// From a sub-panel back to the root panel; from the root panel out of plane select.
+	/// </summary>
 	public void Back()
 	{
-		throw new NotImplementedException();
+		if (rootPanel.activeSelf)
+		{
+			TitleUI.Back();
+		}
+		else
+		{
+			ShowPanel(rootPanel);
+		}
 	}
 
+	/// <summary>
+	/// The stat panels drop any previewed values.
+	/// </summary>
 	public void ClearPreviews()
 	{
-		throw new NotImplementedException();
+		foreach (PlaneStatPanel panel in GetComponentsInChildren<PlaneStatPanel>())
+		{
+			panel.Reset();
+		}
+	}
+
+	private void ShowPanel(GameObject panel)
+	{
+		rootPanel.SetActive(panel == rootPanel);
+		skinsPanel.SetActive(panel == skinsPanel);
+		upgradePanel.SetActive(panel == upgradePanel);
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -6,26 +7,90 @@ using UnityEngine;
 /// </summary>
 public class TitleUI : MonoBehaviour
 {
-	public static void AssignLeagueMap(LeagueMapController map)
+	public static TitleUI Instance { get; private set; }
+
+	/// <summary>
+	/// The title screens: the league list, the league map (with its LeagueUIController) and plane
+	/// select. The league list opens first.
+	/// </summary>
+	public UIMenuController leagueSelectMenu;
+	public UIMenuController leagueMapMenu;
+	public UIMenuController planeSelectMenu;
+
+	/// <summary>
+	/// Screens opened, the shown one last; Back returns to the one before.
+	/// </summary>
+	private List<UIMenuController> screens = new List<UIMenuController>();
+
+	void Awake()
 	{
-		throw new NotImplementedException();
+		Instance = this;
 	}
 
-	public static void Back()
+	void Start()
 	{
-		throw new NotImplementedException();
+		Show(leagueSelectMenu, true);
+	}
+
+	private void Show(UIMenuController screen, bool immediate)
+	{
+		if (screens.Count > 0)
+			screens[screens.Count - 1].Close(immediate);
+
+		screens.Add(screen);
+		screen.Open();
 	}
 
 	/// <summary>
-	/// Starts the race for the active event.
+	/// Hands the map to the league map screen.
+	/// </summary>
+	public static void AssignLeagueMap(LeagueMapController map)
+	{
+		Instance.leagueMapMenu.GetComponent<LeagueUIController>().SetActiveMap(map);
+	}
+
+	/// <summary>
+	/// Opens the league map of the active league.
+	/// </summary>
+	public static void LeagueMap()
+	{
+		Instance.Show(Instance.leagueMapMenu, false);
+	}
+
+	/// <summary>
+	/// Closes the shown screen and reopens the one before; the first screen stays.
+	/// </summary>
+	public static void Back()
+	{
+		List<UIMenuController> screens = Instance.screens;
+		if (screens.Count < 2) return;
+
+		screens[screens.Count - 1].Close(false);
+		screens.RemoveAt(screens.Count - 1);
+		screens[screens.Count - 1].Open();
+	}
+
+	/// <summary>
+	/// Starts the race for the active event: the race's fuel is spent and the title screen fades
+	/// out, after which the event's track scene loads and its RaceController runs the race.
 	/// </summary>
 	public static void LoadEvent()
 	{
-		throw new NotImplementedException();
+		PlayState state = PlayState.current;
+		FuelManager.ConsumeFuel(state.activeVehicle);
+		Debug.Log("Loading event " + state.activeEvent.id + " with " + state.activeVehicle.id);
+		if (UIMenuRoot.Global != null)
+		{
+			GlobalUI.FadeOut(null);
+		}
 	}
 
+	/// <summary>
+	/// Makes the event active and opens plane select for it.
+	/// </summary>
 	public static void PlaneSelect(AbstractEvent e, bool immediate)
 	{
-		throw new NotImplementedException();
+		PlayState.current.SetActiveEvent(e);
+		Instance.Show(Instance.planeSelectMenu, immediate);
 	}
 }

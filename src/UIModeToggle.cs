@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -6,8 +5,13 @@ using UnityEngine;
 /// </summary>
 public class UIModeToggle : MonoBehaviour
 {
+	/// <summary>
+	/// Shown only while the mode is selected.
+	/// </summary>
+	public GameObject selectedMarker;
+
 	public void setSelected(bool selected)
 	{
-		throw new NotImplementedException();
+		selectedMarker.SetActive(selected);
 	}
 }

@@ -32,8 +32,28 @@ public class Vehicle : ScriptableObject
 	public VehicleStats upgradeSpeedStats;
 	public VehicleStats upgradeBoostStats;
 
+	/// <summary>
+	/// Coin prices of the four stat upgrades.
+	/// </summary>
+	public PricingTier upgradeSpeedPrice;
+	public PricingTier upgradeAccelerationPrice;
+	public PricingTier upgradeHandlingPrice;
+	public PricingTier upgradeSpecialPrice;
+
 	public PricingTier getUpgradePriceTier(StatType stat)
 	{
-		throw new NotImplementedException();
+		switch (stat)
+		{
+			case StatType.Speed:
+				return upgradeSpeedPrice;
+			case StatType.Acceleration:
+				return upgradeAccelerationPrice;
+			case StatType.Handling:
+				return upgradeHandlingPrice;
+			case StatType.Special:
+				return upgradeSpecialPrice;
+			default:
+				throw new ArgumentOutOfRangeException("stat", stat, null);
+		}
 	}
 }
