@@ -250,6 +250,7 @@ public class UpsightController : MonoBehaviour {
 	 void OnDestroy() 
     {
         UpsightManager.makePurchaseEvent -= PurchaseMade;
+        UpsightManager.unlockedRewardEvent -= UnlockedReward;
     }
 	 
 }
