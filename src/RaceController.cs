@@ -129,6 +129,10 @@ public class RaceController : MonoBehaviour
 		currentEvent.NotifyFinishedEvent();
 		SetState(RaceControllerState.Finished);
 		if (OnRaceEnd != null) OnRaceEnd(this);
+		if (HUDController.Instance != null)
+		{
+			HUDController.Instance.HideHUDElements();
+		}
 		currentEvent.ExitEvent();
 		SaveResult();
 	}

@@ -74,10 +74,11 @@ public class HudTests
 		Assert.InRange(hud.GetComponentInChildren<RaceProgressHUD>().bar.value, 0.5f, 0.6f);
 		Assert.Equal(rc.racers.Count, hud.GetComponentInChildren<PlacementMarkerManager>().GetComponentsInChildren<ControlLabel>().Length);
 
-		// At the end the pause button and the player's controls go.
+		// At the end the pause button, the race panels and the player's controls go.
 		while (rc.state != RaceControllerState.Finished && Time.time < 120f) Host.Step(1f / 60f);
 		Assert.Equal(RaceControllerState.Finished, rc.state);
 		Assert.False(pause.isShown);
+		Assert.False(Shown<LapCountHUD>(hud) || Shown<SpeedHUD>(hud));
 		Assert.False(hud.FindComponentInChildren<DeviceControls>(AMExtensions.SearchMode.Deep).gameObject.activeSelf);
 		Assert.Empty(Host.Exceptions);
 	}
