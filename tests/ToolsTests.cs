@@ -57,6 +57,31 @@ public class ToolsTests
 		Assert.Equal(wind.transform.forward, wind.direction);
 	}
 
+	[Fact]
+	public void VertexPaintReloadsAFreshNamedCopyOfTheSourceMesh()
+	{
+		var paint = new GameObject("paint").AddComponent<VertexPaint>();
+		paint.ReloadMesh();
+		Assert.Null(paint.mesh);
+
+		var source = new Mesh { name = "Hull" };
+		source.vertices = new[] { Vector3.zero, Vector3.up, Vector3.right };
+		source.colors = new[] { Color.red, Color.red, Color.red };
+		source.triangles = new[] { 0, 1, 2 };
+		paint.sourceMesh = source;
+		paint.ReloadMesh();
+		Mesh first = paint.mesh;
+		Assert.NotSame(source, first);
+		Assert.Equal("Hull (Vertex Painted)", first.name);
+		Assert.Equal(source.vertices, first.vertices);
+		Assert.Equal(new[] { 0, 1, 2 }, first.triangles);
+		Assert.Same(first, paint.GetComponent<MeshFilter>().sharedMesh);
+
+		paint.ReloadMesh();
+		Assert.True(first == null);
+		Assert.NotSame(first, paint.mesh);
+	}
+
 	[Flags]
 	enum Parts { None = 0, Wing = 1, Tail = 2, Body = 4, WingAndTail = 3 }
 
