@@ -90,7 +90,7 @@ public class RewardNode : NodeBehaviour
 			// controller completes neighbours in the same tap.
 			ProfileManager.ClaimLeagueReward(PlayState.current.activeLeague, reward);
 
-			ServiceManager.Apply(reward);
+			ShopService.Apply(reward);
 		} else {
 			controller.AnimateNotAllowed();
 		}

@@ -27,22 +27,6 @@ public class ServiceManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Same as ShopService.Apply(reward).
-	/// </summary>
-	public static void Apply(Reward reward)
-	{
-		ShopService.Apply(reward);
-	}
-
-	/// <summary>
-	/// Same as ShopService.Apply(product).
-	/// </summary>
-	public static void Apply(StoreProduct product)
-	{
-		ShopService.Apply(product);
-	}
-
-	/// <summary>
 	/// Looks the key up in the current language. Plain names with no entry come back unchanged.
 	/// </summary>
 	public static string Localise(string key)

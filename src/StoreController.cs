@@ -107,7 +107,7 @@ public class StoreController : MonoBehaviour
         if (success)
         {
             // Looked up by billing product id, so this needs the cache from a successful fetch.
-            ServiceManager.Apply(productBillingCache[product.productId].storeProduct);
+            ShopService.Apply(productBillingCache[product.productId].storeProduct);
             ProfileManager.Commit();
         }
         else
