@@ -2,9 +2,10 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Does the host's part: builds the settings asset, then for each event of the league picks it as
-/// the game does and loads its race scene, with the player's plane on autopilot (AI controls drive
-/// it), and steps frames until the race ends. Laps, positions, the result, stars and coins are
+/// Does the host's part: builds the settings asset and registers the race scene, then for each
+/// event of the league picks it as the game does and loads its race scene through the game's own
+/// TitleUI.LoadEvent, with the player's plane on autopilot (AI controls drive it), and steps frames
+/// until the race ends. Laps, positions, the result, stars and coins are
 /// printed after each.
 /// </summary>
 public static class Program
@@ -21,8 +22,7 @@ public static class Program
 		{
 			PlayState.current.SetActiveEvent(e);
 			TitleUI.LoadEvent();
-			Host.LoadScene();
-			RaceController rc = SceneBuilder.BuildRaceScene();
+			RaceController rc = RaceController.Instance;
 			while (rc.state != RaceControllerState.Finished && Time.time < 600f)
 			{
 				Host.Step(1f / 60f);

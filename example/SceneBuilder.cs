@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -16,6 +17,7 @@ public static partial class SceneBuilder
 	public const int CheckPointCount = 4;
 	public const int WaypointCount = 16;
 	public const int SpawnPointCount = 6;
+	public const string RaceSceneName = "Ring";
 
 	/// <summary>
 	/// A clockwise ring (seen from above) round the origin: a solid tube the racers hover over,
@@ -85,8 +87,9 @@ public static partial class SceneBuilder
 	}
 
 	/// <summary>
-	/// The settings asset, held by a ServiceManager: one league with a classic race, a time trial
-	/// and a time extension run, two planes and one coin pack. The first plane is owned and active.
+	/// The settings asset, held by a ServiceManager beside the string tables: one league with a
+	/// classic race, a time trial and a time extension run on the track of the race scene (registered
+	/// with the host), two planes and one coin pack. The first plane is owned and active.
 	/// </summary>
 	public static GameSettings BuildSettings()
 	{
@@ -114,10 +117,17 @@ public static partial class SceneBuilder
 		league.events.Add(classic);
 		league.events.Add(trial);
 		league.events.Add(extension);
+		// The events' track, an asset named after the race scene it is played in.
+		GameObject ring = new GameObject(RaceSceneName);
+		ring.SetActive(false);
+		Track ringTrack = ring.AddComponent<Track>();
+		UnityEngine.Object.DontDestroyOnLoad(ring);
+		Host.Scenes[RaceSceneName] = () => BuildRaceScene();
 		foreach (AbstractEvent e in league.events)
 		{
 			e.id = e.name = e.EventType.ToString();
 			e.leaderboardId = "leaderboard." + e.id;
+			e.track = ringTrack;
 		}
 		settings.leagues.Add(league);
 
@@ -149,13 +159,22 @@ public static partial class SceneBuilder
 
 		// The services and the gate prefab (an asset) outlive scene loads.
 		GameObject services = new GameObject("Services");
+		AddStringTables(services);
 		services.AddComponent<ServiceManager>().settings = settings;
 		UnityEngine.Object.DontDestroyOnLoad(services);
 		UnityEngine.Object.DontDestroyOnLoad(extension.timeGatePrefab);
 		ProfileManager.UnlockVehicle(first);
-		PlayState.current.activeLeague = league;
+		PlayState.current.SetActiveLeague(league);
 		PlayState.current.SetActiveVehicle(first);
 		return settings;
+	}
+
+	/// <summary>
+	/// The string tables the game ships, on the given object.
+	/// </summary>
+	public static void AddStringTables(GameObject go)
+	{
+		go.AddComponent<StringTableManager>().xmlAsset = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Localization.xml")));
 	}
 
 	/// <summary>
@@ -164,8 +183,7 @@ public static partial class SceneBuilder
 	/// </summary>
 	public static RaceController BuildRaceScene()
 	{
-		Track track = BuildTrack();
-		PlayState.current.activeEvent.track = track;
+		BuildTrack();
 
 		GameObject overlay = new GameObject("Overlay");
 		overlay.SetActive(false);

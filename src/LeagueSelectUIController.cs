@@ -12,7 +12,7 @@ public class LeagueSelectUIController : MonoBehaviour {
 	/// The focused league becomes the active one, and the list and stars show it.
 	/// </summary>
 	public void OnChange(League league) {
-		PlayState.current.activeLeague = league;
+		PlayState.current.SetActiveLeague(league);
 		list.Refresh();
 		starCount.Refresh();
 	}

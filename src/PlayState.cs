@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -19,6 +20,30 @@ public class PlayState
 	public EventResult eventResult;
 
 	public System.Random random = new System.Random();
+
+	/// <summary>
+	/// The league becomes active with the plane classes at its place i in the settings: class i is
+	/// active, i+1 locked and i-1 old (null where there is none). An event of another league gives
+	/// way to the league's first.
+	/// </summary>
+	public void SetActiveLeague(League league)
+	{
+		activeLeague = league;
+		int i = ServiceManager.Settings.leagues.IndexOf(league);
+		activeVehicleClass = VehicleClassAt(i);
+		lockedVehicleClass = VehicleClassAt(i + 1);
+		oldVehicleClass = VehicleClassAt(i - 1);
+		if (!league.events.Contains(activeEvent) && league.events.Count > 0)
+		{
+			SetActiveEvent(league.events[0]);
+		}
+	}
+
+	private static VehicleClass VehicleClassAt(int i)
+	{
+		List<VehicleClass> classes = ServiceManager.Settings.vehicleClasses;
+		return i >= 0 && i < classes.Count ? classes[i] : null;
+	}
 
 	public void SetActiveEvent(AbstractEvent e)
 	{

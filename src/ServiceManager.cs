@@ -27,6 +27,14 @@ public class ServiceManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The stored language, or the default one, is current from the first frame.
+	/// </summary>
+	void Start()
+	{
+		RefreshLanguage();
+	}
+
+	/// <summary>
 	/// Looks the key up in the current language. Plain names with no entry come back unchanged.
 	/// </summary>
 	public static string Localise(string key)

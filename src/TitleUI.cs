@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -18,18 +19,35 @@ public class TitleUI : MonoBehaviour
 	public UIMenuController planeSelectMenu;
 
 	/// <summary>
+	/// The name the title scene is loaded by.
+	/// </summary>
+	public const string SceneName = "Title";
+
+	/// <summary>
 	/// Screens opened, the shown one last; Back returns to the one before.
 	/// </summary>
 	private List<UIMenuController> screens = new List<UIMenuController>();
+
+	/// <summary>
+	/// The map of each league, as its loader handed it in.
+	/// </summary>
+	private Dictionary<League, LeagueMapController> maps = new Dictionary<League, LeagueMapController>();
 
 	void Awake()
 	{
 		Instance = this;
 	}
 
+	/// <summary>
+	/// Back from a race, finished or quit, the title opens on the map of the league just played.
+	/// </summary>
 	void Start()
 	{
 		Show(leagueSelectMenu, true);
+		if (PlayState.current.eventResult != null)
+		{
+			LeagueMap();
+		}
 	}
 
 	private void Show(UIMenuController screen, bool immediate)
@@ -42,23 +60,24 @@ public class TitleUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Hands the map to the league map screen.
+	/// Keeps the map for its league.
 	/// </summary>
 	public static void AssignLeagueMap(LeagueMapController map)
 	{
-		Instance.leagueMapMenu.GetComponent<LeagueUIController>().SetActiveMap(map);
+		Instance.maps[map.league] = map;
 	}
 
 	/// <summary>
-	/// Opens the league map of the active league.
+	/// Hands the active league's map to the league map screen and opens it.
 	/// </summary>
 	public static void LeagueMap()
 	{
+		Instance.leagueMapMenu.GetComponent<LeagueUIController>().SetActiveMap(Instance.maps[PlayState.current.activeLeague]);
 		Instance.Show(Instance.leagueMapMenu, false);
 	}
 
 	/// <summary>
-	/// Closes the shown screen and reopens the one before; the first screen stays.
+	/// Closes the shown screen and reopens the one before on the next frame; the first screen stays.
 	/// </summary>
 	public static void Back()
 	{
@@ -67,21 +86,37 @@ public class TitleUI : MonoBehaviour
 
 		screens[screens.Count - 1].Close(false);
 		screens.RemoveAt(screens.Count - 1);
-		screens[screens.Count - 1].Open();
+		Instance.StartCoroutine(Instance.Reopen(screens[screens.Count - 1]));
+	}
+
+	/// <summary>
+	/// The screen before opens on the next frame, so whatever the press that left the shown screen
+	/// still does (a league node completing its neighbours) runs under the league it began in.
+	/// </summary>
+	private IEnumerator Reopen(UIMenuController screen)
+	{
+		yield return null;
+		screen.Open();
 	}
 
 	/// <summary>
 	/// Starts the race for the active event: the race's fuel is spent and the title screen fades
-	/// out, after which the event's track scene loads and its RaceController runs the race.
+	/// out, the event's track scene loads and its RaceController runs the race, and the screen
+	/// fades in. With no menus the scene loads at once.
 	/// </summary>
 	public static void LoadEvent()
 	{
 		PlayState state = PlayState.current;
 		FuelManager.ConsumeFuel(state.activeVehicle);
 		Debug.Log("Loading event " + state.activeEvent.id + " with " + state.activeVehicle.id);
+		string scene = state.activeEvent.track.name;
 		if (UIMenuRoot.Global != null)
 		{
-			GlobalUI.FadeOut(null);
+			GlobalUI.FadeOutIn(() => Application.LoadLevel(scene));
+		}
+		else
+		{
+			Application.LoadLevel(scene);
 		}
 	}
 

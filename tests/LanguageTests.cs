@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 
 // Job 14: the language chooser stores the choice, and the game's texts follow it.
@@ -20,8 +19,7 @@ public class LanguageTests : IDisposable
 	// The scene's string tables hold the texts the game ships.
 	static void LoadTexts()
 	{
-		var strings = new GameObject("strings").AddComponent<StringTableManager>();
-		strings.xmlAsset = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Localization.xml")));
+		SceneBuilder.AddStringTables(new GameObject("strings"));
 	}
 
 	static UIToggle AddButton(GameObject menu, string languageId)

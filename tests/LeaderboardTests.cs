@@ -179,7 +179,9 @@ static class SocialScene
 		if (settings == null)
 		{
 			settings = new GameSettings();
-			new GameObject("Services").AddComponent<ServiceManager>().settings = settings;
+			var services = new GameObject("Services");
+			SceneBuilder.AddStringTables(services);
+			services.AddComponent<ServiceManager>().settings = settings;
 		}
 		settings.leagues.Clear();
 		settings.leagues.Add(league);

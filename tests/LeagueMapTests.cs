@@ -159,6 +159,10 @@ public class LeagueMapTests
 		select.starCount.count = select.starCount.gameObject.AddComponent<ValueTicker>();
 		ControlLabel stars = select.starCount.gameObject.AddComponent<ControlLabel>();
 		LandingPlayButton play = MenuScene.Child<LandingPlayButton>(menu, "Play");
+		var map = new GameObject("Map");
+		EventNode node = MenuScene.Node<EventNode>(map, 0);
+		node.leagueEvent = settings.leagues[0].events[0];
+		new GameObject("Loader").AddComponent<LeagueMapLoader>().source = MenuScene.Map(map, node);
 		MenuScene.Fill(play, play.gameObject);
 		settings.leagues[0].title = "L1";
 		PlayState.current.activeEvent = settings.leagues[0].events[0];
@@ -320,6 +324,7 @@ static class MenuScene
 		foreach (NodeBehaviour node in nodes)
 			node.gameObject.SetActive(true);
 		LeagueMapController map = go.AddComponent<LeagueMapController>();
+		map.league = PlayState.current.activeLeague;
 		map.focusTarget = Child<FocusTargetController>(go, "Focus");
 		nodes[0].GetComponent<NodeController>().isDefaultNode = true;
 		Reselect(map);

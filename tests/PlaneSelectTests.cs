@@ -49,6 +49,7 @@ public class PlaneSelectTests
 	{
 		PlayState.current.activeLeague = settings.leagues[0];
 		PlayState.current.activeEvent = settings.leagues[0].events[0];
+		PlayState.current.activeEvent.track = new GameObject("e1").AddComponent<Track>();
 		PlayState.current.activeVehicleClass = settings.vehicleClasses[0];
 		PlayState.current.activeVehicleClass.defaultVehicle = settings.vehicleClasses[0].vehicles[0];
 		PlayState.current.lockedVehicleClass = locked == null ? null : locked.vehicleClasses[0];

@@ -15,6 +15,7 @@ public class PowerupTests
 		Host.Reset();
 		SceneBuilder.SetUpLayers(SceneBuilder.BuildTrack());
 		GameObject services = new GameObject("Services");
+		SceneBuilder.AddStringTables(services);
 		services.AddComponent<ServiceManager>().settings = settings;
 		services.AddComponent<AudioManager>();
 		abilities = SceneBuilder.AddPowerups(settings);

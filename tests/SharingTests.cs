@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Prime31;
 using UnityEngine;
 
@@ -26,8 +25,7 @@ public class SharingTests : IDisposable
 	// The shipped English texts, the settings with the app's link, and a time trial on the track "Ring".
 	static TimeTrialEvent Scene()
 	{
-		var strings = new GameObject("strings").AddComponent<StringTableManager>();
-		strings.xmlAsset = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Localization.xml")));
+		SceneBuilder.AddStringTables(new GameObject("strings"));
 		new GameObject("Services").AddComponent<ServiceManager>().settings = new GameSettings { appUrl = "https://example.com/app" };
 		ServiceManager.RefreshLanguage();
 		return new TimeTrialEvent { track = new GameObject("Ring").AddComponent<Track>() };

@@ -128,6 +128,7 @@ static class ShopScene
 		settings.vehicleClasses.Add(new VehicleClass { vehicles = new Vehicle[0] });
 
 		var go = new GameObject("Services");
+		SceneBuilder.AddStringTables(go);
 		go.AddComponent<ServiceManager>().settings = settings;
 		go.AddComponent<StoreController>();
 		go.AddComponent<AnalyticsController>();

@@ -23,7 +23,7 @@ public class SignInTests
 		Assert.Empty(results);
 		Host.Run(0.2f);
 		Assert.Equal(new[] { false }, results);
-		Assert.Equal("SIGN_IN_FAILED", DialogManager.current.title);
+		Assert.Equal(ServiceManager.Localise("SIGN_IN_FAILED"), DialogManager.current.title);
 		DialogManager.current.OnClick_Button1();
 		manager.enabled = true;
 		Host.Step(0.02f);

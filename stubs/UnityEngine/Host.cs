@@ -23,6 +23,8 @@ namespace UnityEngine
 		public static readonly List<Exception> Exceptions = new List<Exception>();
 		// URLs passed to Application.OpenURL.
 		public static readonly List<string> OpenedURLs = new List<string>();
+		// What each scene holds, by name: Application.LoadLevel runs the builder that the example or a test registered.
+		public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
 		// Clips passed to AudioSource.PlayOneShot.
 		public static readonly List<AudioClip> SoundsPlayed = new List<AudioClip>();
 
@@ -74,11 +76,13 @@ namespace UnityEngine
 		}
 
 		// A fresh start: destroys every object (OnDestroy runs) and clears time, player prefs (also the saved
-		// file), shader globals, input, the layer matrix and the host's logs; Random starts from one seed, so runs repeat.
+		// file), shader globals, input, the layer matrix, the host's logs and its registered scenes; Random starts
+		// from one seed, so runs repeat.
 		public static void Reset()
 		{
 			Restart();
 			Random.InitState(0);
+			Scenes.Clear();
 			if (File.Exists(PlayerPrefs.FilePath)) File.Delete(PlayerPrefs.FilePath);
 		}
 

@@ -173,6 +173,19 @@ namespace UnityEngine
 
 		// Reachable unless Host.SetInternetReachability says otherwise.
 		public static NetworkReachability internetReachability { get { return reachability; } }
+
+		// Clears the scene as Host.LoadScene does, then builds the scene registered under that name (Host.Scenes).
+		public static void LoadLevel(string name)
+		{
+			Action build;
+			if (!Host.Scenes.TryGetValue(name, out build))
+			{
+				Debug.LogError("Level '" + name + "' couldn't be loaded because it is not registered with the host.");
+				return;
+			}
+			Host.LoadScene();
+			build();
+		}
 	}
 
 	// 1280 x 720 until Screen.SetResolution.
