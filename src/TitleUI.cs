@@ -68,10 +68,12 @@ public class TitleUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Hands the active league's map to the league map screen and opens it.
+	/// Shows the active league's map alone, hands it to the league map screen and opens it.
 	/// </summary>
 	public static void LeagueMap()
 	{
+		foreach (LeagueMapController map in Instance.maps.Values)
+			map.gameObject.SetActive(map.league == PlayState.current.activeLeague);
 		Instance.leagueMapMenu.GetComponent<LeagueUIController>().SetActiveMap(Instance.maps[PlayState.current.activeLeague]);
 		Instance.Show(Instance.leagueMapMenu, false);
 	}

@@ -143,27 +143,13 @@ public class LeagueMapTests
 		for (int i = 2; i <= 4; i++)
 			settings.leagues.Add(new League { id = "l" + i, title = "L" + i });
 		TitleUI title = MenuScene.Title(settings.leagues[0]);
-		GameObject menu = title.leagueSelectMenu.gameObject;
-		var select = menu.AddComponent<LeagueSelectUIController>();
-		select.list = MenuScene.Child<LeagueList>(menu, "List");
-		select.list.leagueButtons = new List<LeagueButton>();
-		foreach (League league in settings.leagues)
-		{
-			var button = MenuScene.Child<LeagueButton>(select.list.gameObject, league.id);
-			button.gameObject.AddComponent<BoxCollider>();
-			button.league = league;
-			MenuScene.Fill(button, button.gameObject);
-			select.list.leagueButtons.Add(button);
-		}
-		select.starCount = MenuScene.Child<StarCount>(menu, "Stars");
-		select.starCount.count = select.starCount.gameObject.AddComponent<ValueTicker>();
-		ControlLabel stars = select.starCount.gameObject.AddComponent<ControlLabel>();
-		LandingPlayButton play = MenuScene.Child<LandingPlayButton>(menu, "Play");
+		LandingPlayButton play;
+		LeagueSelectUIController select = MenuScene.LeagueSelect(title, settings.leagues, out play);
+		ControlLabel stars = select.starCount.GetComponent<ControlLabel>();
 		var map = new GameObject("Map");
 		EventNode node = MenuScene.Node<EventNode>(map, 0);
 		node.leagueEvent = settings.leagues[0].events[0];
 		new GameObject("Loader").AddComponent<LeagueMapLoader>().source = MenuScene.Map(map, node);
-		MenuScene.Fill(play, play.gameObject);
 		settings.leagues[0].title = "L1";
 		PlayState.current.activeEvent = settings.leagues[0].events[0];
 		ProfileManager.SetEventResult(settings.leagues[0], settings.leagues[0].events[0], 2);
@@ -251,6 +237,14 @@ static class MenuScene
 			e.track = track.AddComponent<Track>();
 		}
 		new GameObject("Leaderboards").AddComponent<LeaderboardController>();
+		return Title();
+	}
+
+	/// <summary>
+	/// The title screens under a UI root of their own.
+	/// </summary>
+	public static TitleUI Title()
+	{
 		GameObject go = Child<Transform>(Root().gameObject, "Title").gameObject;
 		TitleUI title = go.AddComponent<TitleUI>();
 		title.leagueSelectMenu = Menu(go, "League Select");
@@ -260,6 +254,31 @@ static class MenuScene
 		ui.details = Child<LeagueNodeDetailsController>(ui.gameObject, "Details");
 		Fill(ui.details, ui.details.gameObject);
 		return title;
+	}
+
+	/// <summary>
+	/// The league list screen: a button for each league, the star count and the play button.
+	/// </summary>
+	public static LeagueSelectUIController LeagueSelect(TitleUI title, List<League> leagues, out LandingPlayButton play)
+	{
+		GameObject menu = title.leagueSelectMenu.gameObject;
+		var select = menu.AddComponent<LeagueSelectUIController>();
+		select.list = Child<LeagueList>(menu, "List");
+		select.list.leagueButtons = new List<LeagueButton>();
+		foreach (League league in leagues)
+		{
+			var button = Child<LeagueButton>(select.list.gameObject, league.id);
+			button.gameObject.AddComponent<BoxCollider>();
+			button.league = league;
+			Fill(button, button.gameObject);
+			select.list.leagueButtons.Add(button);
+		}
+		select.starCount = Child<StarCount>(menu, "Stars");
+		select.starCount.count = select.starCount.gameObject.AddComponent<ValueTicker>();
+		select.starCount.gameObject.AddComponent<ControlLabel>();
+		play = Child<LandingPlayButton>(menu, "Play");
+		Fill(play, play.gameObject);
+		return select;
 	}
 
 	public static UIMenuRoot Root(params MenuType[] menus)
@@ -311,6 +330,16 @@ static class MenuScene
 	/// </summary>
 	public static LeagueMapController Map(GameObject go, params NodeBehaviour[] nodes)
 	{
+		LeagueMapController map = Link(go, nodes);
+		Reselect(map);
+		return map;
+	}
+
+	/// <summary>
+	/// Links the nodes left to right into a map of the active league, the first node its default.
+	/// </summary>
+	public static LeagueMapController Link(GameObject go, params NodeBehaviour[] nodes)
+	{
 		for (int i = 1; i < nodes.Length; i++)
 		{
 			NodeController a = nodes[i - 1].GetComponent<NodeController>(), b = nodes[i].GetComponent<NodeController>();
@@ -327,7 +356,6 @@ static class MenuScene
 		map.league = PlayState.current.activeLeague;
 		map.focusTarget = Child<FocusTargetController>(go, "Focus");
 		nodes[0].GetComponent<NodeController>().isDefaultNode = true;
-		Reselect(map);
 		return map;
 	}
 

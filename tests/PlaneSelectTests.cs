@@ -26,9 +26,9 @@ public class PlaneSelectTests
 	/// <summary>
 	/// The plane select screen with its carousel; the select panel is the skins panel.
 	/// </summary>
-	static PlanePanelSelect Screen(out PlaneSelectController controller)
+	internal static PlanePanelSelect Screen(GameObject go, out PlaneSelectController controller)
 	{
-		var go = new GameObject("Plane Select");
+		bool active = go.activeSelf;
 		go.SetActive(false);
 		controller = go.AddComponent<PlaneSelectController>();
 		MenuScene.Fill(controller, go);
@@ -41,7 +41,7 @@ public class PlaneSelectTests
 		carrossel.panelSlot = MenuScene.Child<PlaneCarrosselSlot>(go, "Panel Slot");
 		carrossel.carrosselPivot = MenuScene.Child<Transform>(go, "Pivot");
 		carrossel.transitionCurve = AnimationCurve.Linear(0, 0, 1, 1);
-		go.SetActive(true);
+		go.SetActive(active);
 		return panel;
 	}
 
@@ -65,7 +65,7 @@ public class PlaneSelectTests
 		Classes(settings, null);
 		TitleUI title = MenuScene.Title(settings.leagues[0]);
 		PlaneSelectController controller;
-		PlanePanelSelect panel = Screen(out controller);
+		PlanePanelSelect panel = Screen(new GameObject("Plane Select"), out controller);
 		Host.Step(0.02f);
 		TitleUI.PlaneSelect(settings.leagues[0].events[0], true);
 		controller.gameObject.SendMessage("OnMenuOpen");
@@ -106,7 +106,7 @@ public class PlaneSelectTests
 		Vehicle c = Plane(locked, "c", 900);
 		Classes(settings, locked);
 		PlaneSelectController controller;
-		PlanePanelSelect panel = Screen(out controller);
+		PlanePanelSelect panel = Screen(new GameObject("Plane Select"), out controller);
 		Host.Step(0.02f);
 		controller.gameObject.SendMessage("OnMenuOpen");
 		controller.Skins();
