@@ -54,7 +54,7 @@ public static class GUITools
         }
         
         float dx = x2 - x1;
-        float dy = Mathf.Abs(y2 - y1);
+        float dy = y2 - y1;
         // Change along the minor axis per column: from (0,0) to (10,5) it is 0.5.
         float gradient = 1 * dy / dx;
 
@@ -68,7 +68,7 @@ public static class GUITools
         // Each endpoint is split between two pixels, weighted by the fractional part of y and by
         // the endpoint's horizontal coverage.
         DrawPixel(texture, (int)xPixel1, (int)yPixel1, color, steep, MathUtility.RFractPart(yEnd) * xGap);
-        DrawPixel(texture, (int)xPixel1 + 1, (int)yPixel1, color, steep, MathUtility.FractPart(yEnd) * xGap);
+        DrawPixel(texture, (int)xPixel1, (int)yPixel1 + 1, color, steep, MathUtility.FractPart(yEnd) * xGap);
         
         float intery = yEnd + gradient;
         

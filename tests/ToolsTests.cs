@@ -22,6 +22,14 @@ public class ToolsTests
 		GUITools.DrawLine(steep, new Vector2(5, 10), new Vector2(0, 0), Color.red);
 		Assert.Equal(1f, steep.GetPixel(2, 4).a, 3);
 		Assert.Equal(Color.red.r, steep.GetPixel(2, 4).r);
+
+		// Falling as x rises; each endpoint is split between its pixel and the one above.
+		var falling = new Texture2D(16, 16);
+		GUITools.DrawLine(falling, new Vector2(2, 13.5f), new Vector2(14, 4.5f), Color.red);
+		Assert.Equal(0.25f, falling.GetPixel(2, 14).a, 3);
+		Assert.Equal(1f, falling.GetPixel(4, 12).a, 3);
+		Assert.Equal(0.75f, falling.GetPixel(13, 5).a, 3);
+		Assert.Equal(0.25f, falling.GetPixel(14, 5).a, 3);
 	}
 
 	[Fact]
