@@ -88,7 +88,7 @@ public class CollectionSpawner : MonoBehaviour
 			extra-=Track.Instance.trackLength;
 		}
 		
-		while (index > count)
+		while (index >= count)
 		{
 			index-=count;
 			extra+=Track.Instance.trackLength;

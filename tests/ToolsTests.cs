@@ -47,6 +47,11 @@ public class ToolsTests
 		Assert.Equal(new[] { true, true, false, true }, spawner.items.Select(i => i.activeInHierarchy).ToArray());
 		spawner.Hide(7);
 		Assert.False(spawner.items[3].activeInHierarchy);
+
+		// Index 4 is item 0 a lap on.
+		new GameObject("track").AddComponent<Track>().trackLength = 1005;
+		spawner.distance = 500;
+		Assert.Equal(125f + 1005f, spawner.GetItemDistance(4));
 	}
 
 	[Fact]
