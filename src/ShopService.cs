@@ -170,8 +170,13 @@ public static class ShopService
                                         else
                                         {
                                             Dialogs.FetchProductDataFailed(DialogManager.Dismiss);
+                                            callback(false);
                                         }
                                     });
+                                }
+                                else
+                                {
+                                    callback(false);
                                 }
                             }
                             else

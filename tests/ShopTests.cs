@@ -91,6 +91,15 @@ public class ShopTests
 		Host.Step(0.02f);
 		Assert.Equal(new[] { false }, results);
 		Assert.False(DialogManager.isOpen);
+
+		// Offline, choosing to buy coins answers false.
+		Host.SetInternetReachability(NetworkReachability.NotReachable);
+		ShopService.Purchase(plane, ok => results.Add(ok));
+		DialogManager.current.OnClick_Button2();
+		DialogManager.current.OnClick_Button2();
+		Host.Step(0.02f);
+		Assert.Equal(new[] { false, false }, results);
+		Assert.False(DialogManager.isOpen);
 		Assert.Equal(100, ShopService.GetSoftCurrency());
 		Assert.Empty(Host.Exceptions);
 	}
