@@ -9,6 +9,8 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
+	static int powerups;
+
 	public static void Main()
 	{
 		Host.LogToConsole = false;
@@ -17,6 +19,7 @@ public static class Program
 
 		// The player's plane is driven by AI controls as soon as it is spawned.
 		RaceController.OnPlayerSpawned += racer => racer.gameObject.AddComponent<AIControls>();
+		Racer.OnCollect += (racer, pickup) => powerups += racer.isPlayer && pickup is PowerupPad && !racer.config.HasPowerup ? 1 : 0;
 		foreach (AbstractEvent e in settings.leagues[0].events)
 		{
 			PlayState.current.SetActiveEvent(e);
@@ -54,6 +57,6 @@ public static class Program
 			Console.WriteLine("  gates hit " + rc.raceState.timeGatesHit);
 		}
 		EventResult result = rc.currentResult;
-		Console.WriteLine("  result " + result.resultString + ", stars " + (int)Math.Round(result.normal * 3) + ", stored " + ProfileManager.GetEventResult(result.league, e) + ", played " + ProfileManager.isEventPlayed(result.league, e) + ", coins " + ProfileManager.GetSoftCurrency());
+		Console.WriteLine("  result " + result.resultString + ", stars " + (int)Math.Round(result.normal * 3) + ", stored " + ProfileManager.GetEventResult(result.league, e) + ", played " + ProfileManager.isEventPlayed(result.league, e) + ", coins " + ProfileManager.GetSoftCurrency() + ", power-ups " + powerups);
 	}
 }

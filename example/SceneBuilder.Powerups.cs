@@ -83,6 +83,7 @@ public static partial class SceneBuilder
 		GameObject go = new GameObject(name);
 		go.SetActive(false);
 		go.layer = layer;
+		Object.DontDestroyOnLoad(go);
 		SphereCollider sphere = go.AddComponent<SphereCollider>();
 		sphere.radius = 2f;
 		sphere.isTrigger = true;
@@ -101,11 +102,30 @@ public static partial class SceneBuilder
 	{
 		GameObject go = new GameObject(name);
 		go.SetActive(false);
+		Object.DontDestroyOnLoad(go);
 		FXController fx = go.AddComponent<FXController>();
 		fx.particleSystems = new List<ParticleSystem> { go.AddComponent<ParticleSystem>() };
 		fx.particleBursts = new List<ParticleSystem>();
 		go.AddComponent<TintTransition>().target = go.AddComponent<MeshRenderer>();
 		return go;
+	}
+
+	/// <summary>
+	/// The race scene's pickups on the racers' line: two power-up pads, a boost pad with the
+	/// turbo (first in the leader's list) and a row of coins; the racer prefabs get their parts.
+	/// </summary>
+	public static void AddPickups(RaceController rc, Track track)
+	{
+		SetUpLayers(track);
+		AddPowerupParts(rc.playerPrefab);
+		AddPowerupParts(rc.aiPrefab);
+		BuildPowerupPad(track, 150f, 0f);
+		BuildPowerupPad(track, 650f, 0f);
+		BuildBoostPad(track, 400f, 0f, ServiceManager.Settings.positionAbilities[0].abilities[0]);
+		for (int i = 0; i < 10; i++)
+		{
+			BuildCoin(track, 240f + 4f * i, 0f, false);
+		}
 	}
 
 	/// <summary>

@@ -150,6 +150,10 @@ public static partial class SceneBuilder
 		// The services and the gate prefab (an asset) outlive scene loads.
 		GameObject services = new GameObject("Services");
 		services.AddComponent<ServiceManager>().settings = settings;
+		services.AddComponent<AudioManager>();
+		services.AddComponent<LeaderboardController>();
+		services.AddComponent<GameSocialController>();
+		AddPowerups(settings);
 		UnityEngine.Object.DontDestroyOnLoad(services);
 		UnityEngine.Object.DontDestroyOnLoad(extension.timeGatePrefab);
 		ProfileManager.UnlockVehicle(first);
@@ -179,6 +183,7 @@ public static partial class SceneBuilder
 		rc.playerPrefab = BuildRacerPrefab(true);
 		rc.aiPrefab = BuildRacerPrefab(false);
 		rc.preStartTime = 1f;
+		AddPickups(rc, track);
 		return rc;
 	}
 
