@@ -161,6 +161,10 @@ public static partial class SceneBuilder
 		GameObject services = new GameObject("Services");
 		AddStringTables(services);
 		services.AddComponent<ServiceManager>().settings = settings;
+		services.AddComponent<AudioManager>();
+		services.AddComponent<LeaderboardController>();
+		services.AddComponent<GameSocialController>();
+		AddPowerups(settings);
 		UnityEngine.Object.DontDestroyOnLoad(services);
 		UnityEngine.Object.DontDestroyOnLoad(extension.timeGatePrefab);
 		ProfileManager.UnlockVehicle(first);
@@ -197,6 +201,7 @@ public static partial class SceneBuilder
 		rc.playerPrefab = BuildRacerPrefab(true);
 		rc.aiPrefab = BuildRacerPrefab(false);
 		rc.preStartTime = 1f;
+		AddPickups(rc, track);
 		return rc;
 	}
 
