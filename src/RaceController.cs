@@ -129,6 +129,13 @@ public class RaceController : MonoBehaviour
 		currentEvent.NotifyFinishedEvent();
 		SetState(RaceControllerState.Finished);
 		if (OnRaceEnd != null) OnRaceEnd(this);
+		// The plane flies on under AI controls at post-race speed, and the post-race paths give
+		// the racers their fixed cameras.
+		Player.gameObject.AddComponent<AIControls>().ForceStart(false);
+		foreach (FixedCameraPath path in Track.Instance.postRacePaths)
+		{
+			path.gameObject.SetActive(true);
+		}
 		if (HUDController.Instance != null)
 		{
 			HUDController.Instance.HideHUDElements();
