@@ -174,6 +174,7 @@ public static partial class SceneBuilder
 		overlayController.material = new Material((Shader)null);
 		overlayController.uiCamera = new GameObject("UI Camera").AddComponent<Camera>();
 		overlay.SetActive(true);
+		new GameObject("Race Camera").AddComponent<Camera>().gameObject.AddComponent<RaceCamera>();
 
 		RaceController rc = new GameObject("Race Controller").AddComponent<RaceController>();
 		rc.playerPrefab = BuildRacerPrefab(true);
@@ -374,7 +375,27 @@ public static partial class SceneBuilder
 		GameObject cameraTarget = new GameObject("Camera Target");
 		cameraTarget.transform.parent = go.transform;
 		racer.fixedCameraTarget = cameraTarget.AddComponent<FixedCameraTarget>();
+		if (player)
+		{
+			// The chase targets look at the plane; the cockpit looks ahead and follows at once.
+			AddCameraTarget(go, CameraTarget.Mode.ChaseFar, new Vector3(0f, 4f, -12f), 0.1f, go.transform);
+			AddCameraTarget(go, CameraTarget.Mode.ChaseClose, new Vector3(0f, 2.5f, -7f), 0.05f, go.transform);
+			AddCameraTarget(go, CameraTarget.Mode.Cockpit, new Vector3(0f, 0.8f, 0.5f), 0f, null);
+		}
 		return go;
+	}
+
+	// A camera target of the mode on the racer, turning with the plane.
+	static void AddCameraTarget(GameObject racer, CameraTarget.Mode mode, Vector3 position, float smoothing, Transform lookAt)
+	{
+		GameObject go = new GameObject(mode.ToString());
+		go.transform.parent = racer.transform;
+		go.transform.localPosition = position;
+		CameraTarget target = go.AddComponent<CameraTarget>();
+		target.mode = mode;
+		target.orientation = CameraTarget.Orientation.ObjectUp;
+		target.positionSmoothing = target.rotationSmoothing = smoothing;
+		target.target = lookAt;
 	}
 
 	/// <summary>

@@ -1,15 +1,50 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Job 7: fixed camera paths take the racer's target; the hangar camera drags.
-public class CameraTests
+// Job 7: the race camera follows the mode in the options, then a fixed camera after the finish;
+// fixed camera paths take the racer's target; the hangar camera drags.
+public class CameraTests : System.IDisposable
 {
-	public CameraTests() { Host.Reset(); }
+	public CameraTests() { Host.Reset(); PlayState.current = new PlayState(); }
+
+	public void Dispose() { PlayState.current = new PlayState(); }
 
 	static float AngleTo(Transform from, Vector3 to)
 	{
 		float cos = Vector3.Dot(from.forward, (to - from.position).normalized);
 		return Mathf.Acos(Mathf.Clamp(cos, -1f, 1f)) * Mathf.Rad2Deg;
+	}
+
+	[Fact]
+	public void RaceCameraFollowsTheChosenModeThenAFixedTargetAfterTheFinish()
+	{
+		AbstractEvent e;
+		RaceController rc = RaceTests.Load(0, out e);
+		((ClassicRaceEvent)e).laps = 1;
+		Transform cam = Object.FindObjectOfType<RaceCamera>().transform;
+		Racer player = rc.Player;
+		System.Func<CameraTarget.Mode, float> gap = mode => Vector3.Distance(cam.position, System.Array.Find(player.GetComponentsInChildren<CameraTarget>(), t => t.mode == mode).transform.position);
+
+		Host.Run(6f);
+		Assert.Equal(RaceControllerState.Racing, rc.state);
+		Assert.InRange(gap(CameraTarget.Mode.ChaseFar), 0f, 3f);
+		OptionsManager.CycleCameraMode();
+		Host.Run(1f);
+		Assert.InRange(gap(CameraTarget.Mode.ChaseClose), 0f, 2f);
+		OptionsManager.CycleCameraMode();
+		Host.Step(1f / 60f);
+		Assert.InRange(gap(CameraTarget.Mode.Cockpit), 0f, 0.01f);
+
+		// After the finish AI controls fly the plane on, and a post-race path gives it a fixed camera.
+		AIControls autopilot = player.GetComponent<AIControls>();
+		for (int i = 0; i < 60 * 60 && rc.state != RaceControllerState.Finished; i++) Host.Step(1f / 60f);
+		float finish = player.DistanceTravelled;
+		Host.Run(10f);
+		Assert.NotSame(autopilot, player.GetComponent<AIControls>());
+		Assert.InRange(player.DistanceTravelled - finish, 200f, 1000f);
+		Assert.NotNull(player.fixedCameraTarget.path);
+		Assert.InRange(Vector3.Distance(cam.position, player.fixedCameraTarget.transform.position), 0f, 0.01f);
+		Assert.Empty(Host.Exceptions);
 	}
 
 	[Fact]
