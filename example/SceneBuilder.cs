@@ -187,7 +187,7 @@ public static partial class SceneBuilder
 	/// </summary>
 	public static RaceController BuildRaceScene()
 	{
-		BuildTrack();
+		Track track = BuildTrack();
 
 		GameObject overlay = new GameObject("Overlay");
 		overlay.SetActive(false);
