@@ -330,16 +330,6 @@ static class MenuScene
 	/// </summary>
 	public static LeagueMapController Map(GameObject go, params NodeBehaviour[] nodes)
 	{
-		LeagueMapController map = Link(go, nodes);
-		Reselect(map);
-		return map;
-	}
-
-	/// <summary>
-	/// Links the nodes left to right into a map of the active league, the first node its default.
-	/// </summary>
-	public static LeagueMapController Link(GameObject go, params NodeBehaviour[] nodes)
-	{
 		for (int i = 1; i < nodes.Length; i++)
 		{
 			NodeController a = nodes[i - 1].GetComponent<NodeController>(), b = nodes[i].GetComponent<NodeController>();
@@ -356,6 +346,7 @@ static class MenuScene
 		map.league = PlayState.current.activeLeague;
 		map.focusTarget = Child<FocusTargetController>(go, "Focus");
 		nodes[0].GetComponent<NodeController>().isDefaultNode = true;
+		Reselect(map);
 		return map;
 	}
 

@@ -1,0 +1,202 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+// Jobs 8, 9, 10, 14, 21: the title flow as a new player walks it, pressing only the menus' own
+// handlers: league list, league map, plane select, race, event over and back to the map.
+public class TitleFlowTests : System.IDisposable
+{
+	public TitleFlowTests()
+	{
+		Host.Reset();
+		AndroidBillingService.TestReset();
+		PlayState.current = new PlayState();
+		StringTableManager.loaded = false;
+		Localization.language = null;
+		RaceController.OnPlayerSpawned += Autopilot;
+	}
+
+	public void Dispose()
+	{
+		RaceController.OnPlayerSpawned -= Autopilot;
+		PlayState.current = new PlayState();
+	}
+
+	static void Autopilot(Racer racer)
+	{
+		racer.gameObject.AddComponent<AIControls>();
+	}
+
+	/// <summary>
+	/// The example's settings with a second league and its planes, the services a purchase needs,
+	/// the global menus that outlive scene loads; then the title scene loads as at launch.
+	/// </summary>
+	static GameSettings Launch()
+	{
+		GameSettings settings = SceneBuilder.BuildSettings();
+		GameObject services = ServiceManager.Instance.gameObject;
+		services.AddComponent<StoreController>();
+		services.AddComponent<AnalyticsController>();
+		services.AddComponent<AchievementController>();
+		services.AddComponent<FuelManager>();
+		services.AddComponent<AdController>();
+		var tube = new GameObject("Tube");
+		tube.SetActive(false);
+		Object.DontDestroyOnLoad(tube);
+		var l2 = new League { id = "league2", title = "LEAGUE_2" };
+		l2.events.Add(new TimeTrialEvent { id = "tt2", track = tube.AddComponent<Track>() });
+		settings.leagues.Add(l2);
+		Vehicle third = SceneBuilder.BuildVehicle();
+		third.id = third.name = third.vehicleName = "Plane 3";
+		settings.vehicleClasses.Add(new VehicleClass { vehicles = new[] { third }, defaultVehicle = third });
+		foreach (VehicleClass planes in settings.vehicleClasses)
+			foreach (Vehicle plane in planes.vehicles)
+			{
+				plane.prefab = new GameObject(plane.id).AddComponent<VehicleModelController>();
+				plane.prefab.vehicle = plane;
+				plane.myIap = new StoreProduct { productId = plane.id + "iap", plane = plane };
+				Object.DontDestroyOnLoad(plane.prefab.gameObject);
+			}
+
+		UIMenuRoot global = MenuScene.Root(MenuType.Pause, MenuType.EventOver);
+		global.menus[0].gameObject.AddComponent<PauseUIController>();
+		global.menus[1].gameObject.AddComponent<EventOverUIController>();
+		Object.DontDestroyOnLoad(global.gameObject);
+		Host.Scenes[TitleUI.SceneName] = () => TitleScene(settings.leagues);
+		Application.LoadLevel(TitleUI.SceneName);
+		Host.Step(0.02f);
+		return settings;
+	}
+
+	/// <summary>
+	/// The title scene: league 1's map (its first event, the way to league 2, a gate), league 2's
+	/// map (its event), each handed in by a loader, and the title screens.
+	/// </summary>
+	static void TitleScene(List<League> leagues)
+	{
+		var map1 = new GameObject("Map 1");
+		EventNode race = MenuScene.Node<EventNode>(map1, 0);
+		race.leagueEvent = leagues[0].events[0];
+		LeagueNode next = MenuScene.Node<LeagueNode>(map1, 1);
+		next.league = leagues[1];
+		GateNode gate = MenuScene.Node<GateNode>(map1, 2);
+		gate.gateId = "gate";
+		var map2 = new GameObject("Map 2");
+		EventNode race2 = MenuScene.Node<EventNode>(map2, 0);
+		race2.leagueEvent = leagues[1].events[0];
+		new GameObject("Loader 1").AddComponent<LeagueMapLoader>().source = MenuScene.Map(map1, race, next, gate);
+		new GameObject("Loader 2").AddComponent<LeagueMapLoader>().source = MenuScene.Map(map2, race2);
+		map1.GetComponent<LeagueMapController>().league = leagues[0];
+		map2.GetComponent<LeagueMapController>().league = leagues[1];
+		map2.SetActive(false);
+
+		TitleUI title = MenuScene.Title();
+		LandingPlayButton play;
+		MenuScene.LeagueSelect(title, leagues, out play);
+		PlaneSelectController controller;
+		PlaneSelectTests.Screen(title.planeSelectMenu.gameObject, out controller);
+		controller.rootPanel.AddComponent<PlanePanelRoot>();
+		PlanePanelUpgrade upgrade = controller.upgradePanel.AddComponent<PlanePanelUpgrade>();
+		upgrade.statPanel = MenuScene.Child<PlaneStatPanel>(upgrade.gameObject, "Stats");
+		MenuScene.Fill(upgrade.statPanel, upgrade.statPanel.gameObject);
+	}
+
+	static void PressLeague(int i)
+	{
+		TitleUI.Instance.leagueSelectMenu.GetComponent<LeagueSelectUIController>().list.leagueButtons[i].gameObject.SendMessage("OnClick");
+		Host.Run(0.5f);
+	}
+
+	static LeagueUIController Map()
+	{
+		return TitleUI.Instance.leagueMapMenu.GetComponent<LeagueUIController>();
+	}
+
+	static PlaneSelectController PlaneSelect()
+	{
+		Map().OnClick_Activate();
+		Host.Run(0.5f);
+		Assert.True(TitleUI.Instance.planeSelectMenu.gameObject.activeSelf);
+		return TitleUI.Instance.planeSelectMenu.GetComponent<PlaneSelectController>();
+	}
+
+	[Fact]
+	public void ListMapPlaneSelectBuyUpgradeRaceAndContinueBackToTheLeaguesMap()
+	{
+		ShopService.AddSoftCurrency(2100);
+		GameSettings settings = Launch();
+		League l1 = settings.leagues[0];
+		Vehicle second = settings.vehicleClasses[0].vehicles[1];
+		second.upgradeSpeedPrice = new PricingTier { value = 100 };
+		second.upgradeSpeedStats.enginePower = 5f;
+
+		// The list opens on league 1, and confirming it shows league 1's map, in English.
+		Assert.Same(l1, TitleUI.Instance.leagueSelectMenu.GetComponent<LeagueSelectUIController>().list.selected.league);
+		PressLeague(0);
+		Assert.True(TitleUI.Instance.leagueMapMenu.gameObject.activeSelf);
+		Assert.Equal("Ring", Map().details.title.text);
+		Assert.Equal("Race", Map().details.actionText.text);
+
+		// The event opens plane select on league 1's planes; plane 2 is bought with coins.
+		PlaneSelectController controller = PlaneSelect();
+		controller.rootPanel.GetComponent<PlanePanelRoot>().OnClick_Skins();
+		PlanePanelSelect panel = controller.skinsPanel.GetComponent<PlanePanelSelect>();
+		panel.OnPress_Next();
+		Host.Run(0.6f);
+		Assert.Same(second, PlayState.current.activeVehicle);
+		panel.OnPress_Buy();
+		DialogManager.current.OnClick_Button2();
+		DialogManager.current.OnClick_Button1();
+		Assert.True(ProfileManager.isVehicleUnlocked(second));
+
+		// Its speed upgrade is bought on the upgrade panel, which shows it.
+		controller.Back();
+		controller.rootPanel.GetComponent<PlanePanelRoot>().OnClick_Upgrade();
+		PlanePanelUpgrade upgrade = controller.upgradePanel.GetComponent<PlanePanelUpgrade>();
+		upgrade.OnClick_Speed();
+		DialogManager.current.OnClick_Button2();
+		Assert.True(ProfileManager.isUpgradeUnlocked(second, StatType.Speed));
+		Assert.Equal(55f, upgrade.statPanel.speed.value);
+
+		// Race: the race scene loads after the fade and runs to the event-over menu.
+		controller.Back();
+		controller.rootPanel.GetComponent<PlanePanelRoot>().OnClick_Race();
+		Host.Run(1f);
+		RaceController rc = RaceController.Instance;
+		Assert.NotNull(rc);
+		for (int i = 0; i < 120 * 60 && rc.state != RaceControllerState.Finished; i++) Host.Step(1f / 60f);
+		Assert.True(ProfileManager.isEventPlayed(l1, l1.events[0]));
+		Assert.True(UIMenuRoot.Global.menus[1].gameObject.activeSelf);
+
+		// Continue returns to the title scene, on league 1's map, in English from its first frame.
+		UIMenuRoot.Global.menus[1].GetComponent<EventOverUIController>().OnClick_Continue();
+		Host.Step(0.02f);
+		Assert.True(TitleUI.Instance.leagueMapMenu.gameObject.activeSelf);
+		Assert.Equal("Ring", Map().details.title.text);
+		Assert.Equal("Replay", Map().details.actionText.text);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void LeagueNodeCompletesItsNeighboursUnderItsOwnLeagueAndTheNextShowsItsMapAndPlanes()
+	{
+		GameSettings settings = Launch();
+		League l1 = settings.leagues[0], l2 = settings.leagues[1];
+		ProfileManager.UnlockLeague(l2);
+		PressLeague(0);
+
+		// The way to league 2 completes the gate beside it under league 1, then the list shows league 2.
+		MenuScene.Move(null, "OnPressRight");
+		Map().OnClick_Activate();
+		Assert.True(ProfileManager.isGateUnlocked(l1, "gate"));
+		Assert.False(ProfileManager.isGateUnlocked(l2, "gate"));
+		Host.Run(0.5f);
+		Assert.Same(l2, PlayState.current.activeLeague);
+
+		// League 2 shows its own map, and its event opens plane select on its own planes.
+		PressLeague(1);
+		Assert.Equal("Tube", Map().details.title.text);
+		PlaneSelect();
+		Assert.Same(settings.vehicleClasses[1].vehicles[0], PlayState.current.activeVehicle);
+		Assert.Empty(Host.Exceptions);
+	}
+}
