@@ -232,14 +232,16 @@ public class RaceController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Pauses a race under way: the player's controls skip their input and the event is not
-	/// updated, so its clocks stand still. The pause menu opens when the menus exist.
+	/// Pauses a race under way: game time stops, so racers, projectiles, ghosts and clocks stand
+	/// still, the player's controls skip their input and the event is not updated. The pause menu
+	/// opens when the menus exist.
 	/// </summary>
 	public void PauseRace()
 	{
 		if (state == RaceControllerState.Racing)
 		{
 			IsPaused = true;
+			Time.timeScale = 0f;
 			if (UIMenuRoot.Global != null)
 			{
 				GlobalUI.Pause();
@@ -253,6 +255,7 @@ public class RaceController : MonoBehaviour
 	public void ResumeRace()
 	{
 		IsPaused = false;
+		Time.timeScale = 1f;
 	}
 
 	/// <summary>

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Tweens an object between its shown and hidden states. The tween fades the UIWidget on the same
-/// object, when there is one, over duration seconds. isShown is the state last asked for, and the
+/// object, when there is one, over duration seconds of real time, so menus still move while the
+/// game is paused by Time.timeScale. isShown is the state last asked for, and the
 /// completion events are raised when a tween reaches it (at once for an immediate change).
 /// </summary>
 public class TweenToggle : MonoBehaviour
@@ -72,7 +73,7 @@ public class TweenToggle : MonoBehaviour
 		while (factor != target)
 		{
 			yield return null;
-			float step = duration > 0f ? Time.deltaTime / duration : 1f;
+			float step = duration > 0f ? Time.unscaledDeltaTime / duration : 1f;
 			factor = isShown ? Mathf.Min(factor + step, 1f) : Mathf.Max(factor - step, 0f);
 			Apply();
 		}

@@ -97,7 +97,7 @@ public class ControlsTests
 		Input.SetTouches(new Vector2(Screen.width - 10, 300));
 		Host.Step(0.1f);
 		Assert.Equal(-1f, controls.inputSteer);
-		rc.IsPaused = false;
+		rc.ResumeRace();
 		Host.Step(0.1f);
 		Assert.Equal(1f, controls.inputSteer);
 

@@ -46,6 +46,19 @@ public class RaceTests : System.IDisposable
 			Assert.Equal(RaceControllerState.Countdown, rc.state);
 			// Nobody moves before the start.
 			Assert.InRange(Vector3.Distance(grid, rc.Player.transform.position), 0f, 1f);
+
+			// Paused for 2 s, no racer moves and the race clock stands still; resumed, all fly on.
+			Host.Run(3f);
+			Assert.Equal(RaceControllerState.Racing, rc.state);
+			rc.PauseRace();
+			List<Vector3> at = rc.racers.ConvertAll(r => r.transform.position);
+			float clock = Time.time;
+			Host.Run(2f);
+			Assert.Equal(at, rc.racers.ConvertAll(r => r.transform.position));
+			Assert.Equal(clock, Time.time);
+			rc.ResumeRace();
+			Host.Run(0.5f);
+			for (int i = 0; i < at.Count; i++) Assert.InRange(Vector3.Distance(at[i], rc.racers[i].transform.position), 1f, 40f);
 			RunToEnd(rc);
 		}
 		finally

@@ -31,8 +31,10 @@ namespace UnityEngine
 		public static void Step(float deltaTime)
 		{
 			frameCount++;
-			Time.timeD += deltaTime;
 			Time.realTime += deltaTime;
+			Time.unscaledDelta = deltaTime;
+			deltaTime *= Time.timeScale;
+			Time.timeD += deltaTime;
 			Time.delta = deltaTime;
 			Time.smoothDelta = frameCount == 1 ? deltaTime : Time.smoothDelta + (deltaTime - Time.smoothDelta) * 0.2f;
 			// Destroys asked for between frames (e.g. in a test's setup) belong to the frame before this one.

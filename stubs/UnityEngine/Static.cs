@@ -15,7 +15,10 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal static double timeD, realTime;
-		internal static float delta, smoothDelta;
+		internal static float delta, smoothDelta, unscaledDelta;
+
+		// Scales time, deltaTime and with them the fixed steps and WaitForSeconds; 0 pauses them. 1 after a Reset.
+		public static float timeScale { get; set; } = 1f;
 
 		public static float time { get { return (float)timeD; } }
 
@@ -23,13 +26,17 @@ namespace UnityEngine
 
 		public static float smoothDeltaTime { get { return smoothDelta; } }
 
-		// The unscaled time the host has stepped since the last Reset (there is no time scale).
+		// The frame's time before timeScale, as UI tweens use it.
+		public static float unscaledDeltaTime { get { return unscaledDelta; } }
+
+		// The unscaled time the host has stepped since the last Reset.
 		public static float realtimeSinceStartup { get { return (float)realTime; } }
 
 		internal static void Clear()
 		{
 			timeD = realTime = 0;
-			delta = smoothDelta = 0;
+			delta = smoothDelta = unscaledDelta = 0;
+			timeScale = 1f;
 		}
 	}
 
