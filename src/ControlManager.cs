@@ -34,7 +34,13 @@ public static class ControlManager {
 	/// The controller's action button, true in the frame it is pressed.
 	/// </summary>
 	public static bool ActionPressed { get; set; }
-	public static bool isAdvancedControls { get; set; }
+
+	/// <summary>
+	/// The Advanced control mode chosen in the options, stored or changed: thrust comes from touch.
+	/// </summary>
+	public static bool isAdvancedControls {
+		get { return OptionsManager.GetControlMode() == ControlMode.Advanced; }
+	}
 
 	private static bool connected;
 

@@ -4,4 +4,6 @@
 /// </summary>
 public enum ControlMode {
 	Tap = 0,
+	Tilt = 1,
+	Advanced = 2,
 }

@@ -101,6 +101,15 @@ public class TiltController : MonoBehaviour
             return;
 
         Instance = null;
+        OptionsManager.OnControlModeChange -= OnControlModeChange;
+    }
+
+    /// <summary>
+    /// Tilt steers only in the Tilt control mode.
+    /// </summary>
+    void OnControlModeChange(ControlMode controlMode)
+    {
+        isEnabled = controlMode == ControlMode.Tilt;
     }
 
     void Awake()
@@ -115,6 +124,8 @@ public class TiltController : MonoBehaviour
         if (mode == TiltControlMode.Gyroscope)
             gyro = Input.gyro;
 
+        OnControlModeChange(OptionsManager.GetControlMode());
+        OptionsManager.OnControlModeChange += OnControlModeChange;
     }
 
     void Update()

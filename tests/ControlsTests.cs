@@ -6,7 +6,6 @@ public class ControlsTests
 	public ControlsTests()
 	{
 		Host.Reset();
-		ControlManager.isAdvancedControls = false;
 	}
 
 	// The player's plane on the grid and its device controls, enabled as race start does.
@@ -47,9 +46,9 @@ public class ControlsTests
 		float right = Turned(player, start);
 		Assert.InRange(right, 0.05f, 0.5f);
 
-		// Tilting the other way steers back.
+		// In Tilt mode, tilting the other way steers back.
 		Input.SetTouches();
-		TiltController.enabled = true;
+		OptionsManager.SetControlMode(ControlMode.Tilt);
 		Input.SetGyroscope(true, new Vector3(0.8f, 0, 0));
 		start = player.engine.rotationNormal;
 		Host.Run(1f);
@@ -65,7 +64,7 @@ public class ControlsTests
 	[Fact]
 	public void AdvancedControlsTurnAutoThrustOff()
 	{
-		ControlManager.isAdvancedControls = true;
+		OptionsManager.SetControlMode(ControlMode.Advanced);
 		Racer player;
 		RaceController rc;
 		DeviceControls controls = StartPlayer(out player, out rc);

@@ -74,8 +74,8 @@ public class OptionsTests
 			OptionsManager.SetControlMode(ControlMode.Tap);
 			Assert.Equal(0, modeEvents);
 			// A mode stored by another build is read back as its number and replaced once.
-			PlayerPrefs.SetInt("OPTIONS_CONTROL_MODE", 2);
-			Assert.Equal((ControlMode)2, OptionsManager.GetControlMode());
+			PlayerPrefs.SetInt("OPTIONS_CONTROL_MODE", 3);
+			Assert.Equal((ControlMode)3, OptionsManager.GetControlMode());
 			OptionsManager.SetControlMode(ControlMode.Tap);
 			Assert.Equal(1, modeEvents);
 			Assert.Equal(ControlMode.Tap, OptionsManager.GetControlMode());
