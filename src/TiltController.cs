@@ -20,7 +20,8 @@ public class TiltController : MonoBehaviour
     static TiltController Instance { get; set; }
 
     /// <summary>
-    /// Multiplies the raw tilt. The default -1 flips its sign before clamping.
+    /// Multiplies the raw tilt: the tilt sensitivity option with the sign of the default -1, which
+    /// flips the tilt before clamping.
     /// </summary>
     public float tiltSensativity = -1;
 
@@ -102,6 +103,7 @@ public class TiltController : MonoBehaviour
 
         Instance = null;
         OptionsManager.OnControlModeChange -= OnControlModeChange;
+        OptionsManager.OnTiltSensativityChanged -= OnTiltSensativityChanged;
     }
 
     /// <summary>
@@ -110,6 +112,11 @@ public class TiltController : MonoBehaviour
     void OnControlModeChange(ControlMode controlMode)
     {
         isEnabled = controlMode == ControlMode.Tilt;
+    }
+
+    void OnTiltSensativityChanged(float sensativity)
+    {
+        tiltSensativity = -sensativity;
     }
 
     void Awake()
@@ -125,7 +132,9 @@ public class TiltController : MonoBehaviour
             gyro = Input.gyro;
 
         OnControlModeChange(OptionsManager.GetControlMode());
+        OnTiltSensativityChanged(OptionsManager.GetTiltSensativity());
         OptionsManager.OnControlModeChange += OnControlModeChange;
+        OptionsManager.OnTiltSensativityChanged += OnTiltSensativityChanged;
     }
 
     void Update()

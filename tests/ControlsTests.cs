@@ -46,7 +46,7 @@ public class ControlsTests
 		float right = Turned(player, start);
 		Assert.InRange(right, 0.05f, 0.5f);
 
-		// In Tilt mode, tilting the other way steers back.
+		// In Tilt mode, tilting the other way steers back; half the sensitivity, half the steer.
 		Input.SetTouches();
 		OptionsManager.SetControlMode(ControlMode.Tilt);
 		Input.SetGyroscope(true, new Vector3(0.8f, 0, 0));
@@ -54,6 +54,9 @@ public class ControlsTests
 		Host.Run(1f);
 		Assert.InRange(controls.inputSteer, -0.81f, -0.7f);
 		Assert.InRange(Turned(player, start), -0.5f, -0.05f);
+		OptionsManager.SetTiltSensativity(0.5f);
+		Host.Run(0.1f);
+		Assert.InRange(controls.inputSteer, -0.41f, -0.35f);
 
 		// Round the tube and along it, the plane keeps near its hover height.
 		Assert.InRange(player.engine.surfaceInfo.distance, 0.5f, player.hoverHeight * 2);
