@@ -20,7 +20,8 @@ public class TiltController : MonoBehaviour
     static TiltController Instance { get; set; }
 
     /// <summary>
-    /// Multiplies the raw tilt. The default -1 flips its sign before clamping.
+    /// Multiplies the raw tilt: the tilt sensitivity option with the sign of the default -1, which
+    /// flips the tilt before clamping.
     /// </summary>
     public float tiltSensativity = -1;
 
@@ -101,6 +102,21 @@ public class TiltController : MonoBehaviour
             return;
 
         Instance = null;
+        OptionsManager.OnControlModeChange -= OnControlModeChange;
+        OptionsManager.OnTiltSensativityChanged -= OnTiltSensativityChanged;
+    }
+
+    /// <summary>
+    /// Tilt steers only in the Tilt control mode.
+    /// </summary>
+    void OnControlModeChange(ControlMode controlMode)
+    {
+        isEnabled = controlMode == ControlMode.Tilt;
+    }
+
+    void OnTiltSensativityChanged(float sensativity)
+    {
+        tiltSensativity = -sensativity;
     }
 
     void Awake()
@@ -115,6 +131,10 @@ public class TiltController : MonoBehaviour
         if (mode == TiltControlMode.Gyroscope)
             gyro = Input.gyro;
 
+        OnControlModeChange(OptionsManager.GetControlMode());
+        OnTiltSensativityChanged(OptionsManager.GetTiltSensativity());
+        OptionsManager.OnControlModeChange += OnControlModeChange;
+        OptionsManager.OnTiltSensativityChanged += OnTiltSensativityChanged;
     }
 
     void Update()

@@ -6,7 +6,6 @@ public class ControlsTests
 	public ControlsTests()
 	{
 		Host.Reset();
-		ControlManager.isAdvancedControls = false;
 	}
 
 	// The player's plane on the grid and its device controls, enabled as race start does.
@@ -47,14 +46,17 @@ public class ControlsTests
 		float right = Turned(player, start);
 		Assert.InRange(right, 0.05f, 0.5f);
 
-		// Tilting the other way steers back.
+		// In Tilt mode, tilting the other way steers back; half the sensitivity, half the steer.
 		Input.SetTouches();
-		TiltController.enabled = true;
+		OptionsManager.SetControlMode(ControlMode.Tilt);
 		Input.SetGyroscope(true, new Vector3(0.8f, 0, 0));
 		start = player.engine.rotationNormal;
 		Host.Run(1f);
 		Assert.InRange(controls.inputSteer, -0.81f, -0.7f);
 		Assert.InRange(Turned(player, start), -0.5f, -0.05f);
+		OptionsManager.SetTiltSensativity(0.5f);
+		Host.Run(0.1f);
+		Assert.InRange(controls.inputSteer, -0.41f, -0.35f);
 
 		// Round the tube and along it, the plane keeps near its hover height.
 		Assert.InRange(player.engine.surfaceInfo.distance, 0.5f, player.hoverHeight * 2);
@@ -65,7 +67,7 @@ public class ControlsTests
 	[Fact]
 	public void AdvancedControlsTurnAutoThrustOff()
 	{
-		ControlManager.isAdvancedControls = true;
+		OptionsManager.SetControlMode(ControlMode.Advanced);
 		Racer player;
 		RaceController rc;
 		DeviceControls controls = StartPlayer(out player, out rc);
@@ -97,7 +99,7 @@ public class ControlsTests
 		Input.SetTouches(new Vector2(Screen.width - 10, 300));
 		Host.Step(0.1f);
 		Assert.Equal(-1f, controls.inputSteer);
-		rc.IsPaused = false;
+		rc.ResumeRace();
 		Host.Step(0.1f);
 		Assert.Equal(1f, controls.inputSteer);
 
