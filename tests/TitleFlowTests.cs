@@ -199,4 +199,36 @@ public class TitleFlowTests : System.IDisposable
 		Assert.Same(settings.vehicleClasses[1].vehicles[0], PlayState.current.activeVehicle);
 		Assert.Empty(Host.Exceptions);
 	}
+
+	[Fact]
+	public void PauseMenuResumesTheRaceAndQuitReturnsToTheMapWithNoResultStored()
+	{
+		GameSettings settings = Launch();
+		League l1 = settings.leagues[0];
+		PressLeague(0);
+		PlaneSelect().rootPanel.GetComponent<PlanePanelRoot>().OnClick_Race();
+		Host.Run(5f);
+		RaceController rc = RaceController.Instance;
+		Assert.Equal(RaceControllerState.Racing, rc.state);
+
+		// Resume closes the pause menu and the race goes on.
+		rc.PauseRace();
+		UIMenuController pause = UIMenuRoot.Global.menus[0];
+		Assert.True(pause.gameObject.activeSelf);
+		float distance = rc.Player.DistanceTravelled;
+		pause.GetComponent<PauseUIController>().OnClick_Resume();
+		Host.Run(0.5f);
+		Assert.False(pause.gameObject.activeSelf);
+		Assert.True(rc.Player.DistanceTravelled > distance);
+
+		// Quit records the run as quit, so nothing is stored, and the title opens on league 1's map.
+		rc.PauseRace();
+		pause.GetComponent<PauseUIController>().OnClick_Quit();
+		Host.Step(0.02f);
+		Assert.True(PlayState.current.eventResult.wasQuit);
+		Assert.False(ProfileManager.isEventPlayed(l1, l1.events[0]));
+		Assert.True(TitleUI.Instance.leagueMapMenu.gameObject.activeSelf);
+		Assert.Equal("Ring", Map().details.title.text);
+		Assert.Empty(Host.Exceptions);
+	}
 }
