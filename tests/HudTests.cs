@@ -10,7 +10,6 @@ public class HudTests
 	static RaceController BuildRace(int eventIndex, out HUDController hud)
 	{
 		GameSettings settings = SceneBuilder.BuildSettings();
-		new GameObject("Leaderboards").AddComponent<LeaderboardController>();
 		PlayState.current.activeEvent = settings.leagues[0].events[eventIndex];
 		RaceController rc = SceneBuilder.BuildRaceScene();
 		hud = SceneBuilder.BuildHud();
@@ -114,7 +113,6 @@ public class HudTests
 	{
 		HUDController hud;
 		BuildRace(0, out hud);
-		new GameObject("Social").AddComponent<GameSocialController>();
 		KingHUD king = hud.GetComponentInChildren<KingHUD>();
 		League league = PlayState.current.activeLeague;
 		AbstractEvent race = PlayState.current.activeEvent;

@@ -34,7 +34,6 @@ public class RaceTests : System.IDisposable
 		AbstractEvent e;
 		RaceController rc = Load(0, out e);
 		((ClassicRaceEvent)e).laps = 1;
-		new GameObject("Leaderboards").AddComponent<LeaderboardController>();
 		List<RaceControllerState> states = new List<RaceControllerState> { rc.state };
 		System.Action<RaceController, RaceControllerState> onState = (r, s) => states.Add(s);
 		RaceController.OnRaceStateChanged += onState;
