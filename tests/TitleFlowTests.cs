@@ -9,6 +9,7 @@ public class TitleFlowTests : System.IDisposable
 	{
 		Host.Reset();
 		AndroidBillingService.TestReset();
+		Prime31.PlayGameServices.TestReset();
 		PlayState.current = new PlayState();
 		StringTableManager.loaded = false;
 		Localization.language = null;
