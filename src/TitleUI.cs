@@ -73,7 +73,9 @@ public class TitleUI : MonoBehaviour
 	public static void LeagueMap()
 	{
 		foreach (LeagueMapController map in Instance.maps.Values)
+		{
 			map.gameObject.SetActive(map.league == PlayState.current.activeLeague);
+		}
 		Instance.leagueMapMenu.GetComponent<LeagueUIController>().SetActiveMap(Instance.maps[PlayState.current.activeLeague]);
 		Instance.Show(Instance.leagueMapMenu, false);
 	}
