@@ -102,7 +102,7 @@ public static partial class SceneBuilder
 		return panel;
 	}
 
-	static T Child<T>(GameObject parent, string name) where T : Component
+	public static T Child<T>(GameObject parent, string name) where T : Component
 	{
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent.transform;

@@ -87,9 +87,10 @@ public static partial class SceneBuilder
 	}
 
 	/// <summary>
-	/// The settings asset, held by a ServiceManager beside the string tables: one league with a
-	/// classic race, a time trial and a time extension run on the track of the race scene (registered
-	/// with the host), two planes and one coin pack. The first plane is owned and active.
+	/// The settings asset, held by a ServiceManager beside the string tables and the game's
+	/// controllers: one league with a classic race, a time trial and a time extension run on the
+	/// track of the race scene, two planes and one coin pack. The race and title scenes are
+	/// registered with the host.
 	/// </summary>
 	public static GameSettings BuildSettings()
 	{
@@ -123,6 +124,7 @@ public static partial class SceneBuilder
 		Track ringTrack = ring.AddComponent<Track>();
 		UnityEngine.Object.DontDestroyOnLoad(ring);
 		Host.Scenes[RaceSceneName] = () => BuildRaceScene();
+		Host.Scenes[TitleUI.SceneName] = () => BuildTitleScene();
 		foreach (AbstractEvent e in league.events)
 		{
 			e.id = e.name = e.EventType.ToString();
@@ -131,9 +133,8 @@ public static partial class SceneBuilder
 		}
 		settings.leagues.Add(league);
 
-		Vehicle first = BuildVehicle();
-		Vehicle second = BuildVehicle();
-		second.name = second.id = second.vehicleName = "Plane 2";
+		Vehicle first = BuildVehicle("Plane");
+		Vehicle second = BuildVehicle("Plane 2");
 		second.defaultStats.enginePower = 50f;
 		VehicleClass planes = new VehicleClass();
 		planes.vehicles = new Vehicle[] { first, second };
@@ -164,12 +165,14 @@ public static partial class SceneBuilder
 		services.AddComponent<AudioManager>();
 		services.AddComponent<LeaderboardController>();
 		services.AddComponent<GameSocialController>();
+		services.AddComponent<StoreController>();
+		services.AddComponent<AnalyticsController>();
+		services.AddComponent<AchievementController>();
+		services.AddComponent<FuelManager>();
+		services.AddComponent<AdController>();
 		AddPowerups(settings);
 		UnityEngine.Object.DontDestroyOnLoad(services);
 		UnityEngine.Object.DontDestroyOnLoad(extension.timeGatePrefab);
-		ProfileManager.UnlockVehicle(first);
-		PlayState.current.SetActiveLeague(league);
-		PlayState.current.SetActiveVehicle(first);
 		return settings;
 	}
 
@@ -182,8 +185,9 @@ public static partial class SceneBuilder
 	}
 
 	/// <summary>
-	/// The race scene of PlayState's active event: the track, the overlay the time gates flash, and
-	/// the race controller with the racer prefabs. Its first frame starts the race.
+	/// The race scene of PlayState's active event: the track, the overlay the time gates flash, the
+	/// race controller with the racer prefabs and the start power-up (the leader's first), the tilt
+	/// controller and the HUD. Its first frame starts the race.
 	/// </summary>
 	public static RaceController BuildRaceScene()
 	{
@@ -202,7 +206,10 @@ public static partial class SceneBuilder
 		rc.playerPrefab = BuildRacerPrefab(true);
 		rc.aiPrefab = BuildRacerPrefab(false);
 		rc.preStartTime = 1f;
+		rc.startPowerup = ServiceManager.Settings.positionAbilities[0].abilities[0];
 		AddPickups(rc, track);
+		new GameObject("Tilt").AddComponent<TiltController>();
+		BuildHud();
 		return rc;
 	}
 
@@ -447,6 +454,22 @@ public static partial class SceneBuilder
 		vehicle.upgradeAccelerationStats = new VehicleStats();
 		vehicle.upgradeSpeedStats = new VehicleStats();
 		vehicle.upgradeBoostStats = new VehicleStats();
+		return vehicle;
+	}
+
+	/// <summary>
+	/// A plane of the settings, named id: the model the carousel shows and its real-money product.
+	/// </summary>
+	public static Vehicle BuildVehicle(string id)
+	{
+		Vehicle vehicle = BuildVehicle();
+		vehicle.name = vehicle.id = vehicle.vehicleName = id;
+		vehicle.prefab = new GameObject(id).AddComponent<VehicleModelController>();
+		vehicle.prefab.vehicle = vehicle;
+		vehicle.myIap = new StoreProduct();
+		vehicle.myIap.productId = id + "iap";
+		vehicle.myIap.plane = vehicle;
+		UnityEngine.Object.DontDestroyOnLoad(vehicle.prefab.gameObject);
 		return vehicle;
 	}
 

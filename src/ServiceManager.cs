@@ -27,11 +27,17 @@ public class ServiceManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The stored language, or the default one, is current from the first frame.
+	/// The stored language, or the default one, is current from the first frame, and so is the
+	/// saved league, or the default one, before the title's maps wake.
 	/// </summary>
 	void Start()
 	{
 		RefreshLanguage();
+		League league = ProfileManager.GetCurrentLeague() ?? Settings.leagues.Find(l => l.isDefault);
+		if (league != null)
+		{
+			PlayState.current.SetActiveLeague(league);
+		}
 	}
 
 	/// <summary>

@@ -9,10 +9,9 @@ public class HudTests
 	// The race scene of the league's event at index, with its HUD; the first frame starts the race.
 	static RaceController BuildRace(int eventIndex, out HUDController hud)
 	{
-		GameSettings settings = SceneBuilder.BuildSettings();
-		PlayState.current.activeEvent = settings.leagues[0].events[eventIndex];
-		RaceController rc = SceneBuilder.BuildRaceScene();
-		hud = SceneBuilder.BuildHud();
+		AbstractEvent e;
+		RaceController rc = RaceTests.Scene(eventIndex, out e);
+		hud = Object.FindObjectOfType<HUDController>();
 		return rc;
 	}
 
@@ -164,6 +163,7 @@ public class HudTests
 		Assert.Equal("TUT_NEW_PLANES_L3", hint());
 		Assert.Equal("TUT_POWERUPS", hint());
 		// Owning a plane of the list drops that league's hint.
+		ProfileManager.UnlockVehicle(PlayState.current.activeVehicle);
 		details.l3Planes = new[] { PlayState.current.activeVehicle };
 		Assert.Equal("TUT_NEW_PLANES_L2", hint());
 		details.l2Planes = details.l3Planes;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Prime31;
 using UnityEngine;
 
@@ -118,7 +117,7 @@ public class LeaderboardTests
 		PlayState.current.activeEvent = league.events[1];
 		Host.Run(0.2f);
 
-		UILeaderboardController list = SocialScene.BuildList();
+		UILeaderboardController list = SceneBuilder.BuildLeaderboardList();
 		list.StartCoroutine(list.Show(null));
 		Host.Run(1.1f);
 		Assert.True(list.panel.enabled);
@@ -189,42 +188,5 @@ static class SocialScene
 		go.AddComponent<GameSocialController>();
 		go.AddComponent<LeaderboardController>();
 		return league;
-	}
-
-	// The leaderboard panel, with a row prefab of avatar, rank, name and value.
-	public static UILeaderboardController BuildList()
-	{
-		var avatar = new GameObject("Avatar");
-		avatar.SetActive(false);
-		var row = new GameObject("Row");
-		row.SetActive(false);
-		UILeaderboardEntry entry = row.AddComponent<UILeaderboardEntry>();
-		avatar.AddComponent<UITexture>();
-		Serialize(entry, "socialAvatarPrefab", avatar.AddComponent<SocialAvatar>());
-		Serialize(entry, "socialAvatarContainer", Child(row, "Avatar").transform);
-		Serialize(entry, "rankLabel", Child(row, "Rank").AddComponent<ControlNumberLabel>());
-		Serialize(entry, "nameLabel", Child(row, "Name").AddComponent<ControlLabel>());
-		Serialize(entry, "valueLabel", Child(row, "Value").AddComponent<ControlNumberLabel>());
-		Serialize(entry, "background", row.AddComponent<UISprite>());
-		row.SetActive(true);
-
-		var panel = new GameObject("Leaderboard");
-		panel.AddComponent<UIScrollView>();
-		UILeaderboardController list = panel.AddComponent<UILeaderboardController>();
-		list.leaderboardEntryPrefab = entry;
-		return list;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
-	}
-
-	// What the inspector sets on a private serialised field.
-	static void Serialize(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 // Job 8: the league map's nodes, connectors and details, driven through the league map screen.
@@ -19,18 +18,18 @@ public class LeagueMapTests
 		LeagueNodeDetailsController details = title.leagueMapMenu.GetComponent<LeagueUIController>().details;
 
 		var go = new GameObject("Map");
-		EventNode n1 = MenuScene.Node<EventNode>(go, 0);
-		EventNode n2 = MenuScene.Node<EventNode>(go, 1);
-		GateNode gate = MenuScene.Node<GateNode>(go, 2);
-		RewardNode chest = MenuScene.Node<RewardNode>(go, 3);
-		LeagueNode next = MenuScene.Node<LeagueNode>(go, 4);
+		EventNode n1 = SceneBuilder.Node<EventNode>(go, 0);
+		EventNode n2 = SceneBuilder.Node<EventNode>(go, 1);
+		GateNode gate = SceneBuilder.Node<GateNode>(go, 2);
+		RewardNode chest = SceneBuilder.Node<RewardNode>(go, 3);
+		LeagueNode next = SceneBuilder.Node<LeagueNode>(go, 4);
 		n1.leagueEvent = l1.events[0];
 		n2.leagueEvent = l1.events[1];
 		gate.gateId = "gate";
 		gate.openCost = 5;
 		chest.reward = new Reward { rewardId = "chest", softCurrency = 100 };
 		next.league = l2;
-		LeagueMapController map = MenuScene.Map(go, n1, n2, gate, chest, next);
+		LeagueMapController map = SceneBuilder.Map(go, n1, n2, gate, chest, next);
 		new GameObject("Loader").AddComponent<LeagueMapLoader>().source = map;
 		Host.Step(0.02f);
 		TitleUI.LeagueMap();
@@ -93,9 +92,9 @@ public class LeagueMapTests
 		League l1 = settings.leagues[0];
 		TitleUI title = MenuScene.Title(l1);
 		var go = new GameObject("Map");
-		EventNode n1 = MenuScene.Node<EventNode>(go, 0);
+		EventNode n1 = SceneBuilder.Node<EventNode>(go, 0);
 		n1.leagueEvent = l1.events[0];
-		LeagueMapController map = MenuScene.Map(go, n1);
+		LeagueMapController map = SceneBuilder.Map(go, n1);
 		new GameObject("Loader").AddComponent<LeagueMapLoader>().source = map;
 		Host.Step(0.02f);
 		TitleUI.LeagueMap();
@@ -143,13 +142,12 @@ public class LeagueMapTests
 		for (int i = 2; i <= 4; i++)
 			settings.leagues.Add(new League { id = "l" + i, title = "L" + i });
 		TitleUI title = MenuScene.Title(settings.leagues[0]);
-		LandingPlayButton play;
-		LeagueSelectUIController select = MenuScene.LeagueSelect(title, settings.leagues, out play);
+		LeagueSelectUIController select = SceneBuilder.BuildLeagueSelect(title, settings.leagues);
 		ControlLabel stars = select.starCount.GetComponent<ControlLabel>();
 		var map = new GameObject("Map");
-		EventNode node = MenuScene.Node<EventNode>(map, 0);
+		EventNode node = SceneBuilder.Node<EventNode>(map, 0);
 		node.leagueEvent = settings.leagues[0].events[0];
-		new GameObject("Loader").AddComponent<LeagueMapLoader>().source = MenuScene.Map(map, node);
+		new GameObject("Loader").AddComponent<LeagueMapLoader>().source = SceneBuilder.Map(map, node);
 		settings.leagues[0].title = "L1";
 		PlayState.current.activeEvent = settings.leagues[0].events[0];
 		ProfileManager.SetEventResult(settings.leagues[0], settings.leagues[0].events[0], 2);
@@ -158,6 +156,7 @@ public class LeagueMapTests
 		// Opening focuses the default league: it and its one neighbour are clickable.
 		Host.Step(0.02f);
 		Host.Run(1.1f);
+		LandingPlayButton play = select.GetComponentInChildren<LandingPlayButton>();
 		Assert.Same(buttons[0], select.list.selected);
 		Assert.Same(settings.leagues[0], PlayState.current.activeLeague);
 		Assert.Equal(new[] { true, true, false, false }, buttons.ConvertAll(b => b.collider.enabled));
@@ -183,49 +182,11 @@ public class LeagueMapTests
 	}
 }
 
-// What the title scene, its menus and a league map scene hold, built in code.
+// The example's title screens for a league of the test's own, and the map's presses.
 static class MenuScene
 {
-	public static T Child<T>(GameObject parent, string name) where T : Component
-	{
-		return (T)Child(parent, name, typeof(T));
-	}
-
-	static Component Child(GameObject parent, string name, Type type)
-	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent(type);
-	}
-
 	/// <summary>
-	/// Gives every unset widget, label, button, tween and object field of target a child of its own.
-	/// </summary>
-	public static void Fill(object target, GameObject parent)
-	{
-		foreach (FieldInfo f in target.GetType().GetFields())
-		{
-			Type t = f.FieldType;
-			if (f.GetValue(target) != null) continue;
-			if (t == typeof(GameObject))
-				f.SetValue(target, Child<Transform>(parent, f.Name).gameObject);
-			else if (t == typeof(GameObject[]))
-				f.SetValue(target, new[] { Child<Transform>(parent, f.Name).gameObject, Child<Transform>(parent, f.Name).gameObject, Child<Transform>(parent, f.Name).gameObject });
-			else if (typeof(UIWidget).IsAssignableFrom(t) || typeof(ControlLabel).IsAssignableFrom(t) || t == typeof(ControlButton)
-				|| t == typeof(TweenToggle) || t == typeof(LeagueNodeStars) || t == typeof(LeagueStarCost) || t == typeof(PlaneStatPanel))
-			{
-				Component c = Child(parent, f.Name, t);
-				f.SetValue(target, c);
-				if (c is LeagueNodeStars || c is LeagueStarCost)
-					c.gameObject.AddComponent<TweenToggle>();
-				Fill(c, c.gameObject);
-			}
-		}
-	}
-
-	/// <summary>
-	/// The UI root with its fader, and the title screens under it; the league map screen has its
-	/// details panel. The league list opens on the first frame.
+	/// The league is active, each of its events has a track, and the title screens are the example's.
 	/// </summary>
 	public static TitleUI Title(League league)
 	{
@@ -237,117 +198,7 @@ static class MenuScene
 			e.track = track.AddComponent<Track>();
 		}
 		new GameObject("Leaderboards").AddComponent<LeaderboardController>();
-		return Title();
-	}
-
-	/// <summary>
-	/// The title screens under a UI root of their own.
-	/// </summary>
-	public static TitleUI Title()
-	{
-		GameObject go = Child<Transform>(Root().gameObject, "Title").gameObject;
-		TitleUI title = go.AddComponent<TitleUI>();
-		title.leagueSelectMenu = Menu(go, "League Select");
-		title.leagueMapMenu = Menu(go, "League Map");
-		title.planeSelectMenu = Menu(go, "Plane Select");
-		var ui = title.leagueMapMenu.gameObject.AddComponent<LeagueUIController>();
-		ui.details = Child<LeagueNodeDetailsController>(ui.gameObject, "Details");
-		Fill(ui.details, ui.details.gameObject);
-		return title;
-	}
-
-	/// <summary>
-	/// The league list screen: a button for each league, the star count and the play button.
-	/// </summary>
-	public static LeagueSelectUIController LeagueSelect(TitleUI title, List<League> leagues, out LandingPlayButton play)
-	{
-		GameObject menu = title.leagueSelectMenu.gameObject;
-		var select = menu.AddComponent<LeagueSelectUIController>();
-		select.list = Child<LeagueList>(menu, "List");
-		select.list.leagueButtons = new List<LeagueButton>();
-		foreach (League league in leagues)
-		{
-			var button = Child<LeagueButton>(select.list.gameObject, league.id);
-			button.gameObject.AddComponent<BoxCollider>();
-			button.league = league;
-			Fill(button, button.gameObject);
-			select.list.leagueButtons.Add(button);
-		}
-		select.starCount = Child<StarCount>(menu, "Stars");
-		select.starCount.count = select.starCount.gameObject.AddComponent<ValueTicker>();
-		select.starCount.gameObject.AddComponent<ControlLabel>();
-		play = Child<LandingPlayButton>(menu, "Play");
-		Fill(play, play.gameObject);
-		return select;
-	}
-
-	public static UIMenuRoot Root(params MenuType[] menus)
-	{
-		var go = new GameObject("UI Root");
-		UIMenuRoot root = go.AddComponent<UIMenuRoot>();
-		root.fader = Child<ScreenFader>(go, "Fader");
-		root.fader.curtain = Child<UISprite>(root.fader.gameObject, "Curtain");
-		root.menus = new UIMenuController[menus.Length];
-		for (int i = 0; i < menus.Length; i++)
-		{
-			root.menus[i] = Menu(go, menus[i].ToString());
-			root.menus[i].type = menus[i];
-		}
-		return root;
-	}
-
-	public static UIMenuController Menu(GameObject parent, string name)
-	{
-		GameObject go = Child<Transform>(parent, name).gameObject;
-		go.SetActive(false);
-		UIMenuController menu = go.AddComponent<UIMenuController>();
-		go.AddComponent<MenuTweenBinding>().tween = go.AddComponent<TweenToggle>();
-		return menu;
-	}
-
-	/// <summary>
-	/// A node in column col of the map's first row, inactive until Map links and wakes it.
-	/// </summary>
-	public static T Node<T>(GameObject map, int col) where T : NodeBehaviour
-	{
-		GameObject go = Child<Transform>(map, "Node" + col).gameObject;
-		go.SetActive(false);
-		go.transform.localPosition = new Vector3(col * LeagueMapController.CellSize, 0, 0);
-		T behaviour = go.AddComponent<T>();
-		NodeController node = go.GetComponent<NodeController>();
-		node.col = col;
-		node.arrowFloatCurve = AnimationCurve.Linear(0, 0, 1, 1);
-		node.graphics = new NodeController.Graphics();
-		Fill(node.graphics, go);
-		Fill(node, go);
-		node.loadingCrown = null;
-		behaviour.controller = node;
-		return behaviour;
-	}
-
-	/// <summary>
-	/// Links the nodes left to right, wakes them, then the map, with the first node as default.
-	/// </summary>
-	public static LeagueMapController Map(GameObject go, params NodeBehaviour[] nodes)
-	{
-		for (int i = 1; i < nodes.Length; i++)
-		{
-			NodeController a = nodes[i - 1].GetComponent<NodeController>(), b = nodes[i].GetComponent<NodeController>();
-			var connector = Child<StraightNodeConnector>(go, "Connector" + i);
-			a.nodeRight = b;
-			a.connectorRight = connector;
-			b.nodeLeft = a;
-			b.connectorLeft = connector;
-			connector.Place(a, NodeController.NodeDirection.Right, b);
-		}
-		foreach (NodeBehaviour node in nodes)
-			node.gameObject.SetActive(true);
-		LeagueMapController map = go.AddComponent<LeagueMapController>();
-		map.league = PlayState.current.activeLeague;
-		map.focusTarget = Child<FocusTargetController>(go, "Focus");
-		nodes[0].GetComponent<NodeController>().isDefaultNode = true;
-		Reselect(map);
-		return map;
+		return SceneBuilder.BuildTitleScreens();
 	}
 
 	/// <summary>

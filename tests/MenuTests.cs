@@ -9,13 +9,9 @@ public class MenuTests
 	[Fact]
 	public void MenusOpenStackAndCloseThroughGlobalUI()
 	{
-		GameSettings settings = ShopScene.Build();
-		UIMenuRoot root = MenuScene.Root(MenuType.Options, MenuType.LanguageSelect, MenuType.Credits, MenuType.Pause, MenuType.EventOver);
+		GameSettings settings = SceneBuilder.Launch();
+		UIMenuRoot root = UIMenuRoot.Global;
 		GameObject options = root.menus[0].gameObject, language = root.menus[1].gameObject, credits = root.menus[2].gameObject;
-		UIToggle english = MenuScene.Child<UIToggle>(language, "English");
-		english.gameObject.AddComponent<ControlElement>();
-		english.gameObject.AddComponent<LanguageButton>().languageId = LanguageId.Engligh;
-		LanguageUIController chooser = language.AddComponent<LanguageUIController>();
 
 		// Credits open over the options; Back closes only the credits, once hidden.
 		GlobalUI.Options();
@@ -34,8 +30,8 @@ public class MenuTests
 
 		// The language menu shows the stored choice when it opens, and its back button closes it.
 		GlobalUI.LanguageSelect();
-		Assert.True(english.value);
-		chooser.OnClick_Back();
+		Assert.True(language.GetComponentsInChildren<UIToggle>()[0].value);
+		language.GetComponent<LanguageUIController>().OnClick_Back();
 		Host.Run(0.5f);
 		Assert.False(language.activeSelf);
 
@@ -55,7 +51,7 @@ public class MenuTests
 	[Fact]
 	public void AMenuReopenedWhileHidingStaysAndIsLoadedFollowsTheRoot()
 	{
-		UIMenuRoot root = MenuScene.Root(MenuType.Options);
+		UIMenuRoot root = SceneBuilder.BuildGlobalUI();
 		Assert.True(UIMenuRoot.isLoaded(UIMenuRoot.UIMenuRootType.Title));
 		GlobalUI.Options();
 		Host.Run(0.5f);
@@ -75,7 +71,7 @@ public class MenuTests
 	[Fact]
 	public void FadesCoverAndClearTheScreenThenCallBack()
 	{
-		UIMenuRoot root = MenuScene.Root();
+		UIMenuRoot root = SceneBuilder.BuildGlobalUI();
 		UIWidget curtain = root.fader.curtain;
 		int calls = 0, clicks = 0;
 
@@ -116,10 +112,10 @@ public class MenuTests
 	public void StateMachineActionsFocusResetToggleAndBlockInput()
 	{
 		var go = new GameObject("Menus");
-		ControlGroup first = MenuScene.Child<ControlGroup>(go, "First");
-		ControlGroup second = MenuScene.Child<ControlGroup>(go, "Second");
-		ControlButton preferred = MenuScene.Child<ControlButton>(second.gameObject, "Preferred");
-		ControlButton other = MenuScene.Child<ControlButton>(second.gameObject, "Other");
+		ControlGroup first = SceneBuilder.Child<ControlGroup>(go, "First");
+		ControlGroup second = SceneBuilder.Child<ControlGroup>(go, "Second");
+		ControlButton preferred = SceneBuilder.Child<ControlButton>(second.gameObject, "Preferred");
+		ControlButton other = SceneBuilder.Child<ControlButton>(second.gameObject, "Other");
 		preferred.defaultSelection = true;
 
 		// Focusing with discard drops the old group and selects the default control.
@@ -136,15 +132,15 @@ public class MenuTests
 		Assert.Same(preferred, second.selected);
 		Assert.Null(ControlGroup.focused);
 
-		UIModeToggle toggle = MenuScene.Child<UIModeToggle>(go, "Tilt");
-		MenuScene.Fill(toggle, toggle.gameObject);
+		UIModeToggle toggle = SceneBuilder.Child<UIModeToggle>(go, "Tilt");
+		SceneBuilder.Fill(toggle, toggle.gameObject);
 		Enter(new ModeToggleSelectedAction { toggle = toggle, selected = false });
 		Assert.False(toggle.selectedMarker.activeSelf);
 		Enter(new ModeToggleSelectedAction { toggle = toggle, selected = true });
 		Assert.True(toggle.selectedMarker.activeSelf);
 
 		// Input is blocked from entering the state until leaving it.
-		PlaneSelectController planeSelect = MenuScene.Child<PlaneSelectController>(go, "Plane Select");
+		PlaneSelectController planeSelect = SceneBuilder.Child<PlaneSelectController>(go, "Plane Select");
 		var block = new PlaneSelectBlockInput();
 		Enter(block);
 		Assert.False(ControlManager.AllowInput);

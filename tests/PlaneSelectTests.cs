@@ -23,26 +23,11 @@ public class PlaneSelectTests
 		return plane;
 	}
 
-	/// <summary>
-	/// The plane select screen with its carousel; the select panel is the skins panel.
-	/// </summary>
-	internal static PlanePanelSelect Screen(GameObject go, out PlaneSelectController controller)
+	// The example's plane select screen; the select panel is the skins panel.
+	static PlanePanelSelect Screen(out PlaneSelectController controller)
 	{
-		bool active = go.activeSelf;
-		go.SetActive(false);
-		controller = go.AddComponent<PlaneSelectController>();
-		MenuScene.Fill(controller, go);
-		PlanePanelSelect panel = controller.skinsPanel.AddComponent<PlanePanelSelect>();
-		MenuScene.Fill(panel, panel.gameObject);
-		PlaneCarrossel carrossel = panel.carrossel = MenuScene.Child<PlaneCarrossel>(go, "Carrossel");
-		carrossel.slotPrefab = MenuScene.Child<PlaneCarrosselSlot>(go, "Slot");
-		MenuScene.Fill(carrossel.slotPrefab, carrossel.slotPrefab.gameObject);
-		carrossel.slotPrefab.slot = carrossel.slotPrefab.transform;
-		carrossel.panelSlot = MenuScene.Child<PlaneCarrosselSlot>(go, "Panel Slot");
-		carrossel.carrosselPivot = MenuScene.Child<Transform>(go, "Pivot");
-		carrossel.transitionCurve = AnimationCurve.Linear(0, 0, 1, 1);
-		go.SetActive(active);
-		return panel;
+		controller = SceneBuilder.BuildPlaneSelect(new GameObject("Plane Select"));
+		return controller.skinsPanel.GetComponent<PlanePanelSelect>();
 	}
 
 	static void Classes(GameSettings settings, GameSettings locked)
@@ -65,7 +50,7 @@ public class PlaneSelectTests
 		Classes(settings, null);
 		TitleUI title = MenuScene.Title(settings.leagues[0]);
 		PlaneSelectController controller;
-		PlanePanelSelect panel = Screen(new GameObject("Plane Select"), out controller);
+		PlanePanelSelect panel = Screen(out controller);
 		Host.Step(0.02f);
 		TitleUI.PlaneSelect(settings.leagues[0].events[0], true);
 		controller.gameObject.SendMessage("OnMenuOpen");
@@ -104,9 +89,11 @@ public class PlaneSelectTests
 		var locked = new GameSettings();
 		locked.vehicleClasses.Add(new VehicleClass { vehicles = new Vehicle[0] });
 		Vehicle c = Plane(locked, "c", 900);
+		// The services start, making the default league active, before the test's classes are set.
+		Host.Step(0.02f);
 		Classes(settings, locked);
 		PlaneSelectController controller;
-		PlanePanelSelect panel = Screen(new GameObject("Plane Select"), out controller);
+		PlanePanelSelect panel = Screen(out controller);
 		Host.Step(0.02f);
 		controller.gameObject.SendMessage("OnMenuOpen");
 		controller.Skins();

@@ -9,14 +9,21 @@ public class RaceTests : System.IDisposable
 	// No active event is left behind for other tests' race controllers.
 	public void Dispose() { PlayState.current = new PlayState(); }
 
-	// The example's settings and race scene for event i of the league (0 classic, 1 trial, 2
-	// extension); after the first frame the player is spawned and handed to AI controls.
-	internal static RaceController Load(int i, out AbstractEvent e)
+	// The example's launch and race scene for event i of the league (0 classic, 1 trial, 2
+	// extension) with the first plane, as plane select leaves them.
+	internal static RaceController Scene(int i, out AbstractEvent e)
 	{
-		GameSettings settings = SceneBuilder.BuildSettings();
+		GameSettings settings = SceneBuilder.Launch();
 		e = settings.leagues[0].events[i];
 		PlayState.current.SetActiveEvent(e);
-		RaceController rc = SceneBuilder.BuildRaceScene();
+		PlayState.current.SetActiveVehicle(settings.vehicleClasses[0].vehicles[0]);
+		return SceneBuilder.BuildRaceScene();
+	}
+
+	// After the race scene's first frame the player is spawned and handed to AI controls.
+	internal static RaceController Load(int i, out AbstractEvent e)
+	{
+		RaceController rc = Scene(i, out e);
 		Host.Step(1f / 60f);
 		rc.Player.gameObject.AddComponent<AIControls>();
 		return rc;

@@ -28,77 +28,22 @@ public class TitleFlowTests : System.IDisposable
 	}
 
 	/// <summary>
-	/// The example's settings with a second league and its planes, the services a purchase needs,
-	/// the global menus that outlive scene loads; then the title scene loads as at launch.
+	/// The example's launch with a second league and its plane, then the title scene loads.
 	/// </summary>
 	static GameSettings Launch()
 	{
-		GameSettings settings = SceneBuilder.BuildSettings();
-		GameObject services = ServiceManager.Instance.gameObject;
-		services.AddComponent<StoreController>();
-		services.AddComponent<AnalyticsController>();
-		services.AddComponent<AchievementController>();
-		services.AddComponent<FuelManager>();
-		services.AddComponent<AdController>();
+		GameSettings settings = SceneBuilder.Launch();
 		var tube = new GameObject("Tube");
 		tube.SetActive(false);
 		Object.DontDestroyOnLoad(tube);
 		var l2 = new League { id = "league2", title = "LEAGUE_2" };
 		l2.events.Add(new TimeTrialEvent { id = "tt2", track = tube.AddComponent<Track>() });
 		settings.leagues.Add(l2);
-		Vehicle third = SceneBuilder.BuildVehicle();
-		third.id = third.name = third.vehicleName = "Plane 3";
+		Vehicle third = SceneBuilder.BuildVehicle("Plane 3");
 		settings.vehicleClasses.Add(new VehicleClass { vehicles = new[] { third }, defaultVehicle = third });
-		foreach (VehicleClass planes in settings.vehicleClasses)
-			foreach (Vehicle plane in planes.vehicles)
-			{
-				plane.prefab = new GameObject(plane.id).AddComponent<VehicleModelController>();
-				plane.prefab.vehicle = plane;
-				plane.myIap = new StoreProduct { productId = plane.id + "iap", plane = plane };
-				Object.DontDestroyOnLoad(plane.prefab.gameObject);
-			}
-
-		UIMenuRoot global = MenuScene.Root(MenuType.Pause, MenuType.EventOver);
-		global.menus[0].gameObject.AddComponent<PauseUIController>();
-		global.menus[1].gameObject.AddComponent<EventOverUIController>();
-		Object.DontDestroyOnLoad(global.gameObject);
-		Host.Scenes[TitleUI.SceneName] = () => TitleScene(settings.leagues);
 		Application.LoadLevel(TitleUI.SceneName);
 		Host.Step(0.02f);
 		return settings;
-	}
-
-	/// <summary>
-	/// The title scene: league 1's map (its first event, the way to league 2, a gate), league 2's
-	/// map (its event), each handed in by a loader, and the title screens.
-	/// </summary>
-	static void TitleScene(List<League> leagues)
-	{
-		var map1 = new GameObject("Map 1");
-		EventNode race = MenuScene.Node<EventNode>(map1, 0);
-		race.leagueEvent = leagues[0].events[0];
-		LeagueNode next = MenuScene.Node<LeagueNode>(map1, 1);
-		next.league = leagues[1];
-		GateNode gate = MenuScene.Node<GateNode>(map1, 2);
-		gate.gateId = "gate";
-		var map2 = new GameObject("Map 2");
-		EventNode race2 = MenuScene.Node<EventNode>(map2, 0);
-		race2.leagueEvent = leagues[1].events[0];
-		new GameObject("Loader 1").AddComponent<LeagueMapLoader>().source = MenuScene.Map(map1, race, next, gate);
-		new GameObject("Loader 2").AddComponent<LeagueMapLoader>().source = MenuScene.Map(map2, race2);
-		map1.GetComponent<LeagueMapController>().league = leagues[0];
-		map2.GetComponent<LeagueMapController>().league = leagues[1];
-		map2.SetActive(false);
-
-		TitleUI title = MenuScene.Title();
-		LandingPlayButton play;
-		MenuScene.LeagueSelect(title, leagues, out play);
-		PlaneSelectController controller;
-		PlaneSelectTests.Screen(title.planeSelectMenu.gameObject, out controller);
-		controller.rootPanel.AddComponent<PlanePanelRoot>();
-		PlanePanelUpgrade upgrade = controller.upgradePanel.AddComponent<PlanePanelUpgrade>();
-		upgrade.statPanel = MenuScene.Child<PlaneStatPanel>(upgrade.gameObject, "Stats");
-		MenuScene.Fill(upgrade.statPanel, upgrade.statPanel.gameObject);
 	}
 
 	static void PressLeague(int i)
@@ -124,6 +69,8 @@ public class TitleFlowTests : System.IDisposable
 	public void ListMapPlaneSelectBuyUpgradeRaceAndContinueBackToTheLeaguesMap()
 	{
 		ShopService.AddSoftCurrency(2100);
+		Prime31.PlayGameServices.TestSignIn("me", "Me");
+		Prime31.PlayGameServices.TestAddFriendScore("leaderboard.ClassicRace", "ann", "Ann", 90000);
 		GameSettings settings = Launch();
 		League l1 = settings.leagues[0];
 		Vehicle second = settings.vehicleClasses[0].vehicles[1];
@@ -166,10 +113,16 @@ public class TitleFlowTests : System.IDisposable
 		Assert.NotNull(rc);
 		for (int i = 0; i < 120 * 60 && rc.state != RaceControllerState.Finished; i++) Host.Step(1f / 60f);
 		Assert.True(ProfileManager.isEventPlayed(l1, l1.events[0]));
-		Assert.True(UIMenuRoot.Global.menus[1].gameObject.activeSelf);
+
+		// The event-over menu opens on the event's leaderboard.
+		EventOverUIController over = UIMenuRoot.Global.GetComponentInChildren<EventOverUIController>();
+		Assert.True(over.gameObject.activeSelf);
+		Host.Run(1.1f);
+		Assert.True(over.leaderboard.panel.enabled);
+		Assert.Contains("Ann", System.Array.ConvertAll(over.leaderboard.grid.GetComponentsInChildren<ControlLabel>(), l => l.text));
 
 		// Continue returns to the title scene, on league 1's map, in English from its first frame.
-		UIMenuRoot.Global.menus[1].GetComponent<EventOverUIController>().OnClick_Continue();
+		over.OnClick_Continue();
 		Host.Step(0.02f);
 		Assert.True(TitleUI.Instance.leagueMapMenu.gameObject.activeSelf);
 		Assert.Equal("Ring", Map().details.title.text);
@@ -182,14 +135,20 @@ public class TitleFlowTests : System.IDisposable
 	{
 		GameSettings settings = Launch();
 		League l1 = settings.leagues[0], l2 = settings.leagues[1];
-		ProfileManager.UnlockLeague(l2);
+		foreach (AbstractEvent e in l1.events)
+			ProfileManager.SetEventResult(l1, e, 1);
 		PressLeague(0);
 
-		// The way to league 2 completes the gate beside it under league 1, then the list shows league 2.
-		MenuScene.Move(null, "OnPressRight");
+		// Past league 1's finished events, the way to league 2 completes its neighbour under league
+		// 1 alone; then the list shows league 2.
+		for (int i = 0; i < l1.events.Count; i++)
+		{
+			Map().gameObject.SendMessage("OnPressRight");
+			Host.Run(0.6f);
+		}
 		Map().OnClick_Activate();
-		Assert.True(ProfileManager.isGateUnlocked(l1, "gate"));
-		Assert.False(ProfileManager.isGateUnlocked(l2, "gate"));
+		Assert.True(ProfileManager.isLeagueUnlocked(l2));
+		Assert.False(ProfileManager.isEventUnlocked(l2, l1.events[2]));
 		Host.Run(0.5f);
 		Assert.Same(l2, PlayState.current.activeLeague);
 
@@ -214,7 +173,7 @@ public class TitleFlowTests : System.IDisposable
 
 		// Resume closes the pause menu and the race goes on.
 		rc.PauseRace();
-		UIMenuController pause = UIMenuRoot.Global.menus[0];
+		UIMenuController pause = UIMenuRoot.Global.GetComponentInChildren<PauseUIController>().GetComponent<UIMenuController>();
 		Assert.True(pause.gameObject.activeSelf);
 		float distance = rc.Player.DistanceTravelled;
 		pause.GetComponent<PauseUIController>().OnClick_Resume();
