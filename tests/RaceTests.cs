@@ -203,33 +203,31 @@ public class RaceTests : System.IDisposable
 	{
 		AbstractEvent e;
 		RaceController rc = Load(0, out e);
-		rc.startPowerup = new AbilityTurbo();
 		RacerConfig config = rc.Player.config;
+		EventDetailsHUD details = Object.FindObjectOfType<EventDetailsHUD>();
 
 		// Short of coins: nothing is bought.
 		ProfileManager.AddSoftCurrency(rc.startPowerupPrice - 1);
-		rc.GetStartPowerup(false);
+		details.GetBoostWithCoins();
 		Assert.False(config.HasPowerup);
 		ProfileManager.AddSoftCurrency(rc.startPowerupPrice);
-		rc.GetStartPowerup(false);
-		Assert.Same(rc.startPowerup, config.GetPowerupAbility().config);
+		details.GetBoostWithCoins();
+		Assert.IsType<AbilityTurbo>(config.GetPowerupAbility().config);
 		Assert.Equal(rc.startPowerupPrice - 1, ProfileManager.GetSoftCurrency());
 		// A held power-up is not bought twice.
-		rc.GetStartPowerup(false);
+		details.GetBoostWithCoins();
 		Assert.Equal(rc.startPowerupPrice - 1, ProfileManager.GetSoftCurrency());
 
 		// By video: nothing without one ready; a watched one gives it free.
 		config.ClearPowerupAbility();
-		GameObject ads = new GameObject("Ads");
-		ads.AddComponent<AdController>();
-		ads.AddComponent<MyFyberManager>();
+		new GameObject("Ads").AddComponent<MyFyberManager>();
 		Host.Step(1f / 60f);
-		rc.GetStartPowerup(true);
+		details.GetBoostWithVideo();
 		Host.Run(1.1f);
 		Assert.False(config.HasPowerup);
 		SponsorPayPluginMonoBehaviour.PluginInstance.TestFillVideo();
 		MyFyberManager.instance.RequestVideoAd();
-		rc.GetStartPowerup(true);
+		details.GetBoostWithVideo();
 		Host.Run(1.1f);
 		Assert.True(config.HasPowerup);
 		Assert.Equal(rc.startPowerupPrice - 1, ProfileManager.GetSoftCurrency());
