@@ -24,8 +24,13 @@ public class PlaneSelectController : MonoBehaviour
 		select.carrossel.onChange += select.Refresh;
 	}
 
+	/// <summary>
+	/// Each open loads the active league's planes into the carousel before the root panel shows. On
+	/// the first open the carousel's Start loads them again, the same planes on the same plane.
+	/// </summary>
 	void OnMenuOpen()
 	{
+		skinsPanel.GetComponent<PlanePanelSelect>().carrossel.LoadData();
 		ShowPanel(rootPanel);
 	}
 

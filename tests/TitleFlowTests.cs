@@ -184,6 +184,8 @@ public class TitleFlowTests : System.IDisposable
 		League l1 = settings.leagues[0], l2 = settings.leagues[1];
 		ProfileManager.UnlockLeague(l2);
 		PressLeague(0);
+		PlaneSelect().rootPanel.GetComponent<PlanePanelRoot>().OnClick_Back();
+		Host.Run(0.5f);
 
 		// The way to league 2 completes the gate beside it under league 1, then the list shows league 2.
 		MenuScene.Move(null, "OnPressRight");
@@ -196,8 +198,10 @@ public class TitleFlowTests : System.IDisposable
 		// League 2 shows its own map, and its event opens plane select on its own planes.
 		PressLeague(1);
 		Assert.Equal("Tube", Map().details.title.text);
-		PlaneSelect();
+		PlaneCarrossel carrossel = PlaneSelect().skinsPanel.GetComponent<PlanePanelSelect>().carrossel;
 		Assert.Same(settings.vehicleClasses[1].vehicles[0], PlayState.current.activeVehicle);
+		Assert.Same(PlayState.current.activeVehicle, carrossel.currentVehicle);
+		Assert.False(carrossel.currentVehicle.isLocked);
 		Assert.Empty(Host.Exceptions);
 	}
 
