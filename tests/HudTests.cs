@@ -4,12 +4,14 @@ using UnityEngine;
 // king panel, the event details' tutorial hint, pause and the overlay.
 public class HudTests
 {
-	public HudTests() { Host.Reset(); }
+	public HudTests() { Host.Reset(); StringTableManager.loaded = false; }
 
 	// The race scene of the league's event at index, with its HUD; the first frame starts the race.
+	// The services start a frame ahead, as from the title, so the player's language is current.
 	static RaceController BuildRace(int eventIndex, out HUDController hud)
 	{
 		GameSettings settings = SceneBuilder.BuildSettings();
+		Host.Step(1f / 60f);
 		PlayState.current.activeEvent = settings.leagues[0].events[eventIndex];
 		RaceController rc = SceneBuilder.BuildRaceScene();
 		hud = SceneBuilder.BuildHud();
@@ -153,23 +155,23 @@ public class HudTests
 		};
 
 		// The scene's load showed the first classic race's hint.
-		Assert.Equal("TUT_POWERUPS", current());
+		Assert.Equal("Fly over a power-up pad to get a power-up.", current());
 		Assert.Equal(Localization.Get("EVENT_CLASSIC_RACE"), details.eventTypeLabel.text);
 		Assert.Equal(rc.currentEvent.track.name, details.trackNameLabel.text);
 		// No upgrade on the active plane.
-		Assert.Equal("TUT_UPGRADE_PLANE", hint());
+		Assert.Equal("Upgrade your plane to fly better.", hint());
 		// League three's planes before league two's; the power-up hint every third classic race.
 		ProfileManager.UnlockLeague(details.leagueTwo);
 		ProfileManager.UnlockLeague(details.leagueThree);
-		Assert.Equal("TUT_NEW_PLANES_L3", hint());
-		Assert.Equal("TUT_POWERUPS", hint());
+		Assert.Equal("New planes wait for you in league 3.", hint());
+		Assert.Equal("Fly over a power-up pad to get a power-up.", hint());
 		// Owning a plane of the list drops that league's hint.
 		details.l3Planes = new[] { PlayState.current.activeVehicle };
-		Assert.Equal("TUT_NEW_PLANES_L2", hint());
+		Assert.Equal("New planes wait for you in league 2.", hint());
 		details.l2Planes = details.l3Planes;
 		ProfileManager.UnlockUpgrade(PlayState.current.activeVehicle, StatType.Handling, true);
 		details.chanceOfShowingNoAdsTut = 1f;
-		Assert.Equal("TUT_NO_ADS", hint());
+		Assert.Equal("Buy any plane and the ads are gone.", hint());
 		// The count stops at 13, and a player who paid never sees the no-ads hint.
 		PlayerPrefs.SetInt("shownPUtut", 13);
 		ProfileManager.SpentCashDontShowAds = true;
@@ -180,9 +182,9 @@ public class HudTests
 		AbstractEvent extension = PlayState.current.activeLeague.events[2];
 		extension.track = rc.currentEvent.track;
 		rc.currentEvent = extension;
-		Assert.Equal("TUT_TIME_EXTENSION", hint());
-		Assert.Equal("TUT_TIME_EXTENSION", hint());
-		Assert.Equal("TUT_TIME_EXTENSION", hint());
+		Assert.Equal("Fly through the gates to add time.", hint());
+		Assert.Equal("Fly through the gates to add time.", hint());
+		Assert.Equal("Fly through the gates to add time.", hint());
 		Assert.Null(hint());
 		Assert.Empty(Host.Exceptions);
 	}
