@@ -151,13 +151,17 @@ public class TiltController : MonoBehaviour
         {
             case TiltControlMode.Acceleration:
                 float acceleration = 0;
+                float time = 0;
                 if (Input.accelerationEventCount > 0)
                 {
                     foreach (AccelerationEvent accEvent in Input.accelerationEvents)
                     {
                         // Weights each sample by its deltaTime. With no events the target is 0.
                         acceleration += accEvent.acceleration.x * accEvent.deltaTime;
+                        time += accEvent.deltaTime;
                     }
+                    if (time > 0)
+                        acceleration /= time;
                 }
 
                 currentAcceleration = Mathf.SmoothDamp(currentAcceleration, acceleration, ref accelerationSmoothingVelocity, accelerationSmoothing);

@@ -57,6 +57,14 @@ public class ControlsTests
 		OptionsManager.SetTiltSensativity(0.5f);
 		Host.Run(0.1f);
 		Assert.InRange(controls.inputSteer, -0.41f, -0.35f);
+		// A device with no gyroscope steers as far by its accelerometer, the events' mean weighted by time.
+		Object.Destroy(Object.FindObjectOfType<TiltController>().gameObject);
+		Host.Step(1f / 60f);
+		Input.SetGyroscope(false, Vector3.zero);
+		new GameObject("Tilt").AddComponent<TiltController>();
+		Input.SetAccelerationEvents(new AccelerationEvent(new Vector3(1f, 0, 0), 0.01f), new AccelerationEvent(new Vector3(0.4f, 0, 0), 0.005f));
+		Host.Run(1f);
+		Assert.InRange(controls.inputSteer, -0.41f, -0.39f);
 
 		// Round the tube and along it, the plane keeps near its hover height.
 		Assert.InRange(player.engine.surfaceInfo.distance, 0.5f, player.hoverHeight * 2);
