@@ -138,6 +138,12 @@ public class TitleFlowTests : System.IDisposable
 		foreach (AbstractEvent e in l1.events)
 			ProfileManager.SetEventResult(l1, e, 1);
 		PressLeague(0);
+		// League 1's plane select first, for its finished event once its replay is confirmed.
+		Map().OnClick_Activate();
+		DialogManager.current.OnClick_Button2();
+		Host.Run(0.5f);
+		TitleUI.Instance.planeSelectMenu.GetComponent<PlaneSelectController>().rootPanel.GetComponent<PlanePanelRoot>().OnClick_Back();
+		Host.Run(0.5f);
 
 		// Past league 1's finished events, the way to league 2 completes its neighbour under league
 		// 1 alone; then the list shows league 2.
@@ -155,8 +161,10 @@ public class TitleFlowTests : System.IDisposable
 		// League 2 shows its own map, and its event opens plane select on its own planes.
 		PressLeague(1);
 		Assert.Equal("Tube", Map().details.title.text);
-		PlaneSelect();
+		PlaneCarrossel carrossel = PlaneSelect().skinsPanel.GetComponent<PlanePanelSelect>().carrossel;
 		Assert.Same(settings.vehicleClasses[1].vehicles[0], PlayState.current.activeVehicle);
+		Assert.Same(PlayState.current.activeVehicle, carrossel.currentVehicle);
+		Assert.False(carrossel.currentVehicle.isLocked);
 		Assert.Empty(Host.Exceptions);
 	}
 
