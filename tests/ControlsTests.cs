@@ -8,16 +8,15 @@ public class ControlsTests
 		Host.Reset();
 	}
 
-	// The player's plane on the grid and its device controls, enabled as race start does.
+	// The example's time trial (the player alone) once racing: its HUD's device controls, which
+	// race start enables, drive the player's plane.
 	static DeviceControls StartPlayer(out Racer player, out RaceController rc)
 	{
-		player = RacerTests.StartScene(true, out rc);
-		DeviceControls controls = SceneBuilder.BuildDeviceControls();
-		// Auto-thrust: the constant thrust drives the plane unless advanced controls are on.
-		controls.constThrust = 1f;
-		controls.enabled = true;
-		controls.gameObject.SetActive(true);
-		return controls;
+		AbstractEvent e;
+		rc = RaceTests.Scene(1, out e);
+		while (rc.state != RaceControllerState.Racing) Host.Step(1f / 60f);
+		player = rc.Player;
+		return Object.FindObjectOfType<DeviceControls>();
 	}
 
 	// Turns of the plane round the tube since from, the shorter way.
@@ -31,7 +30,6 @@ public class ControlsTests
 	public void TapAndTiltSteerThePlaneRoundTheTube()
 	{
 		Input.SetGyroscope(true, Vector3.zero);
-		new GameObject("Tilt").AddComponent<TiltController>();
 		Racer player;
 		RaceController rc;
 		DeviceControls controls = StartPlayer(out player, out rc);
