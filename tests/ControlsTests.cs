@@ -8,12 +8,14 @@ public class ControlsTests
 		Host.Reset();
 	}
 
-	// The example's time trial (the player alone) once racing: its HUD's device controls, which
-	// race start enables, drive the player's plane.
-	static DeviceControls StartPlayer(out Racer player, out RaceController rc)
+	// The example's time trial (the player alone) once racing, after a press in its countdown: its
+	// HUD's device controls, which race start enables, drive the player's plane.
+	static DeviceControls StartPlayer(out Racer player, out RaceController rc, System.Action countdown = null)
 	{
 		AbstractEvent e;
 		rc = RaceTests.Scene(1, out e);
+		while (rc.state != RaceControllerState.Countdown) Host.Step(1f / 60f);
+		if (countdown != null) countdown();
 		while (rc.state != RaceControllerState.Racing) Host.Step(1f / 60f);
 		player = rc.Player;
 		return Object.FindObjectOfType<DeviceControls>();
@@ -92,9 +94,14 @@ public class ControlsTests
 	[Fact]
 	public void InputIsIgnoredWhilePausedAndWhileBlocked()
 	{
+		// Before racing there is nothing to pause.
 		Racer player;
 		RaceController rc;
-		DeviceControls controls = StartPlayer(out player, out rc);
+		DeviceControls controls = StartPlayer(out player, out rc, () =>
+		{
+			RaceController.Instance.PauseRace();
+			Assert.False(RaceController.Instance.IsPaused);
+		});
 		Input.SetTouches(new Vector2(10, 300));
 		Host.Step(0.1f);
 		Assert.Equal(-1f, controls.inputSteer);
@@ -105,7 +112,7 @@ public class ControlsTests
 		Input.SetTouches(new Vector2(Screen.width - 10, 300));
 		Host.Step(0.1f);
 		Assert.Equal(-1f, controls.inputSteer);
-		rc.ResumeRace();
+		UIMenuRoot.Global.GetComponentInChildren<PauseUIController>().OnClick_Resume();
 		Host.Step(0.1f);
 		Assert.Equal(1f, controls.inputSteer);
 
@@ -120,11 +127,6 @@ public class ControlsTests
 		ControlManager.ReleaseInput();
 		Host.Step(0.1f);
 		Assert.Equal(-1f, controls.inputSteer);
-
-		// Outside racing there is nothing to pause.
-		rc.state = RaceControllerState.Countdown;
-		rc.PauseRace();
-		Assert.False(rc.IsPaused);
 		Assert.Empty(Host.Exceptions);
 	}
 }
