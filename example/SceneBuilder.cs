@@ -159,21 +159,31 @@ public static partial class SceneBuilder
 		settings.coinPacks.Add(pack);
 
 		// The services and the gate prefab (an asset) outlive scene loads.
+		GameObject services = BuildServices(settings);
+		services.AddComponent<LeaderboardController>();
+		services.AddComponent<GameSocialController>();
+		AddPowerups(settings);
+		UnityEngine.Object.DontDestroyOnLoad(services);
+		UnityEngine.Object.DontDestroyOnLoad(extension.timeGatePrefab);
+		return settings;
+	}
+
+	/// <summary>
+	/// The services object: the string tables, the ServiceManager holding the settings, and the
+	/// audio, store, analytics, achievement, fuel and ad controllers.
+	/// </summary>
+	public static GameObject BuildServices(GameSettings settings)
+	{
 		GameObject services = new GameObject("Services");
 		AddStringTables(services);
 		services.AddComponent<ServiceManager>().settings = settings;
 		services.AddComponent<AudioManager>();
-		services.AddComponent<LeaderboardController>();
-		services.AddComponent<GameSocialController>();
 		services.AddComponent<StoreController>();
 		services.AddComponent<AnalyticsController>();
 		services.AddComponent<AchievementController>();
 		services.AddComponent<FuelManager>();
 		services.AddComponent<AdController>();
-		AddPowerups(settings);
-		UnityEngine.Object.DontDestroyOnLoad(services);
-		UnityEngine.Object.DontDestroyOnLoad(extension.timeGatePrefab);
-		return settings;
+		return services;
 	}
 
 	/// <summary>

@@ -136,15 +136,7 @@ static class ShopScene
 		settings.leagues.Add(league);
 		settings.vehicleClasses.Add(new VehicleClass { vehicles = new Vehicle[0] });
 
-		var go = new GameObject("Services");
-		SceneBuilder.AddStringTables(go);
-		go.AddComponent<ServiceManager>().settings = settings;
-		go.AddComponent<StoreController>();
-		go.AddComponent<AnalyticsController>();
-		go.AddComponent<AchievementController>();
-		go.AddComponent<AudioManager>();
-		go.AddComponent<FuelManager>();
-		go.AddComponent<AdController>();
+		SceneBuilder.BuildServices(settings);
 		return settings;
 	}
 
