@@ -22,11 +22,12 @@ public static partial class SceneBuilder
 	}
 
 	/// <summary>
-	/// The global UI root, kept across loads. The event-over menu holds the event's leaderboard list.
+	/// The global UI root, kept across loads, with the input trap last. The event-over menu holds the
+	/// event's leaderboard list.
 	/// </summary>
 	public static UIMenuRoot BuildGlobalUI()
 	{
-		UIMenuRoot root = MenuRoot(MenuType.Options, MenuType.LanguageSelect, MenuType.Credits, MenuType.Pause, MenuType.EventOver);
+		UIMenuRoot root = MenuRoot(MenuType.Options, MenuType.LanguageSelect, MenuType.Credits, MenuType.Pause, MenuType.EventOver, MenuType.InputTrap);
 		GameObject language = root.menus[1].gameObject;
 		foreach (string id in new[] { LanguageId.Engligh, "French" })
 		{

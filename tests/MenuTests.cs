@@ -45,6 +45,12 @@ public class MenuTests
 		GlobalUI.Back(true);
 		Assert.False(root.menus[3].gameObject.activeSelf);
 		Assert.True(root.menus[4].gameObject.activeSelf);
+
+		// The input trap opens over the rest and closes on Back.
+		GlobalUI.InputTrap();
+		Assert.True(root.menus[5].gameObject.activeSelf);
+		GlobalUI.Back(true);
+		Assert.False(root.menus[5].gameObject.activeSelf);
 		Assert.Empty(Host.Exceptions);
 	}
 
