@@ -115,7 +115,6 @@ public static partial class SceneBuilder
 		for (int i = 0; i < leagues.Count; i++)
 		{
 			LeagueMapController map = BuildLeagueMap(leagues[i], i + 1 < leagues.Count ? leagues[i + 1] : null);
-			map.gameObject.SetActive(false);
 			new GameObject("Loader " + leagues[i].id).AddComponent<LeagueMapLoader>().source = map;
 		}
 		TitleUI title = BuildTitleScreens();
@@ -172,7 +171,7 @@ public static partial class SceneBuilder
 	}
 
 	/// <summary>
-	/// A league's map: a node for each of its events in a row, then the way to the next league.
+	/// A league's map, asleep: a node for each of its events in a row, then the way to the next league.
 	/// </summary>
 	static LeagueMapController BuildLeagueMap(League league, League next)
 	{
@@ -190,7 +189,7 @@ public static partial class SceneBuilder
 			node.league = next;
 			nodes.Add(node);
 		}
-		LeagueMapController map = Map(go, nodes.ToArray());
+		LeagueMapController map = SleepingMap(go, nodes.ToArray());
 		map.league = league;
 		return map;
 	}
@@ -243,6 +242,16 @@ public static partial class SceneBuilder
 	/// </summary>
 	public static LeagueMapController Map(GameObject go, params NodeBehaviour[] nodes)
 	{
+		LeagueMapController map = SleepingMap(go, nodes);
+		go.SetActive(true);
+		return map;
+	}
+
+	/// <summary>
+	/// The map as Map builds it, left asleep: it wakes, and picks its node, when it is shown.
+	/// </summary>
+	static LeagueMapController SleepingMap(GameObject go, NodeBehaviour[] nodes)
+	{
 		for (int i = 1; i < nodes.Length; i++)
 		{
 			NodeController a = nodes[i - 1].GetComponent<NodeController>(), b = nodes[i].GetComponent<NodeController>();
@@ -262,7 +271,6 @@ public static partial class SceneBuilder
 		map.league = PlayState.current.activeLeague;
 		map.focusTarget = Child<FocusTargetController>(go, "Focus");
 		nodes[0].GetComponent<NodeController>().isDefaultNode = true;
-		go.SetActive(true);
 		return map;
 	}
 

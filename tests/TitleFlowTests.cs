@@ -127,6 +127,19 @@ public class TitleFlowTests : System.IDisposable
 		Assert.True(TitleUI.Instance.leagueMapMenu.gameObject.activeSelf);
 		Assert.Equal("Ring", Map().details.title.text);
 		Assert.Equal("Replay", Map().details.actionText.text);
+
+		// The next event, the time trial, played to the end: the map reopens on it, not on a node
+		// that league 2's map chose while the title loaded.
+		Map().gameObject.SendMessage("OnPressRight");
+		Host.Run(0.6f);
+		PlaneSelect().rootPanel.GetComponent<PlanePanelRoot>().OnClick_Race();
+		Host.Run(1f);
+		rc = RaceController.Instance;
+		for (int i = 0; i < 120 * 60 && rc.state != RaceControllerState.Finished; i++) Host.Step(1f / 60f);
+		Host.Run(1.1f);
+		UIMenuRoot.Global.GetComponentInChildren<EventOverUIController>().OnClick_Continue();
+		Host.Step(0.02f);
+		Assert.Same(l1.events[1], PlayState.current.activeEvent);
 		Assert.Empty(Host.Exceptions);
 	}
 
