@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -16,7 +17,19 @@ public class EventOverUIController : MonoBehaviour
 	void OnMenuOpen()
 	{
 		leaderboard.Clear();
-		StartCoroutine(leaderboard.Show(PlayState.current.eventResult));
+		StartCoroutine(ShowLeaderboard(PlayState.current.eventResult));
+	}
+
+	/// <summary>
+	/// The score just submitted comes back with the event's sync, so the list waits for it.
+	/// </summary>
+	IEnumerator ShowLeaderboard(EventResult result)
+	{
+		while (LeaderboardController.Instance.isSyncingEvent(result.league, result.leagueEvent))
+		{
+			yield return null;
+		}
+		StartCoroutine(leaderboard.Show(result));
 	}
 
 	/// <summary>

@@ -114,12 +114,14 @@ public class TitleFlowTests : System.IDisposable
 		for (int i = 0; i < 120 * 60 && rc.state != RaceControllerState.Finished; i++) Host.Step(1f / 60f);
 		Assert.True(ProfileManager.isEventPlayed(l1, l1.events[0]));
 
-		// The event-over menu opens on the event's leaderboard.
+		// The event-over menu opens on the event's leaderboard, with the score just submitted.
 		EventOverUIController over = UIMenuRoot.Global.GetComponentInChildren<EventOverUIController>();
 		Assert.True(over.gameObject.activeSelf);
 		Host.Run(1.1f);
 		Assert.True(over.leaderboard.panel.enabled);
-		Assert.Contains("Ann", System.Array.ConvertAll(over.leaderboard.grid.GetComponentsInChildren<ControlLabel>(), l => l.text));
+		string[] names = System.Array.ConvertAll(over.leaderboard.grid.GetComponentsInChildren<ControlLabel>(), l => l.text);
+		Assert.Contains("Ann", names);
+		Assert.Contains("Me", names);
 
 		// Continue returns to the title scene, on league 1's map, in English from its first frame.
 		over.OnClick_Continue();
