@@ -148,6 +148,7 @@ public static partial class SceneBuilder
 			v.price.value = v.price.defaultValue = v == first ? 0 : 2000;
 			v.refuelPrice = new PricingTier();
 			v.refuelPrice.value = 50;
+			settings.storeItems.Add(v.myIap);
 		}
 
 		StoreProduct pack = new StoreProduct();
@@ -468,7 +469,8 @@ public static partial class SceneBuilder
 	}
 
 	/// <summary>
-	/// A plane of the settings, named id: the model the carousel shows and its real-money product.
+	/// A plane of the settings, named id: the model the carousel shows and its real-money product,
+	/// with the store's id for it.
 	/// </summary>
 	public static Vehicle BuildVehicle(string id)
 	{
@@ -478,6 +480,7 @@ public static partial class SceneBuilder
 		vehicle.prefab.vehicle = vehicle;
 		vehicle.myIap = new StoreProduct();
 		vehicle.myIap.productId = id + "iap";
+		vehicle.myIap.deviceProductId = vehicle.myIap.androidProductId = "store." + vehicle.myIap.productId;
 		vehicle.myIap.plane = vehicle;
 		UnityEngine.Object.DontDestroyOnLoad(vehicle.prefab.gameObject);
 		return vehicle;

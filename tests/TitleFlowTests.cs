@@ -71,6 +71,7 @@ public class TitleFlowTests : System.IDisposable
 		ShopService.AddSoftCurrency(2100);
 		Prime31.PlayGameServices.TestSignIn("me", "Me");
 		Prime31.PlayGameServices.TestAddFriendScore("leaderboard.ClassicRace", "ann", "Ann", 90000);
+		AndroidBillingService.TestAddProduct("store.Plane 2iap", "1.99", "USD");
 		GameSettings settings = Launch();
 		League l1 = settings.leagues[0];
 		Vehicle second = settings.vehicleClasses[0].vehicles[1];
@@ -84,13 +85,15 @@ public class TitleFlowTests : System.IDisposable
 		Assert.Equal("Ring", Map().details.title.text);
 		Assert.Equal("Race", Map().details.actionText.text);
 
-		// The event opens plane select on league 1's planes; plane 2 is bought with coins.
+		// The event opens plane select on league 1's planes; plane 2, with its store price, is
+		// bought with coins.
 		PlaneSelectController controller = PlaneSelect();
 		controller.rootPanel.GetComponent<PlanePanelRoot>().OnClick_Skins();
 		PlanePanelSelect panel = controller.skinsPanel.GetComponent<PlanePanelSelect>();
 		panel.OnPress_Next();
 		Host.Run(0.6f);
 		Assert.Same(second, PlayState.current.activeVehicle);
+		Assert.Equal("1.99", panel.realprice.text);
 		panel.OnPress_Buy();
 		DialogManager.current.OnClick_Button2();
 		DialogManager.current.OnClick_Button1();
