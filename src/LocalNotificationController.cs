@@ -62,6 +62,7 @@ public class LocalNotificationController : MonoBehaviour {
             foreach (VehicleClass vehicleClass in ServiceManager.Settings.vehicleClasses) {
                 foreach (Vehicle vehicle in vehicleClass.vehicles) {
                     if (ProfileManager.isVehicleUnlocked(vehicle)) {
+                        FuelManager.RecalculateFuel(vehicle);
                         DateTime? refuelTime = FuelManager.GetRefuelCompleteTime(vehicle);
                         if (refuelTime != null) {
                             if (latestRefuelTime == null) {

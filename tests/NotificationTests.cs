@@ -20,9 +20,11 @@ public class NotificationTests
 			ProfileManager.SetVehicleFuel(plane, plane == soon ? 9 : 0);
 			ProfileManager.SetLastRefuelTime(plane, DateTime.UtcNow);
 		}
+		// Late has recharged two points and 100 s of a third since its fuel was stored.
+		ProfileManager.SetLastRefuelTime(late, DateTime.UtcNow.AddSeconds(-700));
 		ProfileManager.UnlockVehicle(soon);
 		ProfileManager.UnlockVehicle(late);
-		DateTime expected = DateTime.Now.AddSeconds(3000);
+		DateTime expected = DateTime.Now.AddSeconds(2300);
 
 		new GameObject("Notifications").AddComponent<LocalNotificationController>();
 		Host.Step(0.02f);
