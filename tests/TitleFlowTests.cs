@@ -65,6 +65,16 @@ public class TitleFlowTests : System.IDisposable
 		return TitleUI.Instance.planeSelectMenu.GetComponent<PlaneSelectController>();
 	}
 
+	// Presses plane select's race button and plays the race, once loaded, to its end.
+	static void Race(PlaneSelectController controller)
+	{
+		controller.rootPanel.GetComponent<PlanePanelRoot>().OnClick_Race();
+		Host.Run(1f);
+		RaceController rc = RaceController.Instance;
+		Assert.NotNull(rc);
+		for (int i = 0; i < 120 * 60 && rc.state != RaceControllerState.Finished; i++) Host.Step(1f / 60f);
+	}
+
 	[Fact]
 	public void ListMapPlaneSelectBuyUpgradeRaceAndContinueBackToTheLeaguesMap()
 	{
@@ -110,11 +120,7 @@ public class TitleFlowTests : System.IDisposable
 
 		// Race: the race scene loads after the fade and runs to the event-over menu.
 		controller.Back();
-		controller.rootPanel.GetComponent<PlanePanelRoot>().OnClick_Race();
-		Host.Run(1f);
-		RaceController rc = RaceController.Instance;
-		Assert.NotNull(rc);
-		for (int i = 0; i < 120 * 60 && rc.state != RaceControllerState.Finished; i++) Host.Step(1f / 60f);
+		Race(controller);
 		Assert.True(ProfileManager.isEventPlayed(l1, l1.events[0]));
 
 		// The event-over menu opens on the event's leaderboard, with the score just submitted.
@@ -137,10 +143,7 @@ public class TitleFlowTests : System.IDisposable
 		// that league 2's map chose while the title loaded.
 		Map().gameObject.SendMessage("OnPressRight");
 		Host.Run(0.6f);
-		PlaneSelect().rootPanel.GetComponent<PlanePanelRoot>().OnClick_Race();
-		Host.Run(1f);
-		rc = RaceController.Instance;
-		for (int i = 0; i < 120 * 60 && rc.state != RaceControllerState.Finished; i++) Host.Step(1f / 60f);
+		Race(PlaneSelect());
 		Host.Run(1.1f);
 		UIMenuRoot.Global.GetComponentInChildren<EventOverUIController>().OnClick_Continue();
 		Host.Step(0.02f);
