@@ -186,7 +186,13 @@ public class AIControls : BaseControls
         {
             wpDistance = wpNext.point.distance - wpPrev.point.distance;
         }
-        float t = (tpi.distance - wpPrev.point.distance) / wpDistance;
+        // Past the lap seam the distance starts again from 0, so one track length is added to it.
+        float fromPrev = tpi.distance - wpPrev.point.distance;
+        if (wpNext.point.distance < wpPrev.point.distance && tpi.distance < wpNext.point.distance)
+        {
+            fromPrev += track.trackLength;
+        }
+        float t = fromPrev / wpDistance;
 
         Waypoint wp = Waypoint.Lerp(track, wpPrev, wpNext, t);
         float delta = wp.GetRotation(racer) - racer.engine.rotationNormal;
@@ -198,8 +204,9 @@ public class AIControls : BaseControls
         steerVelocity = Mathf.Abs(delta - previousWaypointDelta);
         previousWaypointDelta = delta;
 
-        // Damping subtracts the change in delta since the previous steering tick.
-        steerDelta = delta - steerVelocity * steerDamping * dt;
+        // Damping takes the size of the change in delta since the previous steering tick off the
+        // steer, toward zero on either side.
+        steerDelta = delta - Mathf.Sign(delta) * steerVelocity * steerDamping * dt;
 
         // raycast for obstacle avoidance
         float rayDist = 2;

@@ -77,6 +77,33 @@ public class RacerTests
 		}
 	}
 
+	// Off either side of its line by the same turn, the AI steers back alike: damping eases the
+	// steer toward zero on both sides.
+	[Fact]
+	public void AiSteersBackAlikeFromEitherSideOfItsLine()
+	{
+		Assert.InRange(FirstSteer(0.05f) + FirstSteer(-0.05f), -0.02f, 0.02f);
+	}
+
+	// With the same random numbers each time, the plane flies over the tube turned side round it,
+	// then takes AI controls whose line runs along the top: the AI's first steering.
+	static float FirstSteer(float side)
+	{
+		Host.Reset();
+		Random.InitState(2);
+		RaceController rc;
+		Racer racer = StartScene(true, out rc);
+		foreach (Waypoint w in WaypointController.Instance.waypoints) w.rotation = 0f;
+		VectorTransform pose = Track.Instance.GetTransformAtDistance(100f, side, true);
+		racer.transform.position = pose.position + pose.up * racer.hoverHeight;
+		racer.transform.rotation = Quaternion.LookRotation(pose.forward, pose.up);
+		racer.rigidbody.velocity = pose.forward * 30f;
+		Host.Step(1f / 60f);
+		AIControls ai = racer.gameObject.AddComponent<AIControls>();
+		for (int i = 0; i < 60 && ai.steerVelocity == 0f; i++) Host.Step(1f / 60f);
+		return ai.inputSteer;
+	}
+
 	[Fact]
 	public void UpgradesAddToTheBoostAndStunCutsSpeed()
 	{
