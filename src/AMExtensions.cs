@@ -487,7 +487,7 @@ public static class AMExtensions
 
     public static Vector3 Pitch(this Vector3 vector, float angle)
     {
-        return vector.Rotate(angle, Vector3.up);
+        return vector.Rotate(angle, Vector3.right);
     }
 
     public static Vector3 Roll(this Vector3 vector, float angle)
@@ -497,7 +497,7 @@ public static class AMExtensions
 
     public static Vector3 Yaw(this Vector3 vector, float angle)
     {
-        return vector.Rotate(angle, Vector3.right);
+        return vector.Rotate(angle, Vector3.up);
     }
 
     /// <summary>

@@ -111,6 +111,13 @@ public class ToolsTests
 	}
 
 	[Fact]
+	public void PitchTurnsUpOrDownAndYawTurnsAside()
+	{
+		Assert.InRange((Vector3.forward.Pitch(90) - Vector3.forward.PitchDown90()).magnitude, 0f, 1e-4f);
+		Assert.InRange((Vector3.forward.Yaw(-90) - Vector3.forward.YawLeft90()).magnitude, 0f, 1e-4f);
+	}
+
+	[Fact]
 	public void ListHelpersWrapAndShuffleKeepsItems()
 	{
 		var list = new List<int> { 10, 20, 30, 40 };
