@@ -163,7 +163,8 @@ public static partial class SceneBuilder
 	}
 
 	/// <summary>
-	/// A coin at hover height over the track, on the coin layer, for the player only.
+	/// A coin at hover height over the track, on the coin layer, for the player only. Its sphere is
+	/// left solid: the coin makes it a trigger when it wakes.
 	/// </summary>
 	public static Coin BuildCoin(Track track, float distance, float rotation, bool magnetic)
 	{
@@ -173,7 +174,6 @@ public static partial class SceneBuilder
 		go.transform.position = pose.position + pose.up * 2f;
 		SphereCollider sphere = go.AddComponent<SphereCollider>();
 		sphere.radius = 1f;
-		sphere.isTrigger = true;
 		Coin coin = go.AddComponent<Coin>();
 		coin.isMagnetic = magnetic;
 		coin.magnetSpeed = 0.5f;

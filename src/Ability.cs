@@ -204,6 +204,7 @@ public class Ability
             }
 
             rc.instanceGroup.Recycle(instance);
+            instance = null;
         }
     }
 

@@ -7,6 +7,7 @@ public class Coin : Collectable
 	
 	void Awake()
 	{
+		base.Awake();
 		cachedTransform = transform;
 		rotation = new Vector3(0,0,1);
 	}

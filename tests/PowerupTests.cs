@@ -145,6 +145,13 @@ public class PowerupTests
 		Assert.Equal(2f, racer.coinCollider.radius);
 		Assert.Equal(1f, racer.abilityRechargeFactor);
 		Assert.False(magnet.IsVisible);
+
+		// An effect put back in the pool is not shown again from there: showing spawns it anew.
+		Transform hardpoint = racer.modelController.GetHardpoint<Transform>(FXHardpoint.ID.AbilityTurbo);
+		magnet.Hide(hardpoint, true);
+		magnet.Show(hardpoint);
+		Assert.True(magnet.IsVisible);
+		Assert.Same(hardpoint, magnet.instance.transform.parent);
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -157,6 +164,7 @@ public class PowerupTests
 		Coin coin = SceneBuilder.BuildCoin(Track.Instance, 20f, 0f, false);
 		Coin magnetic = SceneBuilder.BuildCoin(Track.Instance, 30f, 0f, true);
 		Racer racer = Spawn(true, 5f, 30f);
+		Assert.True(coin.collider.isTrigger);
 
 		// One stage from one pad, at once, though the body and the coin collider both pass it.
 		StepUntil(() => racer.engine.boostStage > 0, 2f);
