@@ -275,8 +275,14 @@ public class TimeExtensionEvent : AbstractEvent
             wpDistance = wpNext.point.distance - wpPrev.point.distance;
         }
 
-        // t is the fraction of the way from wpPrev to wpNext at which the gate sits.
-        float t = (distance - wpPrev.point.distance) / wpDistance;
+        // t is the fraction of the way from wpPrev to wpNext at which the gate sits. Past the lap
+        // seam distance starts again from 0, so one track length is added to it there.
+        float fromPrev = distance - wpPrev.point.distance;
+        if (wpNext.point.distance < wpPrev.point.distance && distance < wpNext.point.distance)
+        {
+            fromPrev += track.trackLength;
+        }
+        float t = fromPrev / wpDistance;
 
         Waypoint spawnPoint = Waypoint.Lerp(track, wpPrev, wpNext, t); // create dynamic waypoint based on previous & next points
         VectorTransform vt = track.GetTransformAtDistance(distance, spawnPoint.rotation); // calculate world position based on relative rotation & offset

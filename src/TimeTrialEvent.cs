@@ -185,8 +185,8 @@ public class TimeTrialEvent : AbstractEvent
             return;
         }
 
-        // nextLap 1 is the first crossing of the line. No full lap has been timed yet, so best-lap
-        // tracking is skipped.
+        // nextLap 1 is the first crossing of the line, which ends the run-up. No full lap has been
+        // timed yet, so best-lap tracking is skipped, but the lap clock starts from here.
         if (nextLap != 1)
         {
             float currentLapTime = state.currentLapTime;
@@ -200,10 +200,10 @@ public class TimeTrialEvent : AbstractEvent
                 racer.historyBest = racer.historyCurrent.GetStaticCopy();
                 RaceController.Instance.SpawnGhost(racer.historyBest, racer.config);
             }
-
-            state.lapStartTime = Time.time;
-            state.currentLapTime = 0;
         }
+
+        state.lapStartTime = Time.time;
+        state.currentLapTime = 0;
 
         // The race ends on the crossing that would start lap laps + 1; with 3 laps, that is
         // nextLap 4.

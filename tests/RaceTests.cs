@@ -103,8 +103,8 @@ public class RaceTests : System.IDisposable
 		TimeTrialEvent trial = (TimeTrialEvent)e;
 		trial.timeThreeStar = 1f;
 		trial.timeTwoStar = 100f;
-		List<float> laps = new List<float>();
-		System.Action<Racer, int> onLap = (r, lap) => { if (lap > 1) laps.Add(rc.raceState.currentLapTime); };
+		List<float> laps = new List<float>(), crossings = new List<float>();
+		System.Action<Racer, int> onLap = (r, lap) => { crossings.Add(Time.time); if (lap > 1) laps.Add(rc.raceState.currentLapTime); };
 		Racer.OnLapComplete += onLap;
 		try
 		{
@@ -121,6 +121,8 @@ public class RaceTests : System.IDisposable
 		Assert.Equal(3, rc.Player.CurrentLap);
 		Assert.True(rc.Player.FinishedRace);
 		Assert.InRange(laps[0], 15f, 40f);
+		// The first lap is timed from the crossing that ends the run-up.
+		Assert.InRange(laps[0], crossings[1] - crossings[0] - 0.05f, crossings[1] - crossings[0]);
 		Assert.Equal(Mathf.Min(laps[0], laps[1]), rc.raceState.bestLapTime);
 		Assert.Equal(rc.raceState.bestLapTime, rc.currentResult.leaderboardValue);
 		// Under the two-star time but not the three-star one.
@@ -196,6 +198,26 @@ public class RaceTests : System.IDisposable
 		Assert.InRange(rc.Player.FinishDistance, 300f, 2000f);
 		Assert.Equal(0.33f, rc.currentResult.normal);
 		Assert.Equal((EventResultType)1, ProfileManager.GetEventResult(PlayState.current.activeLeague, e));
+	}
+
+	[Fact]
+	public void GateJustPastTheLapLineTakesTheTurnOfTheAiLineThere()
+	{
+		AbstractEvent e;
+		Scene(2, out e);
+		((TimeExtensionEvent)e).gateSpacing = 20f;
+		// An AI line with no waypoint on the lap line: its first section spans the seam.
+		WaypointController line = WaypointController.Instance;
+		Waypoint before = line.waypoints[SceneBuilder.WaypointCount - 1], after = line.waypoints[1];
+		line.waypoints = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Skip(line.waypoints, 1));
+		for (int i = 0; i < 600 && Object.FindObjectOfType<TimeGate>() == null; i++) Host.Step(1f / 60f);
+
+		float length = Track.Instance.trackLength;
+		float t = (20f + length - before.point.distance) / (after.point.distance + length - before.point.distance);
+		float turn = Mathf.Lerp(before.rotation - 1, after.rotation, t);
+		Vector3 up = Track.Instance.GetTransformAtDistance(20f, MathUtility.FractPart(turn)).up;
+		Assert.InRange(Vector3.Dot(up, Object.FindObjectOfType<TimeGate>().transform.up), 0.9998f, 1.0001f);
+		Assert.Empty(Host.Exceptions);
 	}
 
 	[Fact]
