@@ -254,7 +254,7 @@ public class Engine {
         Quaternion lookRotation = Quaternion.LookRotation(currentPoint.forward, surfaceInfo.normal);
         // Moves a fraction of the way toward the track-aligned rotation each step. The surface's
         // rotationFactor sets how strongly it hugs the track at this point.
-        Quaternion targetRotation = Quaternion.Slerp(racerTransform.rotation, lookRotation, Time.deltaTime * racer.alignmentSmoothing * surface.rotationFactor.Evaluate(currentPoint.time));
+        Quaternion targetRotation = Quaternion.Slerp(racerTransform.rotation, lookRotation, deltaTime * racer.alignmentSmoothing * surface.rotationFactor.Evaluate(currentPoint.time));
         Vector3 newAngularVelocity = (Vector3.Cross(racerTransform.forward, (targetRotation * Vector3.forward)) + Vector3.Cross(racerTransform.up, (targetRotation * Vector3.up)));        
         // The cross products approximate the rotation still needed. Dividing by deltaTime asks the
         // body to close about 90% of that gap within one step.
@@ -337,7 +337,7 @@ public class Engine {
         // Steering also pulls toward the surface in proportion to |steer|, and more strongly on
         // smaller surfaces.
         Vector3 newDir = -sideDirection * steer - surfaceInfo.normal * (0.5f / surface.GetSize(currentPoint.time)) * Mathf.Abs(steer);
-        accelerationForce += newDir * turnSpeed * racer.steerAltitudeCurve.Evaluate(surfaceInfo.distance) * turnForce * surface.steerFactor.Evaluate(surfaceInfo.distance);
+        accelerationForce += newDir * turnSpeed * racer.steerAltitudeCurve.Evaluate(surfaceInfo.distance) * turnForce * surface.steerFactor.Evaluate(currentPoint.time);
 
         rigidbody.velocity += accelerationForce * deltaTime;
 

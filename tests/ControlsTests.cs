@@ -69,6 +69,17 @@ public class ControlsTests
 		// Round the tube and along it, the plane keeps near its hover height.
 		Assert.InRange(player.engine.surfaceInfo.distance, 0.5f, player.hoverHeight * 2);
 		Assert.InRange(player.CurrentSpeed, 30f, 60f);
+
+		// On sections whose steering fades from their start to their end, the plane steers by where
+		// it is along each; flown straight, it drifts round by less than 0.1.
+		Input.SetAccelerationEvents();
+		Host.Run(2f);
+		foreach (TrackControlPoint point in Track.Instance.controlPoints)
+			point.surface.steerFactor = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0f));
+		start = player.engine.rotationNormal;
+		Input.SetTouches(new Vector2(Screen.width * 0.8f, 300));
+		Host.Run(1f);
+		Assert.InRange(Turned(player, start), 0.12f, 0.5f);
 		Assert.Empty(Host.Exceptions);
 	}
 
