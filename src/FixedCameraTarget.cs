@@ -46,9 +46,8 @@ public class FixedCameraTarget : CameraTarget {
         float targetDistance = 0f;
         float velocity = 0f;
 
-        // Starts at the first control point offset by the current world position, facing the
-        // racer.
-        cachedTransform.position = path.controlPoints[0] + transform.position;
+        // Starts at the first control point, an offset from the path's position, facing the racer.
+        cachedTransform.position = path.controlPoints[0] + path.transform.position;
         cachedTransform.LookAt(racer.cachedTransform.position);        
 
         // Raised once per Follow, after the initial placement.

@@ -83,6 +83,7 @@ public class TrackControlPoint : MonoBehaviour
                 if(track == null)
                 {
                     Debug.LogError("NUYLL TRACK!");
+                    return false;
                 }
             }
             return this == track.controlPoints[0];
@@ -99,6 +100,7 @@ public class TrackControlPoint : MonoBehaviour
                 if (track == null)
                 {
                     Debug.LogError("NUYLL TRACK!");
+                    return false;
                 }
             }
             return this == track.controlPoints[track.controlPoints.Length - 1];
