@@ -242,6 +242,11 @@ public class LeagueMapController : MonoBehaviour
 				var startPosition = currentNode.transform;
 
 				currentNode.SetSelected(false);
+
+				if(onNodeDeselect != null){
+					onNodeDeselect(currentNode);
+				}
+
 				node.SetSelected(true);
 
 				if(onNodeSelect != null){

@@ -75,6 +75,16 @@ public class LeagueMapTests
 		Assert.True(ProfileManager.isLeagueUnlocked(l2));
 		Assert.Equal(ServiceManager.Localise("BONUS_CLAIMED"), details.title.text);
 
+		// A tap on a node with no connector to this one glides there, and this one is deselected.
+		var deselected = new List<NodeController>();
+		map.onNodeDeselect += deselected.Add;
+		map.Move(n2.controller);
+		Host.Run(0.6f);
+		Assert.Equal(new[] { chest.controller }, deselected);
+		Assert.Same(n2.controller, map.currentNode);
+		map.Move(chest.controller);
+		Host.Run(0.6f);
+
 		// The league node makes the next league current and leaves the map.
 		MenuScene.Move(map, "OnPressRight");
 		title.leagueMapMenu.GetComponent<LeagueUIController>().OnClick_Activate();
