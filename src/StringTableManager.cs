@@ -46,7 +46,10 @@ public class StringTableValue
 	{
 		if(obj == null)
             return false;
-        // Only a string argument can match. Any other type returns false.
+        // A string or another StringTableValue can match. Any other type returns false.
+        StringTableValue other = obj as StringTableValue;
+        if ((object)other != null)
+            return Equals(other);
         string stv = obj as string;
         if ((object)stv == null)
             return false;

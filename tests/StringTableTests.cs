@@ -24,5 +24,8 @@ public class StringTableTests
 		Assert.True(value == "Quit");
 		value.Name = "play";
 		Assert.Equal("Play", (string)value);
+		// As an object too, a value equals itself and any value naming the same text.
+		Assert.True(value.Equals((object)value));
+		Assert.Contains(value, new List<object> { new StringTableValue { Table = "menu", Name = "play" } });
 	}
 }
