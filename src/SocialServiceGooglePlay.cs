@@ -206,6 +206,12 @@ public class SocialServiceGooglePlay : IGameSocialService {
 			yield break;
 		}
 
+		// A player with no avatar URL has nothing to download.
+		if (string.IsNullOrEmpty(url)) {
+			ProfileDownloadComplete();
+			yield break;
+		}
+
 		// Save an empty string in the cache to indicate that we are currently querying for
 		// this images, prevents multiple requests from spawning
 		_avatarCache[player.playerId] = string.Empty;

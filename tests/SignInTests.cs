@@ -37,6 +37,8 @@ public class SignInTests
 		Assert.Equal(new[] { false, true }, results);
 		Assert.False(DialogManager.isOpen);
 		Assert.Equal("me", GameSocialController.Instance.PlayerId);
+		// The player has no avatar URL: nothing is left pending for it.
+		Assert.Null(GameSocialController.Instance.GetPlayerData("me").avatarLocation);
 		Assert.Equal("ann", ProfileManager.GetFriendEventHighscoreId(league, league.events[0]));
 		Assert.NotNull(LeaderboardController.Instance.GetLeaderboard(league, league.events[1]));
 
