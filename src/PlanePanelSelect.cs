@@ -70,7 +70,16 @@ public class PlanePanelSelect : MonoBehaviour
 
     void RefreshAfterFoundIap()
     {
-        Refresh();
+        if (PlayState.current.activeVehicle != null) {
+            Refresh();
+        }
+    }
+
+    void OnDestroy()
+    {
+        if (StoreController.Instance != null) {
+            StoreController.Instance.iapLoaded -= RefreshAfterFoundIap;
+        }
     }
 
 	/// <summary>
@@ -323,12 +332,12 @@ public class PlanePanelSelect : MonoBehaviour
 	void OnPressLeft()
 	{
 		// The carousel ignores presses while it is mid-turn.
-		carrossel.Prev();
+		OnPress_Prev();
 	}
 	
 	void OnPressRight()
 	{
-		carrossel.Next();
+		OnPress_Next();
 	}
 
     /// <summary>
