@@ -196,7 +196,6 @@ public class UpsightController : MonoBehaviour {
                  
                    if (fetched)
                    {
-                       DialogManager.Dismiss();
                        var product = StoreController.Instance.GetProduct(buyingThisProduct);
                        StoreController.Instance.Purchase(product, IAPFinished);
                    }
