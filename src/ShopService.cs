@@ -163,8 +163,6 @@ public static class ShopService
 
                                         if (fetched)
                                         {
-                                            DialogManager.Dismiss();
-
                                             doPurchase();
                                         }
                                         else
