@@ -74,7 +74,7 @@ public static class GUITools
         
         xEnd = Mathf.Round(x2);
         yEnd = y2 + gradient * (xEnd - x2);
-        xGap = MathUtility.RFractPart(x2 + 0.5f);
+        xGap = MathUtility.FractPart(x2 + 0.5f);
 
         float xPixel2 = xEnd;
         float yPixel2 = Mathf.Floor(yEnd);

@@ -30,6 +30,11 @@ public class ToolsTests
 		Assert.Equal(1f, falling.GetPixel(4, 12).a, 3);
 		Assert.Equal(0.75f, falling.GetPixel(13, 5).a, 3);
 		Assert.Equal(0.25f, falling.GetPixel(14, 5).a, 3);
+
+		// A line ending a quarter into a pixel's column covers three quarters of that pixel.
+		var partial = new Texture2D(16, 16);
+		GUITools.DrawLine(partial, new Vector2(0, 0), new Vector2(10.25f, 0), Color.red);
+		Assert.Equal(0.75f, partial.GetPixel(10, 0).a, 3);
 	}
 
 	[Fact]
