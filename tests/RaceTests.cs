@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 // Jobs 1-3: a race from its load to its stored result, for each event type, the player on autopilot.
@@ -209,11 +210,12 @@ public class RaceTests : System.IDisposable
 		// An AI line with no waypoint on the lap line: its first section spans the seam.
 		WaypointController line = WaypointController.Instance;
 		Waypoint before = line.waypoints[SceneBuilder.WaypointCount - 1], after = line.waypoints[1];
-		line.waypoints = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Skip(line.waypoints, 1));
+		line.waypoints = line.waypoints.Skip(1).ToArray();
 		for (int i = 0; i < 600 && Object.FindObjectOfType<TimeGate>() == null; i++) Host.Step(1f / 60f);
 
 		float length = Track.Instance.trackLength;
 		float t = (20f + length - before.point.distance) / (after.point.distance + length - before.point.distance);
+		// The last waypoint sits just under a full turn, so the shorter way counts it below 0.
 		float turn = Mathf.Lerp(before.rotation - 1, after.rotation, t);
 		Vector3 up = Track.Instance.GetTransformAtDistance(20f, MathUtility.FractPart(turn)).up;
 		Assert.InRange(Vector3.Dot(up, Object.FindObjectOfType<TimeGate>().transform.up), 0.9998f, 1.0001f);
