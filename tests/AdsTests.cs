@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-// Job 18: rewarded video, interstitial and more games, Upsight dimensions and rewards.
+// Rewarded video, interstitial and more games, Upsight dimensions and rewards.
 public class AdsTests
 {
 	readonly SponsorPay.SponsorPayPlugin fyberPlugin = SponsorPayPluginMonoBehaviour.PluginInstance;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Job 7: the race camera follows the mode in the options, then a fixed camera after the finish;
+// The race camera follows the mode in the options, then a fixed camera after the finish;
 // fixed camera paths take the racer's target; the hangar camera drags.
 public class CameraTests : System.IDisposable
 {

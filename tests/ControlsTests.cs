@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Job 5: tap, tilt and advanced controls fly the player's plane; pause and menus block input.
+// Tap, tilt and advanced controls fly the player's plane; pause and menus block input.
 public class ControlsTests
 {
 	public ControlsTests()

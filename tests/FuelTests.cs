@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// Job 11: fuel spent per race, regained over time, refilled by video or coins; the fuel bar.
+// Fuel spent per race, regained over time, refilled by video or coins; the fuel bar.
 public class FuelTests
 {
 	public FuelTests() { Host.Reset(); AndroidBillingService.TestReset(); SponsorPayPluginMonoBehaviour.PluginInstance.TestReset(); }

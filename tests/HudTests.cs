@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Job 6: the race HUD follows the race: countdown, panels by event type, laps and messages, the
+// The race HUD follows the race: countdown, panels by event type, laps and messages, the
 // king panel, the event details' tutorial hint, pause and the overlay.
 public class HudTests
 {

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-// Job 14: the language chooser stores the choice, and the game's texts follow it.
+// The language chooser stores the choice, and the game's texts follow it.
 public class LanguageTests : IDisposable
 {
 	public LanguageTests()

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Prime31;
 using UnityEngine;
 
-// Job 15: leaderboards through LeaderboardController and the Play Game Services stand-in: local bests,
+// Leaderboards through LeaderboardController and the Play Game Services stand-in: local bests,
 // friends' scores, king status, the leaderboard list; the editor service's made-up board.
 public class LeaderboardTests
 {

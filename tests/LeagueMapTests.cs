@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// Job 8: the league map's nodes, connectors and details, driven through the league map screen.
+// The league map's nodes, connectors and details, driven through the league map screen.
 public class LeagueMapTests
 {
 	public LeagueMapTests() { Host.Reset(); AndroidBillingService.TestReset(); PlayState.current = new PlayState(); }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using HutongGames.PlayMaker;
 
-// Job 21: the global menus, their fades, and the state-machine actions of the menus.
+// The global menus, their fades, and the state-machine actions of the menus.
 public class MenuTests
 {
 	public MenuTests() { Host.Reset(); PlayState.current = new PlayState(); }

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using UnityEngine;
 
-// Job 19: retention reminders and one refuel reminder, rebuilt at launch and on every pause.
+// Retention reminders and one refuel reminder, rebuilt at launch and on every pause.
 public class NotificationTests
 {
 	public NotificationTests() { Host.Reset(); AndroidBillingService.TestReset(); }

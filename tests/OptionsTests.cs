@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Job 13: options and settings kept in PlayerPrefs.
+// Options and settings kept in PlayerPrefs.
 public class OptionsTests
 {
 	public OptionsTests()

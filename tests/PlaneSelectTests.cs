@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Job 10: the plane select screen: carousel, the panel's race, buy and locked states, buying, race.
+// The plane select screen: carousel, the panel's race, buy and locked states, buying, race.
 public class PlaneSelectTests
 {
 	public PlaneSelectTests() { Host.Reset(); AndroidBillingService.TestReset(); PlayState.current = new PlayState(); }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Job 4: power-up pads give power-ups by race position; each power-up does its effect; boost pads,
+// Power-up pads give power-ups by race position; each power-up does its effect; boost pads,
 // coins and magnetic pickups.
 public class PowerupTests
 {

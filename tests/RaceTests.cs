@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-// Jobs 1-3: a race from its load to its stored result, for each event type, the player on autopilot.
+// A race from its load to its stored result, for each event type, the player on autopilot.
 public class RaceTests : System.IDisposable
 {
 	public RaceTests() { Host.Reset(); SponsorPayPluginMonoBehaviour.PluginInstance.TestReset(); Prime31.PlayGameServices.TestReset(); PlayState.current = new PlayState(); }

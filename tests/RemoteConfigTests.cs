@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Job 20: remote config values read through the RpsData component.
+// Remote config values read through the RpsData component.
 public class RemoteConfigTests
 {
 	public RemoteConfigTests() { Host.Reset(); }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Prime31;
 using UnityEngine;
 
-// Job 17: sharing a result to Facebook and Twitter, logging in first when there is no session.
+// Sharing a result to Facebook and Twitter, logging in first when there is no session.
 public class SharingTests : IDisposable
 {
 	public SharingTests()

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Job 10 (coin part): buying planes with coins through ShopService and its dialogs; rewards.
+// Buying planes with coins through ShopService and its dialogs; rewards.
 public class ShopTests
 {
 	public ShopTests() { Host.Reset(); AndroidBillingService.TestReset(); }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Prime31;
 using UnityEngine;
 
-// Job 16: sign-in through GameSocialController and the Play Game Services stand-in; achievements.
+// Sign-in through GameSocialController and the Play Game Services stand-in; achievements.
 public class SignInTests
 {
 	public SignInTests() { Host.Reset(); PlayGameServices.TestReset(); AndroidBillingService.TestReset(); }

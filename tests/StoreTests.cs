@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Job 12: StoreController fetches, buys and restores through the billing stand-in.
+// StoreController fetches, buys and restores through the billing stand-in.
 public class StoreTests
 {
 	public StoreTests() { Host.Reset(); AndroidBillingService.TestReset(); }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Job 14: string tables parsed from XML.
+// String tables parsed from XML.
 public class StringTableTests
 {
 	public StringTableTests() { Host.Reset(); }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Jobs 8, 9, 10, 14, 21: the title flow as a new player walks it, pressing only the menus' own
+// The title flow as a new player walks it, pressing only the menus' own
 // handlers: league list, league map, plane select, race, event over and back to the map.
 public class TitleFlowTests : System.IDisposable
 {

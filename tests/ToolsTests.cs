@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-// Job 22: the tools in the code.
+// The tools in the code.
 public class ToolsTests
 {
 	public ToolsTests() { Host.Reset(); }
