@@ -259,7 +259,7 @@ public static partial class SceneBuilder
 	}
 
 	// The section from one control point to the next, in the first one's local space.
-	static SoidArc MakeSurface(Transform from, Transform to, float outTangent, float inTangent)
+	static SolidArc MakeSurface(Transform from, Transform to, float outTangent, float inTangent)
 	{
 		Quaternion toLocal = Quaternion.Inverse(from.rotation);
 		SurfaceCurve curve = new SurfaceCurve();
@@ -270,7 +270,7 @@ public static partial class SceneBuilder
 		curve.startUp = Vector3.up;
 		curve.endUp = toLocal * to.up;
 
-		SoidArc surface = new SoidArc();
+		SolidArc surface = new SolidArc();
 		surface.curve = curve;
 		surface.size = Constant(TubeRadius);
 		surface.hoverFactor = Constant(1f);

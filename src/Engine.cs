@@ -198,7 +198,7 @@ public class Engine {
 
         surface = controlPoint.Surface;
 
-        surfaceInfo = surface.GetSurfaceInto(currentPoint, racerPosition, racer.hoverHeight);        
+        surfaceInfo = surface.GetSurfaceInfo(currentPoint, racerPosition, racer.hoverHeight);        
 
         Vector3 accelerationForce = Vector3.zero;
 

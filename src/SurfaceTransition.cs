@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Blends a flat section into a shaped surface: at time 0 a flat floor level with the top of the
-/// tube, at time 1 the tube the racers hover over (as SoidArc), the floor rolled round it between.
+/// tube, at time 1 the tube the racers hover over (as SolidArc), the floor rolled round it between.
 /// </summary>
 [Serializable]
 public class SurfaceTransition : TrackSurface
@@ -16,7 +16,7 @@ public class SurfaceTransition : TrackSurface
 		get { return false; }
 	}
 
-	public override SurfaceInfo GetSurfaceInto(TrackPointInfo point, Vector3 position, float hoverHeight)
+	public override SurfaceInfo GetSurfaceInfo(TrackPointInfo point, Vector3 position, float hoverHeight)
 	{
 		float radius = GetSize(point.time);
 		float length;

@@ -13,7 +13,7 @@ public class SurfaceTunnel : TrackSurface
 		get { return true; }
 	}
 
-	public override SurfaceInfo GetSurfaceInto(TrackPointInfo point, Vector3 position, float hoverHeight)
+	public override SurfaceInfo GetSurfaceInfo(TrackPointInfo point, Vector3 position, float hoverHeight)
 	{
 		SurfaceInfo info = new SurfaceInfo();
 		float length;

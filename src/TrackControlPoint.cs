@@ -16,8 +16,8 @@ public class TrackControlPoint : MonoBehaviour
     public TrackControlPoint previous;
 
     public SurfaceType surfaceType;
-    public SoidArc surface;
-    public SoidArc solidSurface;
+    public SolidArc surface;
+    public SolidArc solidSurface;
     public SurfaceTunnel tunnelSurface;
     public SurfaceTransition surfaceTransition; // for transitioning from flat to surface type
 

@@ -48,7 +48,7 @@ public abstract class TrackSurface
 		return curve.Up(t);
 	}
 
-	public abstract SurfaceInfo GetSurfaceInto(TrackPointInfo point, Vector3 position, float hoverHeight);
+	public abstract SurfaceInfo GetSurfaceInfo(TrackPointInfo point, Vector3 position, float hoverHeight);
 
 	/// <summary>
 	/// rotation is a fraction of a turn around the track at time t of the section. The pose is on

@@ -63,7 +63,7 @@ public class TrackTests
 			Vector3 position = At(2f, rotation, 3f);
 			TrackPointInfo point = track.FindNearestTrackPoint(position);
 			TrackControlPoint controlPoint = track.controlPoints[point.index];
-			TrackSurface.SurfaceInfo info = controlPoint.Surface.GetSurfaceInto(point, position, 2f);
+			TrackSurface.SurfaceInfo info = controlPoint.Surface.GetSurfaceInfo(point, position, 2f);
 			Assert.Equal(3, info.distance, 0.05);
 			Assert.Equal(0, Turn(rotation, point.GetRotation(info.normal)), 0.002);
 			Assert.True((controlPoint.GetNormalAtRotation(point.time, rotation) - info.normal).magnitude < 0.01);
@@ -77,7 +77,7 @@ public class TrackTests
 		Vector3 below = At(2f, 0.3f, -2f);
 		TrackPointInfo under = track.FindNearestTrackPoint(below);
 		Assert.True(track.controlPoints[under.index].Surface.IsSolid);
-		Assert.Equal(-2, track.controlPoints[under.index].Surface.GetSurfaceInto(under, below, 2f).distance, 0.05);
+		Assert.Equal(-2, track.controlPoints[under.index].Surface.GetSurfaceInfo(under, below, 2f).distance, 0.05);
 
 		// Inside a tunnel on the same curve the normal points in and rotation 0 is the floor.
 		TrackControlPoint first = track.controlPoints[0];
@@ -87,7 +87,7 @@ public class TrackTests
 		VectorTransform wall = tunnel.GetTransformInfo(0.3f, 0.5f, first.transform, true);
 		Vector3 inside = wall.position + wall.up * 4f;
 		TrackPointInfo near = track.FindNearestTrackPoint(inside);
-		TrackSurface.SurfaceInfo inTunnel = tunnel.GetSurfaceInto(near, inside, 2f);
+		TrackSurface.SurfaceInfo inTunnel = tunnel.GetSurfaceInfo(near, inside, 2f);
 		Assert.Equal(4, inTunnel.distance, 0.05);
 		Assert.Equal(0.3f, near.GetRotation(inTunnel.normal), 0.002);
 
@@ -97,7 +97,7 @@ public class TrackTests
 		transition.size = tunnel.size;
 		TrackPointInfo start = track.points[0];
 		Vector3 overFloor = start.position + Vector3.up * (SceneBuilder.TubeRadius + 3f) + Vector3.forward * 8f;
-		TrackSurface.SurfaceInfo onFloor = transition.GetSurfaceInto(start, overFloor, 2f);
+		TrackSurface.SurfaceInfo onFloor = transition.GetSurfaceInfo(start, overFloor, 2f);
 		Assert.Equal(3, onFloor.distance, 0.01);
 		Assert.True((onFloor.normal - Vector3.up).magnitude < 0.001f);
 		Assert.Equal(SceneBuilder.TubeRadius, transition.GetTransformInfo(0.1f, 0f, first.transform, true).position.y, 0.01);

@@ -5,14 +5,14 @@ using UnityEngine;
 /// A solid tube the racers hover over, outside it: the normal points away from the centre line.
 /// </summary>
 [Serializable]
-public class SoidArc : TrackSurface
+public class SolidArc : TrackSurface
 {
 	public override bool IsSolid
 	{
 		get { return true; }
 	}
 
-	public override SurfaceInfo GetSurfaceInto(TrackPointInfo point, Vector3 position, float hoverHeight)
+	public override SurfaceInfo GetSurfaceInfo(TrackPointInfo point, Vector3 position, float hoverHeight)
 	{
 		SurfaceInfo info = new SurfaceInfo();
 		float length;
