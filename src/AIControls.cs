@@ -280,7 +280,7 @@ public class AIControls : BaseControls
         float xDiff = p2.x - p1.x;
         float yDiff = p2.y - p1.y;
         // Angle in degrees, in (-180, 180], from p1 to p2 on the XY plane.
-        return Mathf.Atan2(yDiff, xDiff) * (180 / Mathf.PI);
+        return Mathf.Atan2(yDiff, xDiff) * Mathf.Rad2Deg;
     }
 
     private void SetWaypoint(Waypoint waypoint)

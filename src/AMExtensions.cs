@@ -178,7 +178,7 @@ public static class AMExtensions
             T foundComponent = current.GetComponent<T>();
 
             if (foundComponent != null)
-                return foundComponent as T;
+                return foundComponent;
 
             current = current.parent;
         }
@@ -214,7 +214,7 @@ public static class AMExtensions
         while (current != null)
         {
             T foundComponent = current.GetComponent<T>();
-            if (foundComponent != null) foundComponents.Add(foundComponent as T);
+            if (foundComponent != null) foundComponents.Add(foundComponent);
             current = current.parent;
         }
 
@@ -245,9 +245,9 @@ public static class AMExtensions
     /// <param name="searchMode"></param>
     public static void ToggleAllRenderers(this GameObject gameObject, bool enabled, SearchMode searchMode = SearchMode.Shallow)
     {
-        var colliders = gameObject.transform.FindComponents<Renderer>(searchMode);
+        var renderers = gameObject.transform.FindComponents<Renderer>(searchMode);
             
-        foreach (var item in colliders)
+        foreach (var item in renderers)
         {
             item.enabled = enabled;
         }
@@ -281,7 +281,7 @@ public static class AMExtensions
         {
             // Setting bit 31 makes the mask negative. If only layer 2 is ignored, the mask is ~4,
             // which is -5.
-            collisionMask |= ((Physics.GetIgnoreLayerCollision(layer, i)) ? 0 : 1) << (i & 31);
+            collisionMask |= (Physics.GetIgnoreLayerCollision(layer, i) ? 0 : 1) << i;
         }
 
         return collisionMask;
@@ -328,10 +328,10 @@ public static class AMExtensions
                     value.GetType(), variable.GetType()));
         }
 
-        ulong num = Convert.ToUInt64(value);
+        ulong flagBits = Convert.ToUInt64(value);
         // Every bit of value must be set. With variable A|B, A gives true, and a member whose
         // value is 0 always gives true.
-        return ((Convert.ToUInt64(variable) & num) == num);
+        return ((Convert.ToUInt64(variable) & flagBits) == flagBits);
     }
         
     /// <summary>
@@ -616,7 +616,7 @@ public static class AMExtensions
     {
         // A zero quaternion has length 0 and gives NaN components.
         var length = q.Length();
-        return new Quaternion(q.x /= length, q.y /= length, q.z /= length, q.w /= length);
+        return new Quaternion(q.x / length, q.y / length, q.z / length, q.w / length);
     }
 
     public static Mesh Copy(this Mesh source)

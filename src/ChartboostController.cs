@@ -44,9 +44,9 @@ public class ChartboostController : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		foreach(var videoLocation in preloadInterstitalList)
+		foreach(var location in preloadInterstitalList)
 		{
-			Prime31.Chartboost.cacheInterstitial(videoLocation);
+			Prime31.Chartboost.cacheInterstitial(location);
 		}
 
 		foreach(var videoLocation in preloadVideoList)

@@ -32,8 +32,8 @@ public static class DialogManager {
 	}
 
 	/// <summary>
-	/// Opens the platform's own dialog with a No and a Yes button. Like a platform dialog, it
-	/// closes itself when a button is pressed, before the button's action runs.
+	/// Opens a game dialog, in place of the platform's own, with a No and a Yes button. Like a
+	/// platform dialog, it closes itself when a button is pressed, before the button's action runs.
 	/// </summary>
 	public static void OpenNative(string title, string message, string btnNo, Action onNo, string btnYes, Action onYes) {
 		Show(title, message, btnNo, onNo, btnYes, onYes, false, true);
