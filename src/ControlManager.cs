@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public static class ControlManager {
 	public static event Action<ControlMode> OnActiveDeviceChanged;
-	public static event Action OnControllerDetatched;
+	public static event Action OnControllerDetached;
 
 	/// <summary>
 	/// Tilt (0 while tilt is off) plus taps: a finger on the left half of the screen steers left
@@ -46,7 +46,7 @@ public static class ControlManager {
 
 	/// <summary>
 	/// Set by the controller layer: attaching makes the controller the active device, detaching
-	/// raises OnControllerDetatched.
+	/// raises OnControllerDetached.
 	/// </summary>
 	public static bool controllerConnected {
 		get { return connected; }
@@ -57,8 +57,8 @@ public static class ControlManager {
 			if (connected) {
 				if (OnActiveDeviceChanged != null)
 					OnActiveDeviceChanged(OptionsManager.GetControlMode());
-			} else if (OnControllerDetatched != null) {
-				OnControllerDetatched();
+			} else if (OnControllerDetached != null) {
+				OnControllerDetached();
 			}
 		}
 	}

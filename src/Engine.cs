@@ -8,7 +8,7 @@ using UnityEngine;
 public class Engine {    
     private Racer racer;
     private Track track;
-    private new Rigidbody rigidbody;
+    private Rigidbody rigidbody;
     private Transform rootTransform;
     private Transform racerTransform;    
     private TrackPointInfo currentPoint;    
@@ -125,7 +125,7 @@ public class Engine {
         if(racer.config.hasSpeedUpgrade) {
             ApplyUpgrade(vehicle.upgradeSpeedStats);
         }
-        if(racer.config.hasBoostlUpgrade) {
+        if(racer.config.hasBoostUpgrade) {
             ApplyUpgrade(vehicle.upgradeBoostStats);
         }
 
@@ -233,15 +233,15 @@ public class Engine {
         Vector3 dragForceSide = (-normalizedSideVelocity * sideVelocity.sqrMagnitude * lateralDrag);        
 
         //drag reduction based on speed
-        float speedDragMulitplier = speedMultiplier*0.15f + 0.85f;
+        float speedDragMultiplier = speedMultiplier*0.15f + 0.85f;
 
         if(thrustEnabled) {
             // engineNormal is the previous step's speed/maxSpeed, so gravity assist grows with
             // speed.
             accelerationForce += gravityForce * speedMultiplier * engineNormal;
         }
-        accelerationForce += dragForceForward * speedDragMulitplier;
-        accelerationForce += dragForceSide * speedDragMulitplier;
+        accelerationForce += dragForceForward * speedDragMultiplier;
+        accelerationForce += dragForceSide * speedDragMultiplier;
 
         if(racer.isPlayer) {
             Debug.DrawLine(racerPosition, racerPosition - surfaceInfo.normal * surfaceInfo.distance, Color.red, 4f);
@@ -261,8 +261,8 @@ public class Engine {
         rigidbody.angularVelocity = newAngularVelocity / deltaTime * 0.9f;
 
         // Decay is applied first and thrust second, and the result never exceeds maxEnginePower.
-        enginePower = Mathf.Max(0, enginePower - decelerationPower * speedDragMulitplier * deltaTime);
-        enginePower = Mathf.Min(maxEnginePower, enginePower + (thrust * accelerationPower * speedDragMulitplier * deltaTime));
+        enginePower = Mathf.Max(0, enginePower - decelerationPower * speedDragMultiplier * deltaTime);
+        enginePower = Mathf.Min(maxEnginePower, enginePower + (thrust * accelerationPower * speedDragMultiplier * deltaTime));
 
         if(thrustEnabled) {            
             Vector3 addedForward = forwardDirection * enginePower;
@@ -424,9 +424,8 @@ public class Engine {
     /// Values are stored as given and used on the next Update. No clamping happens here.
     /// </summary>
     public void SetInput(float thrust, float steer) {
-        Vector2 input = new Vector2(steer, thrust);
-        this.thrust = input.y;
-        this.steer = input.x;
+        this.thrust = thrust;
+        this.steer = steer;
     }
     #endregion
 }

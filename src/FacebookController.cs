@@ -21,7 +21,7 @@ public class FacebookController : MonoBehaviour
 	private static readonly string Permission_PublishActions = "publish_actions";
 	private static readonly string Permission_PublishStream = "publish_stream";
 
-	public bool hasExtendedPersmissions {
+	public bool hasExtendedPermissions {
 		// Both publish permissions must be present in the current session.
 		get { return hasPermission(Permission_PublishActions) && hasPermission(Permission_PublishStream); }
 	}
@@ -33,11 +33,10 @@ public class FacebookController : MonoBehaviour
 
 	private static bool hasPermission(string permission)
 	{
-		var p = FacebookCombo.getSessionPermissions();
-		foreach(var obj in p)
+		foreach(var sessionPermission in FacebookCombo.getSessionPermissions())
 		{
 			// Session permissions come back as objects and are matched by their string form.
-			if(obj.ToString() == permission)
+			if(sessionPermission.ToString() == permission)
 				return true;
 		}
 		return false;
@@ -173,9 +172,9 @@ public class FacebookController : MonoBehaviour
 	{
 		StartModalRequest(callback);
 		// Both publish permissions are requested together, matching the pair that
-		// hasExtendedPersmissions checks.
-		string[] readPermissions = new string[] { Permission_PublishActions, Permission_PublishStream };
-		FacebookCombo.reauthorizeWithPublishPermissions(readPermissions , FacebookSessionDefaultAudience.Everyone);
+		// hasExtendedPermissions checks.
+		string[] publishPermissions = new string[] { Permission_PublishActions, Permission_PublishStream };
+		FacebookCombo.reauthorizeWithPublishPermissions(publishPermissions , FacebookSessionDefaultAudience.Everyone);
 	}
 
 	public void UpdateFriends()

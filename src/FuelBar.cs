@@ -51,10 +51,10 @@ public class FuelBar : MonoBehaviour
 		
 			value.text = string.Format("{0}/{1}", currentFuel, maxFuel);
 		
-		fuelBar.value = ((float)currentFuel / maxFuel);	
+		fuelBar.value = (currentFuel / maxFuel);	
 		
 		if (hasEnoughFuel) {
-			highlightBar.value = ((float)currentFuel / maxFuel);
+			highlightBar.value = (currentFuel / maxFuel);
 			highlightBar.foregroundWidget.color = highlightOk;
 		} else {
 			// When fuel is short, the highlight shows the cost instead. A cost of 2 with a max of

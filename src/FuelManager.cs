@@ -142,13 +142,13 @@ public class FuelManager : MonoBehaviour
         {
             var lastRefuelTime = ProfileManager.GetLastFuelRechargeTimeUTC(vehicle);
 
-            float percentageRechargeRemaining = GetPointRechargeRemaining(vehicle);
+            float pointSecondsRemaining = GetPointRechargeRemaining(vehicle);
             
             var elapsedTime = DateTime.UtcNow - lastRefuelTime;
-            var apsedTimeSeconds = elapsedTime.TotalSeconds;
+            var elapsedSeconds = elapsedTime.TotalSeconds;
             
             // Whole points earned since the last refuel time. AddFuel clamps the total to maxFuel.
-            var fuelToAdd = (int)(apsedTimeSeconds / ServiceManager.Settings.secondsPerFuel);
+            var fuelToAdd = (int)(elapsedSeconds / ServiceManager.Settings.secondsPerFuel);
             
             if(fuelToAdd > 0)
             {
@@ -157,7 +157,7 @@ public class FuelManager : MonoBehaviour
                 // Moves the refuel time back by the partial progress so it is kept. For example,
                 // with secondsPerFuel 300 and 700s elapsed, 2 points are added, 100s carries over,
                 // and the time is set to now minus 100s.
-                ProfileManager.SetLastRefuelTime(vehicle, DateTime.UtcNow.AddSeconds(percentageRechargeRemaining - ServiceManager.Settings.secondsPerFuel));
+                ProfileManager.SetLastRefuelTime(vehicle, DateTime.UtcNow.AddSeconds(pointSecondsRemaining - ServiceManager.Settings.secondsPerFuel));
             }
         } 
         else
@@ -178,15 +178,13 @@ public class FuelManager : MonoBehaviour
         
         var remainingFuelToFill = vehicle.maxFuel - currFuel;
         
-        float currentPercentageRemaining = GetPointRechargeRemaining(vehicle);
-        // The next point needs currentPercentageRemaining seconds and each later point a full
+        float pointSecondsRemaining = GetPointRechargeRemaining(vehicle);
+        // The next point needs pointSecondsRemaining seconds and each later point a full
         // period. For example, 3 missing, 300s per point and 120s left gives 720s.
-        float secondsRemaining = (remainingFuelToFill-1) * ServiceManager.Settings.secondsPerFuel + currentPercentageRemaining;
+        float secondsRemaining = (remainingFuelToFill-1) * ServiceManager.Settings.secondsPerFuel + pointSecondsRemaining;
         
         // The result is local time, while the stored refuel times are UTC.
-        var completeTime = DateTime.Now.AddSeconds(secondsRemaining);
-        
-        return completeTime;
+        return DateTime.Now.AddSeconds(secondsRemaining);
     }
     
     public static float GetPointRechargeRemaining(Vehicle vehicle)
@@ -201,13 +199,12 @@ public class FuelManager : MonoBehaviour
         
         var lastRefuelTime = ProfileManager.GetLastFuelRechargeTimeUTC(vehicle);
         var elapsedTime = DateTime.UtcNow - lastRefuelTime;
-        var apsedTimeSeconds = elapsedTime.TotalSeconds;
+        var elapsedSeconds = elapsedTime.TotalSeconds;
         
         // Seconds into the current point. For example, 700s elapsed with 300s per point gives 100,
         // which leaves 200.
-        var currSeconds = (float)apsedTimeSeconds % ServiceManager.Settings.secondsPerFuel;
+        var currSeconds = (float)elapsedSeconds % ServiceManager.Settings.secondsPerFuel;
 
-        var secondsRemaining = ServiceManager.Settings.secondsPerFuel - currSeconds;
-        return secondsRemaining;
+        return ServiceManager.Settings.secondsPerFuel - currSeconds;
     }
 }

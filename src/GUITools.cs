@@ -8,16 +8,16 @@ public static class GUITools
     /// <summary>
     /// Sets a pixel on the texture, swapping x and y if the line is steep.
     /// </summary>
-    public static void DrawPixel(Texture2D texture, int x, int y, Color color, bool steep, float c)
+    public static void DrawPixel(Texture2D texture, int x, int y, Color color, bool steep, float coverage)
     {
-        // Undoes DrawLine's axis swap for steep lines so the pixel lands at its real position. c
-        // scales alpha as coverage.
+        // Undoes DrawLine's axis swap for steep lines so the pixel lands at its real position.
+        // Coverage scales alpha.
         if (steep)
         {
             Utility.SwapValues(ref x, ref y);
         }
 
-        texture.SetPixel(x, y, new Color(color.r, color.g, color.b, color.a * c));
+        texture.SetPixel(x, y, new Color(color.r, color.g, color.b, color.a * coverage));
     }
 
     /// <summary>
@@ -56,7 +56,7 @@ public static class GUITools
         float dx = x2 - x1;
         float dy = y2 - y1;
         // Change along the minor axis per column: from (0,0) to (10,5) it is 0.5.
-        float gradient = 1 * dy / dx;
+        float gradient = dy / dx;
 
         float xEnd = Mathf.Round(x1);
         float yEnd = y1 + gradient * (xEnd - x1);

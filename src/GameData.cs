@@ -43,9 +43,9 @@ public class GameData : IEquatable<GameData>
     /// <summary>
     /// Allows if (data) as a null check. The != here goes through the reference comparison above.
     /// </summary>
-    public static implicit operator bool (GameData exists)
+    public static implicit operator bool (GameData data)
     {
-        return exists != null;
+        return data != null;
     }
 
 }

@@ -85,8 +85,8 @@ public class GateNode : NodeBehaviour
 
 		controller.cost.SetCost (openCost);
 
-		bool showCost = controller.isSelected || isOpen;
-		controller.cost.Show (!showCost, false);
+		bool hideCost = controller.isSelected || isOpen;
+		controller.cost.Show (!hideCost, false);
 	}
 
 	/// <summary>

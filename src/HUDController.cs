@@ -89,7 +89,7 @@ public class HUDController : MonoBehaviour {
         RaceController.OnRaceStart += OnRaceStart;
         RaceController.OnRaceEnd += OnRaceEnd;
         OptionsManager.OnControlModeChange += OnChangeControlMode;
-        ControlManager.OnControllerDetatched += OnControllerDetatched;
+        ControlManager.OnControllerDetached += OnControllerDetached;
         ControlManager.OnActiveDeviceChanged += OnActiveDeviceChanged;
         TimeGate.OnGatePassed += OnTimeGatePassed;
 
@@ -129,7 +129,7 @@ public class HUDController : MonoBehaviour {
         RaceController.OnRaceStart -= OnRaceStart;
         RaceController.OnRaceEnd -= OnRaceEnd;
         OptionsManager.OnControlModeChange -= OnChangeControlMode;
-        ControlManager.OnControllerDetatched -= OnControllerDetatched;
+        ControlManager.OnControllerDetached -= OnControllerDetached;
         ControlManager.OnActiveDeviceChanged -= OnActiveDeviceChanged;
         TimeGate.OnGatePassed -= OnTimeGatePassed;
 		Racer.OnLapComplete -= OnLapComplete;
@@ -151,7 +151,7 @@ public class HUDController : MonoBehaviour {
         controlGroup.Focus();
 
         AbstractEvent activeEvent = raceController.currentEvent;
-        EnabledPlayerInput(true);
+        EnablePlayerInput(true);
         kingHUD.Show();
 
         switch (activeEvent.EventType) {
@@ -183,12 +183,12 @@ public class HUDController : MonoBehaviour {
         messageHUD.Show();
     }
 
-    private void EnabledPlayerInput(bool value) {
+    private void EnablePlayerInput(bool value) {
         deviceControls.gameObject.SetActive(value);
     }
 
     private void OnRaceEnd(RaceController raceController) {
-        EnabledPlayerInput(false);
+        EnablePlayerInput(false);
     }
 
     private void OnChangeControlMode(ControlMode mode) {
@@ -213,7 +213,7 @@ public class HUDController : MonoBehaviour {
         RefreshControls();
     }
 
-    private void OnControllerDetatched() {
+    private void OnControllerDetached() {
         RefreshControls();
     }
 

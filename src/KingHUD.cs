@@ -30,30 +30,30 @@ public class KingHUD : BaseHUD
     private void Refresh()
     {
         League league = PlayState.current.activeLeague;
-        AbstractEvent eventType = PlayState.current.activeEvent;
+        AbstractEvent activeEvent = PlayState.current.activeEvent;
 
-        if(league == null || eventType == null)
+        if(league == null || activeEvent == null)
         {
             return;
         }
 
-        bool isKing = LeaderboardController.Instance.isKing(league, eventType);
-        bool playerHasHighscore = ProfileManager.hasFriendEventHighscore(league, eventType);
+        bool isKing = LeaderboardController.Instance.isKing(league, activeEvent);
+        bool friendHasHighscore = ProfileManager.hasFriendEventHighscore(league, activeEvent);
 
         if(isKing)
         {
             string player_id = GameSocialController.Instance.PlayerId;
-            float highScore = ProfileManager.GetEventHighscore(league, eventType);
-            value.text = eventType.FormatScore(highScore);
+            float highScore = ProfileManager.GetEventHighscore(league, activeEvent);
+            value.text = activeEvent.FormatScore(highScore);
             playerName.text = ServiceManager.Localise(LanguageKeys.YourBest, null);
             avatar.SetPlayerId(player_id);
             return;
         }
-        else if(playerHasHighscore)
+        else if(friendHasHighscore)
         {
-            string player_id = ProfileManager.GetFriendEventHighscoreId(league, eventType);
-            float highScore = ProfileManager.GetFriendEventHighscoreValue(league, eventType);
-            string localName = ProfileManager.GetFriendEventHighscoreName(league, eventType);
+            string player_id = ProfileManager.GetFriendEventHighscoreId(league, activeEvent);
+            float highScore = ProfileManager.GetFriendEventHighscoreValue(league, activeEvent);
+            string localName = ProfileManager.GetFriendEventHighscoreName(league, activeEvent);
             
             PlayerData data = GameSocialController.Instance.GetPlayerData(player_id);
             string displayName = string.Empty;
@@ -70,7 +70,7 @@ public class KingHUD : BaseHUD
                 avatar.Clear();
             }
             playerName.text = displayName;
-            value.text = eventType.FormatScore(highScore);
+            value.text = activeEvent.FormatScore(highScore);
             return;
         }
         else

@@ -177,7 +177,7 @@ public class RaceController : MonoBehaviour
 			racer.config.hasSpeedUpgrade = ProfileManager.isUpgradeUnlocked(vehicle, StatType.Speed);
 			racer.config.hasAccelerationUpgrade = ProfileManager.isUpgradeUnlocked(vehicle, StatType.Acceleration);
 			racer.config.hasHandlingUpgrade = ProfileManager.isUpgradeUnlocked(vehicle, StatType.Handling);
-			racer.config.hasBoostlUpgrade = ProfileManager.isUpgradeUnlocked(vehicle, StatType.Special);
+			racer.config.hasBoostUpgrade = ProfileManager.isUpgradeUnlocked(vehicle, StatType.Special);
 		}
 		racers.Add(racer);
 		go.SetActive(true);

@@ -8,7 +8,7 @@ public class RacerConfig
 	public bool hasHandlingUpgrade;
 	public bool hasAccelerationUpgrade;
 	public bool hasSpeedUpgrade;
-	public bool hasBoostlUpgrade;
+	public bool hasBoostUpgrade;
 
 	// The power-up slot: one ability at a time, null when empty.
 	private Ability powerup;

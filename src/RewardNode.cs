@@ -73,8 +73,8 @@ public class RewardNode : NodeBehaviour
 
 		controller.cost.SetCost (claimCost);
 
-		bool showCost = controller.isSelected || isClaimed;
-		controller.cost.Show (!showCost, false);
+		bool hideCost = controller.isSelected || isClaimed;
+		controller.cost.Show (!hideCost, false);
 	}
 
 	/// <summary>

@@ -112,7 +112,7 @@ public class RacerTests
 		Vehicle vehicle = racer.modelController.vehicle;
 		vehicle.upgradeBoostStats.boostLevel1.speed = 5f;
 		vehicle.upgradeBoostStats.boostLevel2.duration = 1f;
-		racer.config.hasBoostlUpgrade = true;
+		racer.config.hasBoostUpgrade = true;
 		Host.Run(3f);
 
 		VehicleStats.BoostLevel stage1 = racer.engine.GetBoost(1);
