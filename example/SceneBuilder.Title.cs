@@ -29,7 +29,7 @@ public static partial class SceneBuilder
 	{
 		UIMenuRoot root = MenuRoot(MenuType.Options, MenuType.LanguageSelect, MenuType.Credits, MenuType.Pause, MenuType.EventOver, MenuType.InputTrap);
 		GameObject language = root.menus[1].gameObject;
-		foreach (string id in new[] { LanguageId.Engligh, "French" })
+		foreach (string id in new[] { LanguageId.English, "French" })
 		{
 			UIToggle toggle = Child<UIToggle>(language, id);
 			toggle.gameObject.AddComponent<ControlElement>();

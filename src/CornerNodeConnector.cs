@@ -127,9 +127,9 @@ public class CornerNodeConnector : NodeConnector
 		var cornerPosition = transform.TransformPoint(Vector3.zero);
 
 		if(normal < 0.5){
-			return Vector3.Lerp(traversialSource.transform.position, cornerPosition, normal * 2);
+			return Vector3.Lerp(traversalSource.transform.position, cornerPosition, normal * 2);
 		}
 
-		return Vector3.Lerp(cornerPosition, traversialTarget.transform.position, (normal - 0.5f) * 2);
+		return Vector3.Lerp(cornerPosition, traversalTarget.transform.position, (normal - 0.5f) * 2);
 	}
 }

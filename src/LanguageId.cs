@@ -2,5 +2,5 @@
 /// Language ids stored by OptionsManager and set on the language buttons.
 /// </summary>
 public static class LanguageId {
-	public const string Engligh = "English";
+	public const string English = "English";
 }

@@ -138,6 +138,6 @@ public static class LanguageKeys {
 	/// has a text in.
 	/// </summary>
 	public static string GetDefaultLanguage() {
-		return LanguageId.Engligh;
+		return LanguageId.English;
 	}
 }

@@ -9,7 +9,7 @@ public class LanguageUIController : MonoBehaviour
 	/// Refresh runs on every menu open. This flag makes sure each toggle gets the change delegate
 	/// only once.
 	/// </summary>
-	private bool registerEvents;
+	private bool eventsRegistered;
 
 	void Awake(){
 		buttons = new List<LanguageButton>();
@@ -43,12 +43,12 @@ public class LanguageUIController : MonoBehaviour
 			// Every button also needs a ControlElement.
 			button.GetComponent<ControlElement>().defaultSelection = isSelected;
 
-			if(!registerEvents){
+			if(!eventsRegistered){
 				toggle.onChange.Add(new EventDelegate(this, "OnChange_Language"));
 			}
 		}
 
-		registerEvents = true;
+		eventsRegistered = true;
 	}
 
 	/// <summary>

@@ -60,7 +60,7 @@ public class LeaderboardEditor : ILeaderboardService {
 		leaderboard.leagueEvent = leagueEvent;
 		for (int i=0;i<25;i++) {
 			LeaderboardEntry entry = new LeaderboardEntry();
-			entry.isFriend = Random.value > .5f ? true : false;
+			entry.isFriend = Random.value > .5f;
 			entry.playerId = i.ToString();
 			entry.value = Random.Range(1f,100f);
 			entry.rank = Random.Range(1,1000);
@@ -84,9 +84,9 @@ public class LeaderboardEditor : ILeaderboardService {
 	/// <summary>
 	/// Returns the cached board itself, not a copy, so edits change the cache.
 	/// </summary>
-	public Leaderboard Get (string leaderboard) {
-		if (scoreCache != null && scoreCache.ContainsKey(leaderboard))
-			return scoreCache[leaderboard];
+	public Leaderboard Get (string leaderboardId) {
+		if (scoreCache != null && scoreCache.ContainsKey(leaderboardId))
+			return scoreCache[leaderboardId];
 
 		return null;
 	}

@@ -129,30 +129,25 @@ public class LeaderboardGooglePlay : ILeaderboardService {
 		if (entry.playerId == id) {
 			// Sync that nasty
 			float highscore = ProfileManager.GetEventHighscore(league, leagueEvent);
-			// entryValue starts as the local best, so the test below asks whether the local score
-			// beats the server one.
-			float entryValue = highscore;
-
-			Leaderboard updatedLeaderboard = leaderboard;
 
 			if (ProfileManager.hasEventHighscore(league,leagueEvent)) {
 				Debug.Log("Checking if we need to update the leaderboard with a local score");
-				Debug.Log("Checking " + entryValue + " vs " + entry.value);
+				Debug.Log("Checking " + highscore + " vs " + entry.value);
 				Debug.Log("Original highscore local value: " + highscore);
 				bool localNewer;
 				if (leagueEvent.leaderboardOrder == LeaderboardOrder.Highest) {
-					localNewer = entryValue > entry.value;
+					localNewer = highscore > entry.value;
 
 				}
 				else {
-					localNewer = entryValue < entry.value;
+					localNewer = highscore < entry.value;
 				}
 
 				if (localNewer) {
 					Debug.Log("Local score is better than the leaderboard score");
-					// updatedLeaderboard is the cached board itself, so this edits the cache. The
-					// local score is not resubmitted here.
-					updatedLeaderboard.entries[entry.playerId].value = entryValue;
+					// leaderboard is the cached board itself, so this edits the cache. The local
+					// score is not resubmitted here.
+					leaderboard.entries[entry.playerId].value = highscore;
 				}
 				else
 					Debug.Log("Local score is up to date");
@@ -250,10 +245,10 @@ public class LeaderboardGooglePlay : ILeaderboardService {
 	}
 
 	// Accessor
-	public Leaderboard Get(string leaderboard) {
+	public Leaderboard Get(string leaderboardId) {
 		// Returns a copy, so callers cannot change the cached board.
-		if (scoreCache != null && scoreCache.ContainsKey(leaderboard)) {
-			return Clone(scoreCache[leaderboard]);
+		if (scoreCache != null && scoreCache.ContainsKey(leaderboardId)) {
+			return Clone(scoreCache[leaderboardId]);
 		}
 		return null;
 	}

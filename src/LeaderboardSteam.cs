@@ -30,7 +30,7 @@ public class LeaderboardSteam : ILeaderboardService {
 
 	public void Show (string leaderboardId) {}
 	
-	public Leaderboard Get (string leaderboard) {
+	public Leaderboard Get (string leaderboardId) {
 		return null;
 	}
 	

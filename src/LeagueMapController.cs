@@ -239,7 +239,7 @@ public class LeagueMapController : MonoBehaviour
 			else{
 				focusTarget.transform.position = node.transform.position;
 
-				var startPosition = currentNode.transform;
+				var startTransform = currentNode.transform;
 
 				currentNode.SetSelected(false);
 
@@ -256,7 +256,7 @@ public class LeagueMapController : MonoBehaviour
 				// Input stays blocked until the glide finishes.
 				currentNode = null;
 
-				StartCoroutine(MoveToTarget(startPosition, node.transform, () => {
+				StartCoroutine(MoveToTarget(startTransform, node.transform, () => {
 					currentNode = node;
 				}));
 			}

@@ -50,7 +50,7 @@ public class MyFyberManager : MonoBehaviour {
 		}
 	} 
 
-	bool interstitalReady = false;
+	bool interstitialReady = false;
 
 	Action<bool> adCompleteCallback;
 	Action interstitialCallback;
@@ -184,9 +184,9 @@ public class MyFyberManager : MonoBehaviour {
 	// Callback receiving the response from RequestInterstitialAds()
 	public void OnSPInterstitialResponseReceived(bool adsAvailable) {
 		if ( adsAvailable ) {
-			interstitalReady = true;
+			interstitialReady = true;
 		} else {
-			interstitalReady = false;
+			interstitialReady = false;
 		}
 	}
 	     
@@ -226,13 +226,13 @@ public class MyFyberManager : MonoBehaviour {
 	/// flag is cleared and the next ad is requested.
 	/// </summary>
 	public void ShowInterstitial(Action callback) {
-		if ( interstitalReady ) {
+		if ( interstitialReady ) {
 			interstitialCallback = callback;
 			sponsorPayPlugin.ShowInterstitialAd();
 		} else if ( callback != null ) {
 			callback();
 		}
-		interstitalReady = false;
+		interstitialReady = false;
 		ReqestInterstitial();
 	}
 

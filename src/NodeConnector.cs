@@ -11,20 +11,20 @@ public abstract class NodeConnector : MonoBehaviour
 	/// <summary>
 	/// Seconds for one traversal, shared by every connector.
 	/// </summary>
-	private static float traversialTime = 0.5f;
+	private static float traversalTime = 0.5f;
 
 	public NodeController nodeA;
 	public NodeController nodeB;
 
-	protected NodeController traversialTarget;
-	protected NodeController traversialSource;
-	private System.Action<Vector3> traversialUpdateCallback;
-	private System.Action<NodeController> traversialCompleteCallback;
+	protected NodeController traversalTarget;
+	protected NodeController traversalSource;
+	private System.Action<Vector3> traversalUpdateCallback;
+	private System.Action<NodeController> traversalCompleteCallback;
 	/// <summary>
 	/// Null means idle; having a value is the traversing flag.
 	/// </summary>
-	private float? traversialStartTime;
-	private float traversialNormal;
+	private float? traversalStartTime;
+	private float traversalNormal;
 
 	/// <summary>
 	/// Gets a value indicating whether this <see cref="NodeConnector"/> is traversing
@@ -32,7 +32,7 @@ public abstract class NodeConnector : MonoBehaviour
 	/// </summary>
 	/// <value><c>true</c> if is traversing; otherwise, <c>false</c>.</value>
 	private bool isTraversing {
-		get { return traversialStartTime != null;}
+		get { return traversalStartTime != null;}
 	}
 
 	/// <summary>
@@ -57,32 +57,32 @@ public abstract class NodeConnector : MonoBehaviour
 	}
 	
 	public void Update() {		
-		//If we are traversialing
-		if (traversialStartTime.HasValue) {
+		//If we are traversing
+		if (traversalStartTime.HasValue) {
 			//Calculate the current normal position
-			traversialNormal = Mathf.Clamp01((Time.time - traversialStartTime.Value) / traversialTime);
+			traversalNormal = Mathf.Clamp01((Time.time - traversalStartTime.Value) / traversalTime);
 
-			Vector3 point = EvaluatePosition(traversialNormal);
+			Vector3 point = EvaluatePosition(traversalNormal);
 
-			traversialUpdateCallback(point);
+			traversalUpdateCallback(point);
 
 			//If we are done, fire complete callback
-			if (traversialNormal == 1) {
+			if (traversalNormal == 1) {
 				//Store the callback
-				var cc = traversialCompleteCallback;
-				//Store the traversial target
-				var tt = traversialTarget;
+				var completeCallback = traversalCompleteCallback;
+				//Store the traversal target
+				var target = traversalTarget;
 				//Clear the callback
-				traversialCompleteCallback = null;
+				traversalCompleteCallback = null;
 				//Clear some stuffs
-				traversialStartTime = null;
+				traversalStartTime = null;
 				// All state is cleared before the callback fires, so the callback can start a new
 				// traversal here without it being wiped.
-				traversialUpdateCallback = null;
-				traversialTarget = null;
-				traversialSource = null;
+				traversalUpdateCallback = null;
+				traversalTarget = null;
+				traversalSource = null;
 				//fire the callback
-				cc(tt);
+				completeCallback(target);
 			}
 		}
 	}
@@ -107,11 +107,11 @@ public abstract class NodeConnector : MonoBehaviour
 	public void TraverseFrom(NodeController source, System.Action<Vector3> updateCallback, System.Action<NodeController> completeCallback) {
 		// Calling again mid-traversal restarts the clock and replaces both callbacks; the earlier
 		// complete callback never fires.
-		traversialTarget = source == nodeA ? nodeB : nodeA;
-		traversialSource = source;
-		traversialStartTime = Time.time;
-		traversialUpdateCallback = updateCallback;
-		traversialCompleteCallback = completeCallback;
+		traversalTarget = source == nodeA ? nodeB : nodeA;
+		traversalSource = source;
+		traversalStartTime = Time.time;
+		traversalUpdateCallback = updateCallback;
+		traversalCompleteCallback = completeCallback;
 	}
 
 	/// <summary>

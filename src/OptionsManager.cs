@@ -203,7 +203,7 @@ public static class OptionsManager {
     //~~~~Languages
     public static void SetLanguage(string languageKey) {
         // While language support is off, writes are ignored and GetLanguage returns
-        // LanguageId.Engligh.
+        // LanguageId.English.
         if (LanguageSupportEnabled) {
             PlayerPrefs.SetString(LANGUAGE, languageKey);
         }
@@ -211,7 +211,7 @@ public static class OptionsManager {
 
     public static string GetLanguage() {
         if (!LanguageSupportEnabled) {
-            return LanguageId.Engligh;
+            return LanguageId.English;
         }
         // With no stored choice, LanguageKeys.GetDefaultLanguage() decides, on every call.
         return PlayerPrefs.HasKey(LANGUAGE) ? PlayerPrefs.GetString(LANGUAGE) : LanguageKeys.GetDefaultLanguage();
@@ -223,7 +223,7 @@ public static class OptionsManager {
         }
         else {
             // Flags are stored as 1 or 0; any non-zero int reads as true.
-            return PlayerPrefs.GetInt(key) == 0 ? false : true;
+            return PlayerPrefs.GetInt(key) != 0;
         }
     }
 

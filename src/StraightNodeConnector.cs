@@ -74,7 +74,7 @@ public class StraightNodeConnector : NodeConnector
 	protected override Vector3 EvaluatePosition (float normal)
 	{
 		// Linear between node centres, not anchors. A normal of 0.5 is the midpoint.
-		return Vector3.Lerp (traversialSource.transform.position, traversialTarget.transform.position, normal);
+		return Vector3.Lerp (traversalSource.transform.position, traversalTarget.transform.position, normal);
 	}
 
 	#endregion

@@ -37,7 +37,7 @@ public class LanguageTests : IDisposable
 	{
 		LoadTexts();
 		var menu = new GameObject("language menu");
-		var english = AddButton(menu, LanguageId.Engligh);
+		var english = AddButton(menu, LanguageId.English);
 		var french = AddButton(menu, "French");
 		menu.AddComponent<LanguageUIController>();
 		menu.SendMessage("OnMenuOpen");
@@ -60,7 +60,7 @@ public class LanguageTests : IDisposable
 	{
 		LoadTexts();
 		var menu = new GameObject("language menu");
-		var english = AddButton(menu, LanguageId.Engligh);
+		var english = AddButton(menu, LanguageId.English);
 		menu.AddComponent<LanguageUIController>();
 		menu.SendMessage("OnMenuOpen");
 		// Unselecting every button changes nothing, and with no stored choice the texts are English.
