@@ -64,8 +64,7 @@ public class PlaneCameraManager : MonoBehaviour
                 _myTransform.rotation =
                     Quaternion.FromToRotation(
                         Vector3.forward, 
-                        ((new Vector3( target.position.x, target.position.y, target.position.z) - 
-                          _myTransform.position )).normalized);
+                        (target.position - _myTransform.position).normalized);
             }
         }
     }

@@ -199,9 +199,9 @@ public class PlaneCarrossel : MonoBehaviour
 	{
 		if (slots != null)
 		{
-			foreach (PlaneCarrosselSlot plane in slots)
+			foreach (PlaneCarrosselSlot oldSlot in slots)
 			{
-				GameObject.Destroy(plane.gameObject);	
+				GameObject.Destroy(oldSlot.gameObject);	
 			}
 		}
 		
@@ -209,8 +209,7 @@ public class PlaneCarrossel : MonoBehaviour
 
 		foreach (Vehicle plane in PlayState.current.activeVehicleClass.vehicles)
 		{
-			PlaneCarrosselSlot slot = BuildSlot(plane, false);
-			slots.Insert(0, slot);
+			slots.Insert(0, BuildSlot(plane, false));
 
 			if (plane.variants != null)
 			{
@@ -233,8 +232,7 @@ public class PlaneCarrossel : MonoBehaviour
                     locked = false;
                 }
 
-				PlaneCarrosselSlot slot = BuildSlot(plane, locked);
-				slots.Insert(0, slot);
+				slots.Insert(0, BuildSlot(plane, locked));
 
 				if (plane.variants != null)
 				{
@@ -250,8 +248,7 @@ public class PlaneCarrossel : MonoBehaviour
 		{
 			foreach (Vehicle plane in PlayState.current.oldVehicleClass.vehicles)
 			{
-				PlaneCarrosselSlot slot = BuildSlot(plane, false);
-				slots.Insert(0, slot);
+				slots.Insert(0, BuildSlot(plane, false));
 				
 				if (plane.variants != null)
 				{

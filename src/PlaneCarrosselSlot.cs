@@ -10,13 +10,13 @@ public class PlaneCarrosselSlot : MonoBehaviour
 	/// Reparents the model under the slot with identity local transform, so it takes the slot's
 	/// angle on the ring.
 	/// </summary>
-	public void Attach(VehicleModelController vehicle)
+	public void Attach(VehicleModelController modelController)
 	{
-		vehicle.transform.parent = slot.transform;
-		vehicle.transform.localRotation = Quaternion.identity;
-		vehicle.transform.localScale = Vector3.one;
-		vehicle.transform.localPosition = Vector3.zero;
-		this.controller = vehicle;
+		modelController.transform.parent = slot.transform;
+		modelController.transform.localRotation = Quaternion.identity;
+		modelController.transform.localScale = Vector3.one;
+		modelController.transform.localPosition = Vector3.zero;
+		controller = modelController;
 	}
 
 	void Start()

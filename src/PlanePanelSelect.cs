@@ -40,7 +40,6 @@ public class PlanePanelSelect : MonoBehaviour
 	void Awake()
 	{
 		planeSelectController = NGUITools.FindInParents<PlaneSelectController>(this.gameObject);
-		planeSelectController = NGUITools.FindInParents<PlaneSelectController>(this.gameObject);
 	}
 	
 	void Start()
@@ -344,21 +343,21 @@ public class PlanePanelSelect : MonoBehaviour
     /// Replaces each underscore with a newline plus dash to build bullet lines from a localized
     /// string. For example, "Fast_Light" becomes "Fast", then "-Light" on the next line.
     /// </summary>
-    string InsertNewLinesAtDashes(string s) {
-        string ns = string.Empty;
+    string InsertNewLinesAtDashes(string text) {
+        string result = string.Empty;
 
-        char[] chars = s.ToCharArray();
+        char[] chars = text.ToCharArray();
 
         for (int i=0; i<chars.Length; i++) {
             if (chars[i] == '_')
             {
-                ns += "\n-";
+                result += "\n-";
             }
             else
             {
-                ns += chars[i];   
+                result += chars[i];   
             }
         }
-        return ns;
+        return result;
     }
 }

@@ -14,7 +14,7 @@ public class PlaneSelectBlockInput : FsmStateAction
         ControlManager.BlockInput();
         if (planeSelectController != null)
         {
-            GameObject.FindObjectOfType<PlaneSelectController>().blockInput = true;
+            planeSelectController.blockInput = true;
         }
         Finish();
     }
@@ -26,7 +26,7 @@ public class PlaneSelectBlockInput : FsmStateAction
         PlaneSelectController planeSelectController = GameObject.FindObjectOfType<PlaneSelectController>();
         if (planeSelectController != null)
         {
-            GameObject.FindObjectOfType<PlaneSelectController>().blockInput = false;
+            planeSelectController.blockInput = false;
         }
     }
 }

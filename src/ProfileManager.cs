@@ -363,10 +363,10 @@ public static class ProfileManager
 	/// </summary>
 	public static DateTime GetLastFuelRechargeTimeUTC(Vehicle vehicle)
 	{
-		string text = PlayerPrefs.GetString("vehicle." + vehicle.id + ".refuelTime");
-		if (text == "")
+		string storedTicks = PlayerPrefs.GetString("vehicle." + vehicle.id + ".refuelTime");
+		if (storedTicks == "")
 			return DateTime.UtcNow;
-		return new DateTime(long.Parse(text, CultureInfo.InvariantCulture), DateTimeKind.Utc);
+		return new DateTime(long.Parse(storedTicks, CultureInfo.InvariantCulture), DateTimeKind.Utc);
 	}
 
 	public static void SetLastRefuelTime(Vehicle vehicle, DateTime utc)

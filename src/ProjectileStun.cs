@@ -75,7 +75,6 @@ public class ProjectileStun : MonoBehaviour {
 	/// </summary>
 	public IEnumerator MoveAlongTrack(Racer racer, Track track, float projectileSpeed, float duration) {
 		float currentTime = 0f;
-        Vector3 pos = racer.cachedTransform.position + racer.cachedTransform.forward * 1f;
 		float projectileDistance = racer.trackPointInfo.distance;
         float speed = projectileSpeed + racer.rigidbody.velocity.magnitude;
 
@@ -85,13 +84,10 @@ public class ProjectileStun : MonoBehaviour {
         
         while (currentTime < duration) {
             currentTime += Time.deltaTime;
-            float t = currentTime/duration;
-
             projectileDistance += speed * Time.deltaTime;
 
             VectorTransform transformAtDistance = Track.Instance.GetTransformAtDistance(projectileDistance, rotation, true);
-            pos = transformAtDistance.position + transformAtDistance.up * height;
-            cachedTransform.position = pos;
+            cachedTransform.position = transformAtDistance.position + transformAtDistance.up * height;
             yield return null;
         }
         // Explodes when the duration runs out without a hit.

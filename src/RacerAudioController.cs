@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The engine and boost sounds of a racer (type of Racer.audioController).
+/// The boost sounds of a racer (type of Racer.audioController).
 /// </summary>
 public class RacerAudioController : MonoBehaviour
 {

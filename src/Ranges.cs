@@ -22,9 +22,9 @@ public class FloatRange
 		return Mathf.Lerp(min, max, t);
 	}
 	
-	public float InverseLerp(float t)
+	public float InverseLerp(float value)
 	{
-		return Mathf.InverseLerp(min, max, t);
+		return Mathf.InverseLerp(min, max, value);
 	}
 	
 	public float Clamp(float value)
