@@ -35,11 +35,11 @@ public class SettingsController : MonoBehaviour
     {
         get
         {
-            int? _value = GetInt("SETTINGS_CONTROL_TYPE");
+            int? stored = GetInt("SETTINGS_CONTROL_TYPE");
             
             // With no stored value the control type is CLASSIC. A stored int is cast straight to
             // the enum.
-            return _value == null ? ControlType.CLASSIC : (ControlType) _value.Value;
+            return stored == null ? ControlType.CLASSIC : (ControlType) stored.Value;
         }
         set
         {

@@ -183,8 +183,7 @@ public class SocialServiceGooglePlay : IGameSocialService {
 	private string LocalAvatarLocation(string playerId) {
 		string fileLoc = string.Format("{0}.png", playerId);
 		string dataPath = Application.persistentDataPath;
-		string final = dataPath + "/" + fileLoc;
-		return final;
+		return dataPath + "/" + fileLoc;
 	}
 
 	/// <summary>

@@ -50,11 +50,11 @@ public class StringTableValue
         StringTableValue other = obj as StringTableValue;
         if ((object)other != null)
             return Equals(other);
-        string stv = obj as string;
-        if ((object)stv == null)
+        string str = obj as string;
+        if ((object)str == null)
             return false;
         
-        return Value == stv;
+        return Value == str;
 	}
 	
 	public bool Equals (StringTableValue stv)

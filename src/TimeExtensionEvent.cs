@@ -51,7 +51,7 @@ public class TimeExtensionEvent : AbstractEvent
         // The countdown runs every frame. OnRaceStart sets the starting value to startTime.
         RaceState.current.timeLeft -= Time.deltaTime;
 
-        bool timeLeft = RaceState.current.timeLeft > 0;
+        bool hasTimeLeft = RaceState.current.timeLeft > 0;
         Racer player = RaceController.Instance.Player;
 
         if (player == null)
@@ -61,9 +61,9 @@ public class TimeExtensionEvent : AbstractEvent
         }
 
         // Thrust is cut the moment time runs out, so the car coasts to a stop instead of braking.
-        player.engine.thrustEnabled = timeLeft;
+        player.engine.thrustEnabled = hasTimeLeft;
 
-        if (!timeLeft)
+        if (!hasTimeLeft)
         {
             // Clamped so the remaining time never reads below zero.
             RaceState.current.timeLeft = 0;
@@ -94,7 +94,6 @@ public class TimeExtensionEvent : AbstractEvent
 
     public override float GetResultNormal()
     {
-        RaceState state = RaceController.Instance.raceState;
         Racer player = RaceController.Instance.Player;
 
         // All comparisons are strict, so a distance exactly equal to distanceThreeStar scores

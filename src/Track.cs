@@ -200,9 +200,9 @@ public class Track : MonoBehaviour
             distance -= trackLength;
         }
         
-        float pD = pointDistanceCache.GetDistanceAtIndex(leftIndex);
+        float leftDistance = pointDistanceCache.GetDistanceAtIndex(leftIndex);
 
-        lerp = (distance - pD).PercentageOf(pointDistanceCache.GetDistanceAtIndex(rightIndex) - pointDistanceCache.GetDistanceAtIndex(leftIndex));
+        lerp = (distance - leftDistance).PercentageOf(pointDistanceCache.GetDistanceAtIndex(rightIndex) - pointDistanceCache.GetDistanceAtIndex(leftIndex));
         
         //if the next point belongs to the first control point, set the next index to be the first index.
         if (leftIndex == points.Length - 1)
@@ -216,7 +216,7 @@ public class Track : MonoBehaviour
         return lerp;
     }
 
-    public VectorTransform GetTransformAtDistance(float distance, float tx, bool surfacePoint = false)
+    public VectorTransform GetTransformAtDistance(float distance, float rotation, bool surfacePoint = false)
     {
         int prev, next;
         float lerp = GetPointIndicesNearDistance(distance, out prev, out next);
@@ -237,10 +237,8 @@ public class Track : MonoBehaviour
 
         // The surface comes from prev's control point. A Flat point has no Surface, so its
         // sections cannot give a transform.
-        TrackControlPoint track = controlPoints[prevPoint.index];
-        VectorTransform result = track.Surface.GetTransformInfo(tx, time, track.transform, surfacePoint);
-
-        return result;
+        TrackControlPoint controlPoint = controlPoints[prevPoint.index];
+        return controlPoint.Surface.GetTransformInfo(rotation, time, controlPoint.transform, surfacePoint);
     }
 
     public TrackPointInfo GetTrackPointAtDistance(float distance)

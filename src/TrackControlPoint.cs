@@ -113,13 +113,11 @@ public class TrackControlPoint : MonoBehaviour
         // local up and r 0.25 to local right. Needs a non-null Surface.
         while (r < 0) { r += 1f; }
         while (r > 1) { r -= 1f; }
-        Vector3 _forward = Surface.curve.Direction(t);
-        Quaternion _rotation = Quaternion.LookRotation(_forward, Surface.GetUpVector(t));
+        Vector3 forward = Surface.curve.Direction(t);
+        Quaternion rotation = Quaternion.LookRotation(forward, Surface.GetUpVector(t));
         float angle = r * 360 * Mathf.Deg2Rad;
         Vector2 localNormal = new Vector2(Mathf.Sin(angle), Mathf.Cos(angle));
 
-        Vector3 vector = transform.TransformDirection(Vector3.Normalize(_rotation * (Vector3)localNormal));
-
-        return vector;
+        return transform.TransformDirection(Vector3.Normalize(rotation * (Vector3)localNormal));
     }
 }

@@ -31,7 +31,7 @@ public class TweenToggle : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Hiding first restarts the tween, so repeated calls replay it.
+	/// A hide during a show runs back from the current alpha; hiding a hidden object completes at once.
 	/// </summary>
 	public void Hide(bool immediate)
 	{

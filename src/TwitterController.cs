@@ -94,7 +94,7 @@ public class TwitterController : MonoBehaviour {
 
         Action<bool> afterLogin = delegate(bool ok)
         {
-            if (ok == true)
+            if (ok)
             {
                 // Stores the caller's callback so that the plugin's request events, or Cancel,
                 // complete it.

@@ -92,41 +92,40 @@ public class UILeaderboardController : MonoBehaviour
 		}
 
 		foreach(var entry in leaderboard.entries){
-			UILeaderboardEntry entryGameObject = null;
+			UILeaderboardEntry row = null;
 
 			if(entryPool.Count > 0){
 				// The row is moved back under the grid and reactivated so Reposition places it
 				// again.
-				entryGameObject = entryPool[0];
-				entryPool.Remove(entryGameObject);
+				row = entryPool[0];
+				entryPool.Remove(row);
 
-				entryGameObject.gameObject.SetActive(true);
-				entryGameObject.transform.parent = grid.transform;
+				row.gameObject.SetActive(true);
+				row.transform.parent = grid.transform;
 			}
 
-			if(entryGameObject == null){
+			if(row == null){
 				var entryInstance = NGUITools.AddChild(grid.gameObject, leaderboardEntryPrefab.gameObject);
-				entryGameObject = entryInstance.GetComponent<UILeaderboardEntry>();
+				row = entryInstance.GetComponent<UILeaderboardEntry>();
 			}
 
-			entryGameObject.name = entry.Value.rank.ToString();
+			row.name = entry.Value.rank.ToString();
 
 			var playerData = GameSocialController.Instance.GetPlayerData(entry.Value.playerId);
-			var componentEntry = entryGameObject.GetComponent<UILeaderboardEntry>();
 
 			// Falls back to the localised generic player name when no social data is available.
 			string playerName = playerData == null
 				? ServiceManager.Localise(LanguageKeys.Player, null)
 				: playerData.displayName;
 
-			componentEntry.SetData(
+			row.SetData(
 				entry.Value.playerId,
 				playerName,
 				entry.Value.rank,
 				entry.Value.value
 				);
 
-			existingEntries.Add(componentEntry);
+			existingEntries.Add(row);
 		}
 
 		// Called once after all rows are added, not once per row.

@@ -68,37 +68,37 @@ public class UpsightController : MonoBehaviour {
 	/// dictionary.
 	/// </summary>
 	private void LoadDimensions(){
-		var tempDictionairy = new Dictionary<string, object>();
+		var newDimensions = new Dictionary<string, object>();
 		iapsBought = PlayerPrefs.GetInt(iapsBoughtKey, 0);
-		tempDictionairy.Add(iapsBoughtKey, iapsBought);
+		newDimensions.Add(iapsBoughtKey, iapsBought);
 		
 		atLevel = PlayerPrefs.GetInt(atLevelKey, 0);
-		tempDictionairy.Add(atLevelKey, atLevel);
+		newDimensions.Add(atLevelKey, atLevel);
 		
 		planeUpgrades = PlayerPrefs.GetInt(planeUpgradesKey, 0);
-		tempDictionairy.Add(planeUpgradesKey, planeUpgrades);
+		newDimensions.Add(planeUpgradesKey, planeUpgrades);
 
 		winStreak = PlayerPrefs.GetInt(winStreakKey, 0);
-		tempDictionairy.Add(winStreakKey, winStreak);
+		newDimensions.Add(winStreakKey, winStreak);
 
 		planesOwned = PlayerPrefs.GetInt(planesOwnedKey, 0);
-		tempDictionairy.Add(planesOwnedKey, planesOwned);
+		newDimensions.Add(planesOwnedKey, planesOwned);
 
-		this.dimensions = tempDictionairy;
+		this.dimensions = newDimensions;
 	}
 
 	/// <summary>
 	/// Each change builds a new dictionary under the same keys as PlayerPrefs.
 	/// </summary>
-	private void ChaneDimensions(){
-		var tempDictionairy = new Dictionary<string, object>();
-		tempDictionairy.Add(iapsBoughtKey, iapsBought);
-		tempDictionairy.Add(atLevelKey, atLevel);
-		tempDictionairy.Add(planeUpgradesKey, planeUpgrades);
-		tempDictionairy.Add(winStreakKey, winStreak);
-		tempDictionairy.Add(planesOwnedKey, planesOwned);
+	private void ChangeDimensions(){
+		var newDimensions = new Dictionary<string, object>();
+		newDimensions.Add(iapsBoughtKey, iapsBought);
+		newDimensions.Add(atLevelKey, atLevel);
+		newDimensions.Add(planeUpgradesKey, planeUpgrades);
+		newDimensions.Add(winStreakKey, winStreak);
+		newDimensions.Add(planesOwnedKey, planesOwned);
 
-		this.dimensions = tempDictionairy;
+		this.dimensions = newDimensions;
 	}
 	#endregion
 
@@ -107,20 +107,20 @@ public class UpsightController : MonoBehaviour {
 	public void UpgradedPlane(){
 		planeUpgrades ++;
 		PlayerPrefs.SetInt(planeUpgradesKey, planeUpgrades);
-		ChaneDimensions();
+		ChangeDimensions();
 	}
 
 	public void BoughtPlane(){
 		planesOwned ++;
 		PlayerPrefs.SetInt(planesOwnedKey, planesOwned);
-		ChaneDimensions();
+		ChangeDimensions();
 	}
 
 	public void BoughtIAP(int coinsBought){
 		// Adds the number of coins, not the number of purchases: two buys of 500 coins store 1000.
 		iapsBought += coinsBought;
 		PlayerPrefs.SetInt(iapsBoughtKey,iapsBought);
-		ChaneDimensions();
+		ChangeDimensions();
 	}
 
 	/// <summary>
@@ -147,7 +147,7 @@ public class UpsightController : MonoBehaviour {
 		if(levelReached > atLevel){
 			atLevel = levelReached;
 			PlayerPrefs.SetInt(atLevelKey, atLevel);
-			ChaneDimensions();
+			ChangeDimensions();
 		}
 	}
 
@@ -175,7 +175,7 @@ public class UpsightController : MonoBehaviour {
 			}
 		}
 		PlayerPrefs.SetInt(winStreakKey, winStreak);
-		ChaneDimensions();
+		ChangeDimensions();
 	}
 	#endregion
 
@@ -233,7 +233,7 @@ public class UpsightController : MonoBehaviour {
     }
 	
 	void OnApplicationPause(bool pauseStatus){
-		if(pauseStatus == false){	
+		if(!pauseStatus){	
 			// Resuming from the background is reported to Upsight as another app open.
 			Upsight.requestAppOpen();
 		}
