@@ -389,7 +389,7 @@ public static partial class SceneBuilder
 		racer.isPlayer = player;
 		racer.hoverHeight = 2f;
 		racer.alignmentSmoothing = 5f;
-		// A spring of 15 per metre toward the hover height, firmer close to the surface.
+		// A spring of 15 per metre toward the hover height, up to 6 m from the surface.
 		racer.hoverPowerCurve = new AnimationCurve(new Keyframe(0f, 30f, -15f, -15f), new Keyframe(2f, 0f, -15f, -15f), new Keyframe(6f, -60f, -15f, 0f));
 		racer.hoverDampingCurve = Constant(6f);
 		// Steering and thrust fade as the racer leaves the surface.

@@ -53,7 +53,7 @@ public class LeagueMapTests
 		// The gate wants 5 stars: 3 are refused, 6 open it and unlock the chest beyond.
 		ProfileManager.SetEventResult(l1, l1.events[1], 1);
 		MenuScene.Reselect(map);
-		MenuScene.Move(map, "OnPressRight");
+		MenuScene.Move("OnPressRight");
 		Assert.Same(gate.controller, map.currentNode);
 		Assert.Equal(ServiceManager.Localise("LOCKED"), details.title.text);
 		title.leagueMapMenu.GetComponent<LeagueUIController>().OnClick_Activate();
@@ -68,7 +68,7 @@ public class LeagueMapTests
 		Assert.True(chest.isSelectable);
 
 		// The chest pays once, and claiming it unlocks the next league.
-		MenuScene.Move(map, "OnPressRight");
+		MenuScene.Move("OnPressRight");
 		title.leagueMapMenu.GetComponent<LeagueUIController>().OnClick_Activate();
 		title.leagueMapMenu.GetComponent<LeagueUIController>().OnClick_Activate();
 		Assert.Equal(100, ShopService.GetSoftCurrency());
@@ -86,7 +86,7 @@ public class LeagueMapTests
 		Host.Run(0.6f);
 
 		// The league node makes the next league current and leaves the map.
-		MenuScene.Move(map, "OnPressRight");
+		MenuScene.Move("OnPressRight");
 		title.leagueMapMenu.GetComponent<LeagueUIController>().OnClick_Activate();
 		Assert.Same(l2, ProfileManager.GetCurrentLeague());
 		Host.Run(0.5f);
@@ -221,14 +221,17 @@ static class MenuScene
 	}
 
 	/// <summary>
-	/// A direction press reaches the league map screen; the move then runs to its end.
+	/// A direction press reaches the league map screen.
 	/// </summary>
 	public static void Press(string message)
 	{
 		TitleUI.Instance.leagueMapMenu.gameObject.SendMessage(message);
 	}
 
-	public static void Move(LeagueMapController map, string message)
+	/// <summary>
+	/// A direction press, then the move runs to its end.
+	/// </summary>
+	public static void Move(string message)
 	{
 		Press(message);
 		Host.Run(0.6f);

@@ -40,7 +40,7 @@ public class MenuTests
 		GlobalUI.EventOver(result);
 		GlobalUI.Pause();
 		Assert.Same(result, PlayState.current.eventResult);
-		Assert.Equal(EventResultType.None + 2, ProfileManager.GetEventResult(result.league, result.leagueEvent));
+		Assert.Equal((EventResultType)2, ProfileManager.GetEventResult(result.league, result.leagueEvent));
 		Assert.True(root.menus[3].gameObject.activeSelf && root.menus[4].gameObject.activeSelf);
 		GlobalUI.Back(true);
 		Assert.False(root.menus[3].gameObject.activeSelf);

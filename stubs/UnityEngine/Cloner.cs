@@ -47,9 +47,9 @@ namespace UnityEngine
 			foreach (Component c in source.components)
 			{
 				if (c is Transform || c.destroyed) continue;
-				Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
-				copy.Attach(cc);
-				map[c] = cc;
+				Component clone = (Component)Activator.CreateInstance(c.GetType(), true);
+				copy.Attach(clone);
+				map[c] = clone;
 			}
 			foreach (Transform child in source.transform.children)
 			{

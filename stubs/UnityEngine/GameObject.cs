@@ -176,7 +176,7 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb != null && !mb.destroyed && gameObject.activeInHierarchy)
+				if (mb != null && !mb.destroyed && activeInHierarchy)
 					received |= Messages.Send(mb, methodName, value);
 			}
 			return received;

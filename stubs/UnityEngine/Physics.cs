@@ -256,7 +256,7 @@ namespace UnityEngine
 				t.position += rb.velocity * dt;
 				Vector3 w = rb.angularVelocity;
 				if (w.sqrMagnitude > 0)
-					t.rotation = Quaternion.AngleAxis(w.magnitude * dt * 180f / (float)Math.PI, w.normalized) * t.rotation;
+					t.rotation = Quaternion.AngleAxis(w.magnitude * dt * 180f / Mathf.PI, w.normalized) * t.rotation;
 			}
 			DetectTriggers();
 		}
